@@ -1,0 +1,36 @@
+using System.Windows.Ink;
+using NZgKXdCUTXZImMLHHBq;
+using zgeDhnAXqBFnEO9F32p;
+
+namespace BrileRa.History
+{
+    /// <summary>
+    /// Holds one undo/redo step: the strokes involved and the kind of change, both fixed at
+    /// construction.
+    /// </summary>
+    internal class InkHistoryEntry
+    {
+        private StrokeCollection strokes;
+        private wSZklICbBoe0sLbWFc3 changeType;
+
+        public StrokeCollection Strokes
+        {
+            get { return strokes; }
+            private set { strokes = value; }
+        }
+
+        public wSZklICbBoe0sLbWFc3 ChangeType
+        {
+            get { return changeType; }
+            private set { changeType = value; }
+        }
+
+        public InkHistoryEntry(StrokeCollection strokes, wSZklICbBoe0sLbWFc3 changeType)
+        {
+            // Runs before the properties are assigned.
+            oVLOcDAcGEaqfqKvLHt.aHk3LcnVEE();
+            Strokes = strokes;
+            ChangeType = changeType;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using GalaSoft.MvvmLight.Messaging;
+using BrileRa.Models;
+using System.Windows.Controls;
+
+namespace BrileRa.ViewForms
+{
+    public partial class CameraView : UserControl
+    {
+        /// <summary>
+        /// Loads the XAML markup; this view has no code-behind logic.
+        /// </summary>
+        public CameraView()
+        {
+            InitializeComponent();
+        }
+    }
+}
