@@ -70,15 +70,15 @@ namespace BrileRa.Helper
 
         public static bool CheckEpub(string path)
         {
-            // Suffixes are matched against the upper-cased path with EndsWith, so list entries
-            // must be upper case. ToUpper uses the current culture.
-            return FormatKey.SUPPORTEPUBFORMATS.Any(s => path.ToUpper().EndsWith(s));
+            // Suffixes are matched against the lower-cased path with EndsWith, as FormatKey's
+            // entries are lower case.
+            return FormatKey.SUPPORTEPUBFORMATS.Any(s => path.ToLowerInvariant().EndsWith(s));
         }
         public static bool CheckText(string path)
         {
             // Uses the same suffix rule as CheckEpub.
             foreach (var textFormat in FormatKey.SUPPORTTEXTFORMATS)
-                if (path.ToUpper().EndsWith(textFormat))
+                if (path.ToLowerInvariant().EndsWith(textFormat))
                     return true;
 
             return false;
@@ -87,7 +87,7 @@ namespace BrileRa.Helper
         public static bool CheckImage(string path)
         {
             foreach (var picFormat in FormatKey.SUPPORTPICTUREFORMATS)
-                if (path.ToUpper().EndsWith(picFormat))
+                if (path.ToLowerInvariant().EndsWith(picFormat))
                     return true;
 
             return false;
@@ -95,7 +95,7 @@ namespace BrileRa.Helper
         public static bool CheckPDF(string path)
         {
             foreach (var pdfFormat in FormatKey.SUPPORTPDFFORMATS)
-                if (path.ToUpper().EndsWith(pdfFormat))
+                if (path.ToLowerInvariant().EndsWith(pdfFormat))
                     return true;
 
             return false;
@@ -103,7 +103,7 @@ namespace BrileRa.Helper
         private static bool CheckWord(string path)
         {
             foreach (var wordtFormat in FormatKey.SUPPORTWORDFORMATS)
-                if (path.ToUpper().EndsWith(wordtFormat))
+                if (path.ToLowerInvariant().EndsWith(wordtFormat))
                     return true;
 
             return false;
@@ -111,7 +111,7 @@ namespace BrileRa.Helper
         private static bool CheckVideo(string path)
         {
             foreach (var videoFormat in FormatKey.SUPPORTVIDEOFORMATS)
-                if (path.ToUpper().EndsWith(videoFormat))
+                if (path.ToLowerInvariant().EndsWith(videoFormat))
                     return true;
 
             return false;
@@ -119,7 +119,7 @@ namespace BrileRa.Helper
         private static bool CheckExcel(string path)
         {
             foreach (var excelFormat in FormatKey.SUPPORTEXCELFORMATS)
-                if (path.ToUpper().EndsWith(excelFormat))
+                if (path.ToLowerInvariant().EndsWith(excelFormat))
                     return true;
 
             return false;
@@ -128,7 +128,7 @@ namespace BrileRa.Helper
         private static bool CheckPPT(string path)
         {
             foreach (var pptFormat in FormatKey.SUPPORTPPTFORMATS)
-                if (path.ToUpper().EndsWith(pptFormat))
+                if (path.ToLowerInvariant().EndsWith(pptFormat))
                     return true;
 
             return false;
