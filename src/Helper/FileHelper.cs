@@ -82,10 +82,10 @@ namespace BrileRa.Helper
             bool result;
             switch (captureModel.OutputInfo.OutputFormat)
             {
-                case OutputFormat.Jpeg:
-                case OutputFormat.JPEG2000:
-                case OutputFormat.Bmp:
-                case OutputFormat.Png:
+                case OutputFormat.JPG:
+                case OutputFormat.TIF:
+                case OutputFormat.BMP:
+                case OutputFormat.PNG:
                     result = true;
                     break;
                 default:
@@ -117,7 +117,7 @@ namespace BrileRa.Helper
 
         public static bool CheckIsMultiOutputFormat(OutputFormat outputFormat)
         {
-            return outputFormat == OutputFormat.SearchablePdf || outputFormat == OutputFormat.Office;
+            return outputFormat == OutputFormat.PDF_Searchable || outputFormat == OutputFormat.Word;
         }
 
         /// <summary>

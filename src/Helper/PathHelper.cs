@@ -303,8 +303,8 @@ namespace BrileRa.Helper
                 // name "excel" and not from FileExtension.
                 case OutputFormat.Excel:
                 case OutputFormat.JPG:
-                case OutputFormat.TIFF:
-                case OutputFormat.Bitmap:
+                case OutputFormat.TIF:
+                case OutputFormat.BMP:
                 case OutputFormat.PNG:
                     captureModel.IsImage = true;
                     return GetSavedPictureFullPath(captureModel);
@@ -330,8 +330,7 @@ namespace BrileRa.Helper
         }
         private static string GetSavedPictureFullPath(CaptureModel value)
         {
-            // The lowercased enum name is used as the extension, e.g. PNG becomes "png" and Bitmap
-            // becomes "bitmap".
+            // The lowercased enum name is used as the extension, e.g. PNG becomes "png".
             var ofString = value.OutputInfo.OutputFormat.ToString().ToLower();
             return CreateFileFullPath(value, ofString);
         }

@@ -683,7 +683,7 @@ namespace BrileRa.ViewModel
 
             // These cropping types show test-mode diagnostics or measurement overlays. All other
             // cropping types go to the edge-detection branch below.
-            if (this.croppingType == CroppingType.NormalPop || this.croppingType == CroppingType.SelfDefined || this.croppingType == CroppingType.SelfDefinedRectangle)
+            if (this.croppingType == CroppingType.None || this.croppingType == CroppingType.SelfDefined || this.croppingType == CroppingType.SelfDefinedRectangle)
             {
                 if (App.Settings.WorkingMode == WorkingMode.TestMode)
                 {
@@ -869,15 +869,15 @@ namespace BrileRa.ViewModel
                         // While page separation is active, detected outlines are cleared so no
                         // document outline is drawn. The region methods supply the fixed page
                         // layouts instead.
-                        if (this.separateType != SeparateType.NoSeparate)
+                        if (this.separateType != SeparateType.None)
                         {
                             switch (this.separateType)
                             {
                                 case SeparateType.SinglePage:
                                     this.cvtrs = null;
                                     break;
-                                case SeparateType.Spread:
-                                case SeparateType.SpreadAndAlign:
+                                case SeparateType.DoublePageLeftToRight:
+                                case SeparateType.DoublePageRightToLeft:
                                     this.cvtrs = null;
                                     break;
                             }
@@ -1837,7 +1837,7 @@ namespace BrileRa.ViewModel
                         // The frame is upscaled to the still-image size only for plain NormalPop
                         // capture, and only when both width and height differ from it. Otherwise
                         // the frame is saved at preview size.
-                        if (this.croppingType == CroppingType.NormalPop && this.separateType == SeparateType.NoSeparate && this.cameraDisplay.Size.Width != this.resolutionOptionModel.ImageFrameSize.Width && this.cameraDisplay.Size.Height != this.resolutionOptionModel.ImageFrameSize.Height && !this.measureMode)
+                        if (this.croppingType == CroppingType.None && this.separateType == SeparateType.None && this.cameraDisplay.Size.Width != this.resolutionOptionModel.ImageFrameSize.Width && this.cameraDisplay.Size.Height != this.resolutionOptionModel.ImageFrameSize.Height && !this.measureMode)
                         {
                             using (Bitmap resized = OpenCvSharpMethods.ResizeImage(image, this.resolutionOptionModel.ImageFrameSize.Width, this.resolutionOptionModel.ImageFrameSize.Height))
                             {

@@ -767,8 +767,8 @@ namespace BrileRa.ViewModel.Modular
                     case SeparateType.SinglePage:
                         captureModel.CroppingModel.ListRect = ViewModelLocator.Instance.Camera.SinglePageRegions();
                         break;
-                    case SeparateType.EvenOddProperties:
-                    case SeparateType.MultipleMergingIntoOnes:
+                    case SeparateType.DoublePageLeftToRight:
+                    case SeparateType.DoublePageRightToLeft:
                         captureModel.CroppingModel.ListRect = ViewModelLocator.Instance.Camera.MultiplePageRegions();
                         break;
                 }

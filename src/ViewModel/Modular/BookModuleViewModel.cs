@@ -260,7 +260,7 @@ namespace BrileRa.ViewModel.Modular
                         // page, and the change is sent to listeners, since the view can no longer
                         // turn it off itself.
                         case SeparateType.None:
-                        case SeparateType.AutoDoublePage:
+                        case SeparateType.SinglePage:
                             {
                                 this.ManualPagingIsEnable = false;
                                 ModuleParameter.ManualPaging = false;
@@ -270,8 +270,8 @@ namespace BrileRa.ViewModel.Modular
                             }
                         // For the other splits the manual paging option is only enabled; its
                         // current value is kept and no message is sent.
-                        case SeparateType.Separate:
-                        case SeparateType.AutomaticDivdePage:
+                        case SeparateType.DoublePageLeftToRight:
+                        case SeparateType.DoublePageRightToLeft:
                             {
                                 this.ManualPagingIsEnable = true;
                                 break;
@@ -363,7 +363,7 @@ namespace BrileRa.ViewModel.Modular
                     // The single mode shows the capture button; any other photo mode shows the
                     // interval setting and start/stop buttons. Initialize repeats this check at
                     // startup.
-                    if (this.ModuleParameter.Photo.PhotoMode == PhotoMode.Single)
+                    if (this.ModuleParameter.Photo.PhotoMode == PhotoMode.Manual)
                     {
                         this.PhotoCaptureVisibility = Visibility.Visible;
                         this.PhotoIntervalVisibility = Visibility.Collapsed;
@@ -982,7 +982,7 @@ namespace BrileRa.ViewModel.Modular
             this.DrawingParameter.Navigation = this.ModuleType;
             this.DrawingParameter.NavigationParameterModel = this.ModuleParameter;
             this.DrawingParameter.Watermark = this.Watermark;
-            if (this.ModuleParameter.Photo.PhotoMode == PhotoMode.Single)
+            if (this.ModuleParameter.Photo.PhotoMode == PhotoMode.Manual)
             {
                 this.PhotoCaptureVisibility = Visibility.Visible;
                 this.PhotoIntervalVisibility = Visibility.Collapsed;

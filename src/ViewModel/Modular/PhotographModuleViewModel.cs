@@ -117,7 +117,7 @@ namespace BrileRa.ViewModel.Modular
         }
         private void SelectedPhotoChanged()
         {
-            if (this.ModuleParameter.Photo.PhotoMode == PhotoMode.Capture)
+            if (this.ModuleParameter.Photo.PhotoMode == PhotoMode.Manual)
             {
                 this.PhotoCaptureVisibility = Visibility.Visible;
                 this.PhotoIntervalVisibility = Visibility.Collapsed;
@@ -411,7 +411,7 @@ namespace BrileRa.ViewModel.Modular
             this.DrawingParameter.NavigationParameterModel = this.ModuleParameter;
             this.DrawingParameter.Watermark = this.Watermark;
 
-            if (this.ModuleParameter.Photo.PhotoMode == PhotoMode.Capture)
+            if (this.ModuleParameter.Photo.PhotoMode == PhotoMode.Manual)
             {
                 this.PhotoCaptureVisibility = Visibility.Visible;
                 this.PhotoIntervalVisibility = Visibility.Collapsed;
