@@ -121,7 +121,7 @@ namespace BrileRa
             }
 
             ConfigHelper.Instance.SetLang(Settings.Language);
-            Properties.Languages.LangProvider.Culture = new CultureInfo(Settings.Language);
+            BrileRa.Properties.Languages.LangProvider.Culture = new CultureInfo(Settings.Language);
 
             // A default skin value keeps the skins already merged in App.xaml.
             if (Settings.Skin != default)

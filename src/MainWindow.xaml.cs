@@ -73,7 +73,7 @@ namespace BrileRa
 			if (Constants.GetIsParameterModified())
 			{
 				Constants.SetIsParameterModified(false);
-				if (System.Windows.MessageBox.Show(LangProvider.GetInstance().ParameterException, LangProvider.GetInstance().Warning, MessageBoxButton.OK) == MessageBoxResult.OK)
+				if (System.Windows.MessageBox.Show(LangProvider.Instance.ParameterException, LangProvider.Instance.Warning, MessageBoxButton.OK) == MessageBoxResult.OK)
 				{
 					Constants.SetIsParameterException(true);
 					App.Settings = new ApplicationConfig();
@@ -97,7 +97,7 @@ namespace BrileRa
 					dlg.NoUpdatesFound += delegate(object o, EventArgs eventArgs)
 					{
 						DebugHelper.WriteLine(KyGFIH0HSN6IKj73CP5.mVVyjd0PXD5O0ZTEZFr.WPG0DdL4f1(1000781709 ^ 1000738839 ));
-						Growl.Info(Language.NoUpdatesFound, "");
+						Growl.Info(LangProvider.Instance.NoUpdatesFound, "");
 					};
 					dlg.UpdatesFound += delegate(object o, EventArgs eventArgs)
 					{

@@ -20,7 +20,7 @@ namespace BrileRa.Extension
         public LangExtension()                                                //多语言类   语言扩展
         {
             // Binds to the dynamic language source so texts update when the language changes.
-            Source = LangProvider.DynamicResource;
+            Source = LangProvider.Instance;
         }
     }
 }

@@ -161,7 +161,7 @@ namespace BrileRa.Helper
 
             Dialog dialog = HandyControl.Controls.Dialog.Show<ProgressDialogs>(MessageToken.MainWindow);
             dialog.Initialize<ProgressViewModel>(vm => {
-                vm.Message = LangProvider.GetInstance().ProcessingTips;
+                vm.Message = LangProvider.Instance.ProcessingTips;
                 vm.MaxCount = 1;
                 vm.ProIndex = 0;
             });
@@ -195,7 +195,7 @@ namespace BrileRa.Helper
             // Show process dialog
             Dialog dialog = HandyControl.Controls.Dialog.Show<ProgressDialogs>(MessageToken.MainWindow);
             dialog.Initialize<ProgressViewModel>(vm => {
-                vm.Message = LangProvider.GetInstance().ProcessingTips;
+                vm.Message = LangProvider.Instance.ProcessingTips;
                 vm.MaxCount = 1;
                 vm.ProIndex = 0;
             });
@@ -243,7 +243,7 @@ namespace BrileRa.Helper
                     if (ConvertPdfHelper.Processing(srcList.ToArray(), dstPath, SetPDFQuality(compression), (index) => {
                         DispatcherHelper.UIDispatcher.Invoke(() => {
                             dialog.Initialize<ProgressViewModel>(vm => {
-                                vm.Message = string.Format(LangProvider.GetInstance().ExportTips, index, srcList.Count());
+                                vm.Message = string.Format(LangProvider.Instance.ExportTips, index, srcList.Count());
                                 vm.MaxCount = srcList.Count();
                                 vm.ProIndex = index;
                             });
@@ -262,7 +262,7 @@ namespace BrileRa.Helper
                     if (ConvertTiffHelper.Processing(srcList.ToArray(), dstPath, (index) => {
                         DispatcherHelper.UIDispatcher.Invoke(() => {
                             dialog.Initialize<ProgressViewModel>(vm => {
-                                vm.Message = string.Format(LangProvider.GetInstance().ExportTips, index, srcList.Count());
+                                vm.Message = string.Format(LangProvider.Instance.ExportTips, index, srcList.Count());
                                 vm.MaxCount = srcList.Count();
                                 vm.ProIndex = index;
                             });
@@ -312,7 +312,7 @@ namespace BrileRa.Helper
             if (ConvertOcrHelper.Processing(srcList.ToArray(), dstPath, language, format, mode, (index) => {
                 DispatcherHelper.UIDispatcher.Invoke(() => {
                     dialog.Initialize<ProgressViewModel>(vm => {
-                        vm.Message = string.Format(LangProvider.GetInstance().ExportTips, index, srcList.Count());
+                        vm.Message = string.Format(LangProvider.Instance.ExportTips, index, srcList.Count());
                         vm.MaxCount = srcList.Count();
                         vm.ProIndex = index;
                     });
@@ -343,7 +343,7 @@ namespace BrileRa.Helper
                     // The warning is shown once, then the flag is set back to true for the next
                     // export.
                     if (!isProcessSuccessed && !isPDFCompressException) {
-                        Growl.Warning(LangProvider.GetInstance().OCRWarningInfo);
+                        Growl.Warning(LangProvider.Instance.OCRWarningInfo);
                         isProcessSuccessed = true;
                     }
                     isPDFCompressException = false;
@@ -381,7 +381,7 @@ namespace BrileRa.Helper
                 DispatcherHelper.UIDispatcher.Invoke(() => {
                     dialog.Initialize<ProgressViewModel>(vm => {
                         // Progress is one-based: after the first of 4 files the text shows 1 of 4.
-                        vm.Message = string.Format(LangProvider.GetInstance().ExportTips, i + 1, SrcPathList.Count());
+                        vm.Message = string.Format(LangProvider.Instance.ExportTips, i + 1, SrcPathList.Count());
                         vm.MaxCount = SrcPathList.Count();
                         vm.ProIndex = (i + 1);
                     });

@@ -403,7 +403,7 @@ namespace BrileRa.Helper
                         }
                         else
                         {
-                            fileName = DateTime.Now.ToString(Language.YYYYMMDDHHMMSS);
+                            fileName = DateTime.Now.ToString(Properties.Languages.Language.YYYYMMDDHHMMSS);
                         }
                         break;
                     case NameFormat.Number:
@@ -418,7 +418,7 @@ namespace BrileRa.Helper
                         }
                         break;
                     default:
-                        fileName = DateTime.Now.ToString(Language.YYYYMMDDHHMMSS);
+                        fileName = DateTime.Now.ToString(Properties.Languages.Language.YYYYMMDDHHMMSS);
                         break;
                 }
 

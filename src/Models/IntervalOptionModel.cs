@@ -24,7 +24,7 @@ namespace BrileRa.Models
         {
             // Default interval is 5, labelled with the localized seconds suffix, e.g. "5" plus
             // that suffix.
-            return new IntervalOptionModel() { IntervalTime = 5, DisplayName = "5" + Resources.Second };
+            return new IntervalOptionModel() { IntervalTime = 5, DisplayName = "5" + Properties.Languages.Language.Second };
         }
         /// <summary>
         /// One option per value, in array order; duplicates are kept and an empty array gives an

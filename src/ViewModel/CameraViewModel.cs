@@ -972,7 +972,7 @@ namespace BrileRa.ViewModel
                 ViewModelLocator.Instance.Display.LoadingVisibility = Visibility.Visible;
                 ViewModelLocator.Instance.Display.ReOpenVisibility = Visibility.Visible;
                 ViewModelLocator.Instance.Display.SwitchVisibility = Visibility.Hidden;
-                ViewModelLocator.Instance.Display.LoadingText = LangProvider.k9dHpEJYFO().DeviceOccupied;
+                ViewModelLocator.Instance.Display.LoadingText = LangProvider.Instance.DeviceOccupied;
                 ViewModelLocator.Instance.Display.LoadingDetails = "";
             }));
         }
@@ -995,8 +995,8 @@ namespace BrileRa.ViewModel
                     ViewModelLocator.Instance.Display.LoadingVisibility = Visibility.Visible;
                     ViewModelLocator.Instance.Display.ReOpenVisibility = Visibility.Hidden;
                     ViewModelLocator.Instance.Display.SwitchVisibility = Visibility.Hidden;
-                    ViewModelLocator.Instance.Display.LoadingText = LangProvider.k9dHpEJYFO().DeviceNotFound;
-                    ViewModelLocator.Instance.Display.LoadingDetails = LangProvider.k9dHpEJYFO().DeviceDetails;
+                    ViewModelLocator.Instance.Display.LoadingText = LangProvider.Instance.DeviceNotFound;
+                    ViewModelLocator.Instance.Display.LoadingDetails = LangProvider.Instance.DeviceDetails;
                     // Clearing the selections along with the lists keeps the UI from holding a
                     // device that no longer passed identity checks.
                     this.CameraOptionModels.Clear();
@@ -1254,8 +1254,8 @@ namespace BrileRa.ViewModel
             ViewModelLocator.Instance.Display.LoadingVisibility = Visibility.Visible;
             ViewModelLocator.Instance.Display.ReOpenVisibility = Visibility.Hidden;
             ViewModelLocator.Instance.Display.SwitchVisibility = Visibility.Hidden;
-            ViewModelLocator.Instance.Display.LoadingText = LangProvider.k9dHpEJYFO().DeviceNotFound;
-            ViewModelLocator.Instance.Display.LoadingDetails = LangProvider.k9dHpEJYFO().DeviceDetails;
+            ViewModelLocator.Instance.Display.LoadingText = LangProvider.Instance.DeviceNotFound;
+            ViewModelLocator.Instance.Display.LoadingDetails = LangProvider.Instance.DeviceDetails;
             DeviceEntity[] array = cameraDevice.SupportedDevices(true);
             ObservableCollection<CameraOptionModel> observableCollection = new ObservableCollection<CameraOptionModel>();
             if (array.Length != 0)
@@ -1344,8 +1344,8 @@ namespace BrileRa.ViewModel
                         ViewModelLocator.Instance.Display.LoadingVisibility = Visibility.Visible;
                         ViewModelLocator.Instance.Display.ReOpenVisibility = Visibility.Hidden;
                         ViewModelLocator.Instance.Display.SwitchVisibility = Visibility.Hidden;
-                        ViewModelLocator.Instance.Display.LoadingText = LangProvider.k9dHpEJYFO().DeviceNotFound;
-                        ViewModelLocator.Instance.Display.LoadingDetails = LangProvider.k9dHpEJYFO().DeviceDetails;
+                        ViewModelLocator.Instance.Display.LoadingText = LangProvider.Instance.DeviceNotFound;
+                        ViewModelLocator.Instance.Display.LoadingDetails = LangProvider.Instance.DeviceDetails;
                     }
                 }
             }

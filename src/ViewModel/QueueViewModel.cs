@@ -92,7 +92,7 @@ namespace BrileRa.ViewModel
           
             // Clearing goes ahead only after the user confirms. Command states are re-queried
             // either way.
-            if (HandyControl.Controls.MessageBox.Ask(LangProvider.Instance().RecordDeleteSingleTips) == MessageBoxResult.OK)
+            if (HandyControl.Controls.MessageBox.Ask(LangProvider.Instance.RecordDeleteSingleTips) == MessageBoxResult.OK)
             {
                 LVDeleteAll(); 
             }
@@ -164,7 +164,7 @@ namespace BrileRa.ViewModel
                    
                     var dialog = Dialog.Show<ProgressDialogs>(MessageToken.MainWindow).Initialize<ProgressViewModel>(vm =>
                     {
-                        vm.Message = LangProvider.Instance().ProcessingTips;
+                        vm.Message = LangProvider.Instance.ProcessingTips;
                         // The dialog starts with a maximum of 1 and an index of 0. The real count
                         // is set by the first progress update.
                         vm.MaxCount = 1;
@@ -187,7 +187,7 @@ namespace BrileRa.ViewModel
                             {
                                 dialog.Initialize<ProgressViewModel>(vm =>
                                 {
-                                    vm.Message = string.Format(LangProvider.Instance().DeletingTips, progressIndex, maxCount);
+                                    vm.Message = string.Format(LangProvider.Instance.DeletingTips, progressIndex, maxCount);
                                     vm.MaxCount = maxCount;
                                     vm.ProIndex = progressIndex;
                                 });
@@ -626,7 +626,7 @@ namespace BrileRa.ViewModel
             {
                 // The page is deleted only after confirmation, and only while the queue is in the
                 // Normal state.
-                if (HandyControl.Controls.MessageBox.Ask(LangProvider.Instance().RecordDeleteSingleTips) == MessageBoxResult.OK)
+                if (HandyControl.Controls.MessageBox.Ask(LangProvider.Instance.RecordDeleteSingleTips) == MessageBoxResult.OK)
                 {
                     if (QueueParameter.TempFileStatus == QueueStatus.Normal)
                     {

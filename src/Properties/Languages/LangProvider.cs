@@ -28,6 +28,12 @@ namespace BrileRa.Properties.Languages
         internal static LangProvider Provider => ResourceHelper.GetResource<LangProvider>("LangProvider");
 
         /// <summary>
+        /// The one accessor code uses to reach the provider's texts, and the binding source of
+        /// LangExtension.
+        /// </summary>
+        public static LangProvider Instance => Provider;
+
+        /// <summary>
         /// The culture used for every text lookup in this class.
         /// </summary>
         public static CultureInfo Culture

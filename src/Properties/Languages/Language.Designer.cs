@@ -4371,6 +4371,15 @@ namespace BrileRa.Properties.Languages {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to s.
+        /// </summary>
+        public static string Second {
+            get {
+                return ResourceManager.GetString("Second", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Select.
         /// </summary>
         public static string Select {
@@ -5115,6 +5124,15 @@ namespace BrileRa.Properties.Languages {
             get {
                 return ResourceManager.GetString("YourAntiVirusSoftwareOrTheControlledFolderAccessFeatureInWindows10CouldBeBlockingSystem" +
                         "", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to yyyyMMddHHmmss.
+        /// </summary>
+        public static string YYYYMMDDHHMMSS {
+            get {
+                return ResourceManager.GetString("YYYYMMDDHHMMSS", resourceCulture);
             }
         }
     }

@@ -62,7 +62,7 @@ namespace BrileRa.ViewModel.Modular
         {
             _capturedDicPaths = new Dictionary<string, List<string>>();
             _croppingIsEnabled = true;
-            Title = LangProvider.GetInstance().Barcode;
+            Title = LangProvider.Instance.Barcode;
             LayoutIndex = App.Settings.BarcodeLayoutIndex;
             ModuleType = ModuleType.Barcode;
             SingleImageProcessThread = new BackgroundWorker();
@@ -867,7 +867,7 @@ namespace BrileRa.ViewModel.Modular
             {
                 FileHelper.CreateTxtFolderWhenNotExist(captureModel.CurrentModuleFolderPath, App.Settings.TXTFolder);
             }
-            Growl.Warning(LangProvider.GetInstance().DecodingFailed, string.Empty);
+            Growl.Warning(LangProvider.Instance.DecodingFailed, string.Empty);
         }
 
         /// <summary>
@@ -1017,7 +1017,7 @@ namespace BrileRa.ViewModel.Modular
                     var extensionName =
                         fileExtension.GetExtensionNameFromType(captureModel.OutputInfo.OutputFormat);
                     var destFilePath = Path.Combine(captureModel.CurrentModuleFolderPath,
-                        $@"{ToFileName(result)}{LangProvider.GetInstance().JiBana}{extensionName}");
+                        $@"{ToFileName(result)}{LangProvider.Instance.Barcode}{extensionName}");
                     outFileName = PathHelper.CreateNewNameIsExistSameFileName(destFilePath);
                 }
             }

@@ -86,7 +86,7 @@ namespace BrileRa.ViewModel.Modular
 
         public BookModuleViewModel()
         {
-            this.Title = LangProvider.LocalString.Book;
+            this.Title = LangProvider.Instance.Book;
             this.LayoutIndex = App.Settings.BookLayoutIndex;
             this.ModuleType = ModuleType.Book;
 
@@ -1432,7 +1432,7 @@ namespace BrileRa.ViewModel.Modular
                 }
                 else
                 {
-                    HandyControl.Controls.Growl.Warning(LangProvider.LocalString.OCRWarningInfo, "");
+                    HandyControl.Controls.Growl.Warning(LangProvider.Instance.OCRWarningInfo, "");
                 }
             });
         }

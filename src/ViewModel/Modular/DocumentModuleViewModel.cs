@@ -464,7 +464,7 @@ namespace BrileRa.ViewModel.Modular
         {
             _imageProcessDic = new Dictionary<string, List<string>>();
             IsExport = true;
-            Title = LangProvider.Current.Document;
+            Title = LangProvider.Instance.Document;
             LayoutIndex = App.Settings.DocumentLayoutIndex;
             ModuleType = ModuleType.Document;
 
@@ -1095,7 +1095,7 @@ namespace BrileRa.ViewModel.Modular
                 }
                 else
                 {
-                    Growl.Warning(LangProvider.Current.OCRWarningInfo);
+                    Growl.Warning(LangProvider.Instance.OCRWarningInfo);
                 }
             });
         }

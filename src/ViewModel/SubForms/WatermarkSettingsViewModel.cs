@@ -392,7 +392,7 @@ namespace BrileRa.ViewModel.SubForms
             {
                 FontSizeOptions.Add(new FontSizeOptionModel
                 {
-                    DisplayName = Languages.LangProvider.GetInstance().WatermarkSettingsDialog_AutoSize,
+                    DisplayName = Properties.Languages.LangProvider.Instance.WatermarkSettingsDialog_AutoSize,
                     DisplayKey = "WatermarkSettingsDialog_Autosize",
                     FontSize = 0
                 });
@@ -430,13 +430,13 @@ namespace BrileRa.ViewModel.SubForms
             // with whatever reads Opacity.
             FontOpacitys.Add(new FontSizeOptionModel
             {
-                DisplayName = Languages.LangProvider.GetInstance().WatermarkSettingsDialog_Transparency50,
+                DisplayName = Properties.Languages.LangProvider.Instance.WatermarkSettingsDialog_Transparency50,
                 DisplayKey = "WatermarkSettingsDialog_Transparency50",
                 FontSize = 0
             });
             FontOpacitys.Add(new FontSizeOptionModel
             {
-                DisplayName = Languages.LangProvider.GetInstance().WatermarkSettingsDialog_Transparency0,
+                DisplayName = Properties.Languages.LangProvider.Instance.WatermarkSettingsDialog_Transparency0,
                 DisplayKey = "WatermarkSettingsDialog_Transparency0",
                 FontSize = 1
             });
