@@ -402,7 +402,7 @@ namespace BrileRa.Helper
                         }
                         else
                         {
-                            fileName = DateTime.Now.ToString(Language.YYYYMMDDHHMMSS);
+                            fileName = DateTime.Now.ToString(Properties.Languages.Language.YYYYMMDDHHMMSS);
                         }
                         break;
                     case NameFormat.Number:
@@ -417,7 +417,7 @@ namespace BrileRa.Helper
                         }
                         break;
                     default:
-                        fileName = DateTime.Now.ToString(Language.YYYYMMDDHHMMSS);
+                        fileName = DateTime.Now.ToString(Properties.Languages.Language.YYYYMMDDHHMMSS);
                         break;
                 }
 
