@@ -34,6 +34,11 @@ namespace BrileRa
             set => Config.Settings = value;
         }
 
+        /// <summary>
+        /// The folder of the executable, without a trailing separator.
+        /// </summary>
+        public static string StartupPath => System.Windows.Forms.Application.StartupPath;
+
         public App()
         {
             // Profiles live beside the executable, so the install folder must be writable; the

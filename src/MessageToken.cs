@@ -28,6 +28,7 @@ namespace BrileRa
         public static readonly string ManualPagingChanged = "ManualPagingChanged";
         public static readonly string ShadeLayerChanged = "ShadeLayerChanged";
         public static readonly string ProcessValueChanged = "ProcessValueChanged";
+        public static readonly string CaptureImage = "CaptureImage";
 
         public static readonly string PhotographInitialize = "PhotographInitialize";
         public static readonly string DocumentInitialize = "DocumentInitialize";

@@ -18,6 +18,19 @@ namespace BrileRa.Consts
         /// 用于跨页排列，指的是在生成冗余页时，做两页拼接的空白图案
         /// </summary>
         public static readonly string MergePageTypeB = "**_4B**";
+        /// <summary>
+        /// Preview scale choices: the key and its label.
+        /// </summary>
+        public static readonly string PreviewWatermarkPosTwo = "2";
+        public static readonly string PreviewWatermarkPosTwoDis = "2x";
+        public static readonly string PreviewWatermarkPosThree = "3";
+        public static readonly string PreviewWatermarkPosThreeDis = "3x";
+        public static readonly string PreviewWatermarkPosFour = "4";
+        public static readonly string PreviewWatermarkPosFourDis = "4x";
+        public static readonly string PreviewWatermarkPosFive = "5";
+        public static readonly string PreviewWatermarkPosFiveDis = "5x";
+        public static readonly string PreviewWatermarkPosSix = "6";
+        public static readonly string PreviewWatermarkPosSixDis = "6x";
     }
 
 }

@@ -5,7 +5,9 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Input;
 using System.Windows.Media;
-using DorlanoScan.Core.Helpers;
+using DorlanoScan.Core;
+using BrileRa.Extensions;
+using BrileRa.History;
 
 
 

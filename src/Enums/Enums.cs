@@ -156,7 +156,8 @@ namespace BrileRa.Enums
         Book,
         Invoice, // 发票识别
         Upload, // 上传到云盘
-        Measure // 印章测量
+        Measure, // 印章测量
+        None
     }
 
     /// <summary>
@@ -207,7 +208,9 @@ namespace BrileRa.Enums
         Excel_JPG, // 图片格式：JPG + Excel文件
         Text_JPG, // 图片格式：JPG + txt文本文件
         Epub, // Epub 文件
-        Epub_Text // 电子书 再加上文字被
+        Epub_Text, // 电子书 再加上文字被
+        JPEG,
+        JPE
     }
 
     public enum PaperMode
@@ -313,5 +316,13 @@ namespace BrileRa.Enums
         TestMode,
         Standard,
         External
+    }
+
+    /// <summary>
+    /// File model kinds: Single is a one-capture record item.
+    /// </summary>
+    public static class NetModelType
+    {
+        public const int Single = 1;
     }
 }

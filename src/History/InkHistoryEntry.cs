@@ -1,5 +1,4 @@
 using System.Windows.Ink;
-using NZgKXdCUTXZImMLHHBq;
 using zgeDhnAXqBFnEO9F32p;
 
 namespace BrileRa.History
@@ -11,7 +10,7 @@ namespace BrileRa.History
     internal class InkHistoryEntry
     {
         private StrokeCollection strokes;
-        private wSZklICbBoe0sLbWFc3 changeType;
+        private Operation changeType;
 
         public StrokeCollection Strokes
         {
@@ -19,13 +18,13 @@ namespace BrileRa.History
             private set { strokes = value; }
         }
 
-        public wSZklICbBoe0sLbWFc3 ChangeType
+        public Operation ChangeType
         {
             get { return changeType; }
             private set { changeType = value; }
         }
 
-        public InkHistoryEntry(StrokeCollection strokes, wSZklICbBoe0sLbWFc3 changeType)
+        public InkHistoryEntry(StrokeCollection strokes, Operation changeType)
         {
             // Runs before the properties are assigned.
             oVLOcDAcGEaqfqKvLHt.aHk3LcnVEE();

@@ -92,5 +92,10 @@ namespace BrileRa.ViewModel
         public ConfigureWindowViewModel Configure => SimpleIoc.Default.GetInstance<ConfigureWindowViewModel>();
         public OCRProcessingViewModel OCRProcessing => SimpleIoc.Default.GetInstance<OCRProcessingViewModel>();
 
+        /// <summary>
+        /// Set when a module's first initialization failed.
+        /// </summary>
+        public bool ExceptionStatus { get; set; }
+
     }
 }

@@ -79,6 +79,11 @@ namespace BrileRa.ViewModel.Modular
             }
         }
         
+        /// <summary>
+        /// Whether the module has finished loading, even when its initialization failed.
+        /// </summary>
+        public bool IsLoaded { get; set; }
+
         private ModuleType _moduleType;
         public ModuleType ModuleType
         {
