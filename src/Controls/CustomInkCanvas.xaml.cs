@@ -28,8 +28,8 @@ namespace BrileRa.Controls
 		private double oldWidth;
 		private DrawingType drawingType;
 		private readonly TextBox TextEditor = new TextBox();
-		private readonly Stack<DrawingInkCanvas> undoList = new Stack<DrawingInkCanvas>();
-		private readonly Stack<DrawingInkCanvas> redoList = new Stack<DrawingInkCanvas>();
+		private readonly Stack<InkHistoryEntry> undoList = new Stack<InkHistoryEntry>();
+		private readonly Stack<InkHistoryEntry> redoList = new Stack<InkHistoryEntry>();
 
 		#endregion
 		
@@ -491,7 +491,7 @@ namespace BrileRa.Controls
 				{
 					StrokeCollection strCol = new StrokeCollection();
 					strCol.Add(this.oldStroke);
-					this.undoList.Push(new DrawingInkCanvas(strCol, Operation.Insert));
+					this.undoList.Push(new InkHistoryEntry(strCol, Operation.Insert));
 				}
 				if (this.oldStroke != null)
 				{
@@ -704,7 +704,7 @@ namespace BrileRa.Controls
 				{
 					StrokeCollection strCol = new StrokeCollection();
 					strCol.Add(this.oldStroke);
-					this.undoList.Push(new DrawingInkCanvas(strCol, Operation.Insert));
+					this.undoList.Push(new InkHistoryEntry(strCol, Operation.Insert));
 				}
 				if (this.oldStroke != null)
 				{
@@ -755,12 +755,12 @@ namespace BrileRa.Controls
 			if (this.InkCanvasChangeing)
 				return;
 			if (e.Added.Count != 0)
-				this.undoList.Push(new DrawingInkCanvas(e.Added, Operation.Insert));
+				this.undoList.Push(new InkHistoryEntry(e.Added, Operation.Insert));
 			if (e.Removed.Count != 0)
-				this.undoList.Push(new DrawingInkCanvas(e.Removed, Operation.Delete));
+				this.undoList.Push(new InkHistoryEntry(e.Removed, Operation.Delete));
 
 			// Any new change drops the redo history.
-			ListHelper.ClearList(this.redoList);
+			this.redoList.ClearEntries();
 		}
 
 		/// <summary>
@@ -892,8 +892,8 @@ namespace BrileRa.Controls
 		/// </summary>
 		private void ClearAllOperationList()
 		{
-			ListHelper.ClearList(this.undoList);
-			ListHelper.ClearList(this.redoList);
+			this.undoList.ClearEntries();
+			this.redoList.ClearEntries();
 		}
 		#endregion
 
@@ -905,11 +905,11 @@ namespace BrileRa.Controls
 			{
 				return;
 			}
-			DrawingInkCanvas undo = this.undoList.Pop();
+			InkHistoryEntry undo = this.undoList.Pop();
 			// The flag stops the replayed change from being pushed back onto undo and from
 			// clearing redo.
 			this.InkCanvasChangeing = true;
-			if (undo.Operation == Operation.Insert)
+			if (undo.ChangeType == Operation.Insert)
 			{
 				this.MainInkCanvas.Strokes.Remove(undo.Strokes);
 			}
@@ -927,10 +927,10 @@ namespace BrileRa.Controls
 			{
 				return;
 			}
-			DrawingInkCanvas redo = this.redoList.Pop();
+			InkHistoryEntry redo = this.redoList.Pop();
 			// Same suppression as in Undo.
 			this.InkCanvasChangeing = true;
-			if (redo.Operation == Operation.Delete)
+			if (redo.ChangeType == Operation.Delete)
 			{
 				this.MainInkCanvas.Strokes.Remove(redo.Strokes);
 			}
