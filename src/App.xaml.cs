@@ -4,7 +4,6 @@ using DorlanoScan.Core.Languages;
 using BrileRa.Enums;
 using BrileRa.ViewModel;
 using OpenCvSharp;
-using SimpleUpdater;
 using System;
 using System.Diagnostics;
 using System.Globalization;

@@ -75,7 +75,7 @@ namespace BrileRa.Hotkeys {
 				complete = complete + "CapsLock";
 			else if (Key == Keys.PageDown)
 				complete = complete + "PageDown";
-			else if (Key == Keys.ScrollLock)
+			else if (Key == Keys.Scroll)
 				complete = complete + "ScrLk";
 			else if (Key >= Keys.D0 && Key <= Keys.D9)
 				complete = complete + ((int) Key - 48);

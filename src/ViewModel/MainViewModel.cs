@@ -4,7 +4,6 @@ using GalaSoft.MvvmLight.Messaging;
 using System.Windows.Input;
 using BrileRa.Properties;
 using System.Windows;
-using SimpleUpdater;
 
 namespace BrileRa.ViewModel
 {

@@ -956,7 +956,7 @@ namespace BrileRa.ViewModel.Modular
             // then copied to its final name, and the preview swaps the temporary item for the
             // final file.
             if (ConvertPdfHelper.Processing(captureModel.DstPathList.ToArray(), captureModel.DstPath,
-                captureModel.CompressionType.SetPDFQuality(), null))
+                ExportHelper.SetPDFQuality(captureModel.CompressionType), null))
             {
                 string resultDstPath;
                 var fileExtension = new FileExtension();
@@ -983,7 +983,7 @@ namespace BrileRa.ViewModel.Modular
                     Messenger.Default.Send(new RecordDeleteItemEventArg(null){ItemPath = captureModel.DstPath},
                         MessageToken.RecordDeleteItem);
                     var recordAddItemEventArg = new RecordAddItemEventArg(null);
-                    recordAddItemEventArg.InitalizationWhenExistFile(resultDstPath);
+                    recordAddItemEventArg.InitalizationWhenExistFile(resultDstPath, false);
                     Messenger.Default.Send(recordAddItemEventArg, MessageToken.RecordAddItem);
                 });
             }

@@ -1044,7 +1044,7 @@ namespace BrileRa.ViewModel.Modular
                         captureModel.IsImage = FileHelper.CheckIsImage(captureModel);
                         if (ViewModelLocator.Instance.Camera.SubConnected)
                         {
-                            this.SubCaptureProcess.BeforeSingleCapture(captureModel);
+                            SubCaptureProcess.BeforeSingleCapture(captureModel);
                         }
                         if (captureModel.IsImage)
                         {
@@ -1105,7 +1105,7 @@ namespace BrileRa.ViewModel.Modular
 
                             if (ViewModelLocator.Instance.Camera.SubConnected)
                             {
-                                this.SubCaptureProcess.BeforeMultiCapture(captureModel);
+                                SubCaptureProcess.BeforeMultiCapture(captureModel);
                             }
                         }
                         break;
@@ -1184,7 +1184,7 @@ namespace BrileRa.ViewModel.Modular
             }
             if (ViewModelLocator.Instance.Camera.SubConnected)
             {
-                this.SubCaptureProcess.AfterCapture(captureModel);
+                SubCaptureProcess.AfterCapture(captureModel);
             }
         }
 

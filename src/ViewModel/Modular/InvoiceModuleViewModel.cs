@@ -829,7 +829,7 @@ namespace BrileRa.ViewModel.Modular
                         captureModel.IsImage = FileHelper.CheckIsImage(captureModel);
                         if (ViewModelLocator.Instance.Camera.SubConnected)
                         {
-                            this.SubCaptureProcess.BeforeSingleCapture(captureModel);
+                            SubCaptureProcess.BeforeSingleCapture(captureModel);
                         }
 
                         if (captureModel.IsImage)
@@ -893,7 +893,7 @@ namespace BrileRa.ViewModel.Modular
 
                         if (ViewModelLocator.Instance.Camera.SubConnected)
                         {
-                            this.SubCaptureProcess.BeforeMultiCapture(captureModel);
+                            SubCaptureProcess.BeforeMultiCapture(captureModel);
                         }
 
                         break;
@@ -978,7 +978,7 @@ namespace BrileRa.ViewModel.Modular
             // The sub camera's after-capture step runs after the main processing has been queued.
             if (ViewModelLocator.Instance.Camera.SubConnected)
             {
-                this.SubCaptureProcess.AfterCapture(captureModel);
+                SubCaptureProcess.AfterCapture(captureModel);
             }
         }
 
@@ -1098,7 +1098,7 @@ namespace BrileRa.ViewModel.Modular
                 {
                     // The source bitmap is loaded here, on the worker thread, not at capture time.
                     captureModel.Src = new Bitmap(captureModel.SrcPath);
-                    this.ModularProcess.BeforeProcess(captureModel);
+                    ModularProcess.BeforeProcess(captureModel);
                     if (captureModel.IsImage)
                     {
                         this.ImageListProcessCapture(captureModel, temps);
@@ -1238,7 +1238,7 @@ namespace BrileRa.ViewModel.Modular
                 try
                 {
                     captureModel.Src = new Bitmap(captureModel.SrcPath);
-                    var results = this.ModularProcess.BeforeProcess(captureModel);
+                    var results = ModularProcess.BeforeProcess(captureModel);
                     for (int i = 0; i < captureModel.DstPathList.Count; i++)
                     {
                         // BeforeProcess may return fewer results than pages; points are copied

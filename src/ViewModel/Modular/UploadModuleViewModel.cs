@@ -819,7 +819,7 @@ namespace BrileRa.ViewModel.Modular
                         ItemPath = captureModel.DstPath
                     }, MessageToken.RecordDeleteItem);
                     RecordAddItemEventArg recordAddItemEventArg = new RecordAddItemEventArg();
-                    recordAddItemEventArg.InitalizationWhenExistFile(saveFilePath);
+                    recordAddItemEventArg.InitalizationWhenExistFile(saveFilePath, false);
                     Messenger.Default.Send(recordAddItemEventArg, MessageToken.RecordAddItem);
                 });
             }
