@@ -1,6 +1,5 @@
 using GalaSoft.MvvmLight.Threading;
 using HandyControl.Tools;
-using DorlanoScan.Core.Languages;
 using BrileRa.Enums;
 using BrileRa.ViewModel;
 using OpenCvSharp;

@@ -1,7 +1,6 @@
 using DorlanoScan.Core;
 using BrileRa.Enums;
 using BrileRa.Helper;
-using BrileRa.Utils;
 using System.Drawing;
 
 namespace BrileRa

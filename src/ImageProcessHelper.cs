@@ -4,12 +4,9 @@ using System.Drawing.Imaging;
 using System.IO;
 using DorlanoScan.Core;
 using Mouse = System.Windows.Input.Mouse;
-using DorlanoScan.Culture;
 using DorlanoScan.Engine;
 using BrileRa.Enums;
 using BrileRa.Models;
-using BrileRa.ViewModels;
-using BrileRa.Views;
 using HandyControl.Controls;
 using HandyControl.Data;
 using GalaSoft.MvvmLight.Messaging;
@@ -17,10 +14,8 @@ using MsgBox = HandyControl.Controls.MessageBox;
 using Point = System.Windows.Point;
 using Point2f = OpenCvSharp.Point2f;
 using BrileRa.Properties;
-using DorlanoScan.Kernel.Drivers.EpsonFACS.App;
 using System.Text;
 
-using DorlanoScan.Kernel.Drivers.EpsonFACS;
 using System.Windows.Forms;
 
 namespace BrileRa

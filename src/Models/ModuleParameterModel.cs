@@ -1,6 +1,5 @@
 using GalaSoft.MvvmLight;
 using DorlanoScan.Core;
-using BrileRa.Helpers;
 using System.Collections.Generic;
 using System.Security.AccessControl;
 

@@ -1,8 +1,5 @@
 using GalaSoft.MvvmLight.CommandWpf;
-using BrileRa.Core;
 using BrileRa.Enums;
-using BrileRa.Helpers;
-using BrileRa.ViewModels.Main;
 using System.Windows;
 
 namespace BrileRa.Models

@@ -1,5 +1,4 @@
 using GalaSoft.MvvmLight.Ioc;
-using BrileRa.HelperLib;
 using BrileRa.ViewModel.Modular;
 using BrileRa.ViewModel.SubForms;
 using System;

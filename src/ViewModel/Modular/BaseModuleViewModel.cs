@@ -8,7 +8,6 @@ using HandyControl.Controls;
 using DorlanoScan.Core;
 using DorlanoScan.Engine;
 using BrileRa.Controls;
-using BrileRa.Controls.Queue;
 using BrileRa.Converter;
 using BrileRa.Enums;
 using BrileRa.Helper;

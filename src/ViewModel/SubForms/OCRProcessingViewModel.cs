@@ -1,5 +1,4 @@
 using GalaSoft.MvvmLight;
-using BrileRa.Convert;
 
 namespace BrileRa.ViewModel.SubForms
 {
