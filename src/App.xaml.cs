@@ -140,6 +140,9 @@ namespace BrileRa
 
             //打开相机连接
             ViewModelLocator.Instance.Camera.OpenConnect(true);
+
+            // Remote capture: the Capture and Barcode services listen on port 8055.
+            ServiceManager.Start();
         }
 
         #region Public Method
@@ -181,6 +184,7 @@ namespace BrileRa
         protected override void OnExit(ExitEventArgs e)
         {
             base.OnExit(e);
+            ServiceManager.Stop();
             //关闭相机连接
             ViewModelLocator.Instance.Camera.CloseConnect();
             ViewModelLocator.Instance.Camera.CloseSubCamera();

@@ -134,7 +134,7 @@ namespace BrileRa.ViewForms
                 App.Settings.Skin = skinType;
                 App.Settings.Save();
                 var s = (App)Application.Current;
-                s.UpdateSkin(skinType);
+                s.ChangeSkin(skinType);
             }
         }
         /// <summary>
@@ -167,7 +167,7 @@ namespace BrileRa.ViewForms
                         // responsive and this handler returns at once.
                         var exportThread = Task.Run(() =>
                         {
-                            RecordManager.Export(App.ViewmodelLocator.NsMainVm.Record,exportLocation);
+                            SettingXmlAccesser.Export(ViewModel.ViewModelLocator.Instance.Record.RecordParameter.CurrentFolderPath, exportLocation);
                         });
 
                         // This line is logged as soon as the task is queued, before the export has
@@ -194,7 +194,7 @@ namespace BrileRa.ViewForms
                             // Settings are saved on the worker thread before the case export that
                             // follows.
                             App.Settings.Save();
-                            RecordManager.Export(exportLocation,true);
+                            SettingXmlAccesser.Export(exportLocation, true);
                         });
 
                         DebugHelper.WriteLine("  导出完成:" + exportLocation);
