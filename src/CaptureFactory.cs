@@ -1,6 +1,5 @@
 namespace BrileRa
 {
-	using System.Linq;
 	using BrileRa.Enums;
 	using BrileRa.Helper;
 	using BrileRa.Models;
@@ -16,13 +15,12 @@ namespace BrileRa
 		/// </summary>
 		public static CaptureModel CreateServiceModel(ModuleType navigation, ModuleParameterModel moduleParameter, DrawingParameterModel drawingParameter)
 		{
-			var module = ViewModelLocator.Instance.Handle.ModuleViewModels.FirstOrDefault(m => m.ModuleType == navigation);
 			return new CaptureModel
 			{
 				Navigation = navigation,
 				ChildPath = moduleParameter.ChildPath,
 				SrcPath = PathHelper.CreateSrcTempleImageFilePath(navigation, moduleParameter.ChildPath),
-				CurrentModuleFolderPath = module?.RecordParameter?.CurrentFolderPath,
+				CurrentModuleFolderPath = ModularHelper.GetModuleViewByEnum(navigation).RecordParameter.CurrentFolderPath,
 				Language = moduleParameter.LanguageString,
 				IsManualPaging = moduleParameter.ManualPaging,
 				IsEdgeRestore = moduleParameter.EdgeRestore,
