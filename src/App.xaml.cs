@@ -28,7 +28,7 @@ namespace BrileRa
     /// </summary>
     public partial class App
     {
-        public static Config.ApplicationConfig Settings
+        public static ApplicationConfig Settings
         {
             get => Config.Settings;
             set => Config.Settings = value;

@@ -34,7 +34,7 @@ namespace BrileRa
             get { return Path.Combine(ConfigHelper.AppDataDirectory, AppConstant.SETTINGS_FILE_NAME); }
         }
 
-        static string SettingsFilePath
+        internal static string SettingsFilePath
         {
             // In sandbox mode the path is null, and Load and Save receive it as null.
             get { return ConfigHelper.Sandbox ? null : Path.Combine(ConfigHelper.AppDataDirectory, AppConstant.SETTINGS_FILE); }
