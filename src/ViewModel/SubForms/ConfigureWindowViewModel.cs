@@ -11,7 +11,6 @@ using BrileRa.Enums;
 using BrileRa.Hotkeys;
 using BrileRa.Models;
 using BrileRa.Properties.Languages;
-using BrileRa.ViewModel.Services;
 
 namespace BrileRa.ViewModel.SubForms
 {
@@ -133,7 +132,7 @@ namespace BrileRa.ViewModel.SubForms
 
             // Computed once at construction, so a mode change while the window is open is not
             // reflected.
-            AutoUpdateVisibility = CurrentWorkMode.Mode == WorkingMode.Standard ? Visibility.Visible : Visibility.Collapsed;
+            AutoUpdateVisibility = App.Settings.WorkingMode == WorkingMode.Standard ? Visibility.Visible : Visibility.Collapsed;
         }
 
         public ObservableCollection<CompressionOptionModel> CompressionOptionModels { get => _compressionOptionModels; set { _compressionOptionModels = value; RaisePropertyChanged(() => CompressionOptionModels); } }
