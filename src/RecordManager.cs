@@ -228,5 +228,21 @@ namespace BrileRa
 
             return output;
         }
+
+        /// <summary>
+        /// Title-bar export of the settings (settings true) to a zip archive.
+        /// </summary>
+        public static bool Export(string archivePath, bool settings)
+        {
+            return SettingXmlAccesser.Export(archivePath, settings);
+        }
+
+        /// <summary>
+        /// Title-bar export of the files in the record's current folder to a zip archive.
+        /// </summary>
+        public static bool Export(ViewModel.RecordViewModel record, string archivePath)
+        {
+            return SettingXmlAccesser.Export(record.RecordParameter.CurrentFolderPath, archivePath);
+        }
     }
 }

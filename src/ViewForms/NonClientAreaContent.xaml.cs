@@ -11,6 +11,7 @@ using HandyControl.Data;
 using HandyControl.Tools;
 using BrileRa.Enums;
 using BrileRa.ViewForms.SubForms;
+using ConfigHelper = HandyControl.Tools.ConfigHelper;
 
 namespace BrileRa.ViewForms
 {
