@@ -3,11 +3,11 @@ using BrileRa.Enums;
 using BrileRa.Hotkeys;
 using BrileRa.Models;
 using HandyControl.Data;
-using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Threading.Tasks;
 using Keys = System.Windows.Forms.Keys;
 using Size = System.Drawing.Size;
 
@@ -28,9 +28,9 @@ namespace BrileRa
         /// Saves to the settings file also when this instance was made with new rather than
         /// loaded, as the reset in MainWindow and the settings window do.
         /// </summary>
-        public new void Save() => Save(SettingXmlAccesser.SettingsFilePath);
+        public new bool Save() => Save(SettingXmlAccesser.SettingsFilePath);
 
-        public new void SaveAsync() => SaveAsync(SettingXmlAccesser.SettingsFilePath);
+        public new Task<bool> SaveAsync() => SaveAsync(SettingXmlAccesser.SettingsFilePath);
 
         #region Modules
 
@@ -227,13 +227,10 @@ namespace BrileRa
         public string Language { get; set; }
 
         /// <summary>
-        /// Lower-case culture names of the offered interface languages. Lists are replaced, not
-        /// appended to, when a settings file is read.
+        /// Lower-case culture names of the offered interface languages.
         /// </summary>
-        [JsonProperty(ObjectCreationHandling = ObjectCreationHandling.Replace)]
         public List<string> Languages { get; set; } = new List<string> { "zh-cn", "zh-tw", "en-us", "cs-cz", "nl-nl", "fr-fr", "de-de", "it-it", "ja-jp", "ko-kr", "pt-br", "ru-ru", "es-es" };
 
-        [JsonProperty(ObjectCreationHandling = ObjectCreationHandling.Replace)]
         public List<string> OCRLanguages { get; set; } = new List<string> { "ChinesePRC", "English" };
 
         public SkinType Skin { get; set; }

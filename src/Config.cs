@@ -89,17 +89,4 @@ namespace BrileRa
             instanceMutex.ReleaseMutex();
         }
     }
-
-    /// <summary>
-    /// Names of the files kept in ConfigHelper.AppDataDirectory.
-    /// </summary>
-    static class AppConstant
-    {
-        public const string SETTINGS_FILE = "Settings.json";
-        public const string HISTORY_FILE = "History.json";
-        /// <summary>
-        /// Passed to SettingsBase.Load for both files (SettingXmlAccesser.SettingsFileName).
-        /// </summary>
-        public const string SETTINGS_FILE_NAME = "Settings";
-    }
 }
