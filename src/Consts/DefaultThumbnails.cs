@@ -118,17 +118,17 @@ namespace BrileRa.Consts
         /// </summary>
         static DefaultThumbnails()
         {
-            PictureThumbnail = new BitmapImage(new Uri("/UtiltyMassages.Ex;component/Resources/CoverFormats/picture.png"));
-            ExcelThumbnail = new BitmapImage(new Uri("/UtiltyMassages.Ex;component/Resources/CoverFormats/excel.png"));
-            PDFThumbnail = new BitmapImage(new Uri("/UtiltyMassages.Ex;component/Resources/CoverFormats/pdf.png"));
-            PPTThumbnail = new BitmapImage(new Uri("/UtiltyMassages.Ex;component/Resources/CoverFormats/ppt.png"));
-            VideoThumbnail = new BitmapImage(new Uri("/UtiltyMassages.Ex;component/Resources/CoverFormats/video.png"));
-            WordThumbnail = new BitmapImage(new Uri("/UtiltyMassages.Ex;component/Resources/CoverFormats/word.png"));
-            TextThumbnail = new BitmapImage(new Uri("/UtiltyMassages.Ex;component/Resources/CoverFormats/text.png"));
+            PictureThumbnail = new BitmapImage(new Uri("pack://application:,,,/BrileRa;component/Resources/CoverFormats/picture.png"));
+            ExcelThumbnail = new BitmapImage(new Uri("pack://application:,,,/BrileRa;component/Resources/CoverFormats/excel.png"));
+            PDFThumbnail = new BitmapImage(new Uri("pack://application:,,,/BrileRa;component/Resources/CoverFormats/pdf.png"));
+            PPTThumbnail = new BitmapImage(new Uri("pack://application:,,,/BrileRa;component/Resources/CoverFormats/ppt.png"));
+            VideoThumbnail = new BitmapImage(new Uri("pack://application:,,,/BrileRa;component/Resources/CoverFormats/video.png"));
+            WordThumbnail = new BitmapImage(new Uri("pack://application:,,,/BrileRa;component/Resources/CoverFormats/word.png"));
+            TextThumbnail = new BitmapImage(new Uri("pack://application:,,,/BrileRa;component/Resources/CoverFormats/text.png"));
             // The error icon is a .jpg while the others are .png; the resource name must match
             // exactly.
-            ErrorThumbnail = new BitmapImage(new Uri("/UtiltyMassages.Ex;component/Resources/CoverFormats/appDamage.jpg"));
-            EPubThumbnail = new BitmapImage(new Uri("/UtiltyMassages.Ex;component/Resources/CoverFormats/epub.png"));
+            ErrorThumbnail = new BitmapImage(new Uri("pack://application:,,,/BrileRa;component/Resources/CoverFormats/appDamage.jpg"));
+            EPubThumbnail = new BitmapImage(new Uri("pack://application:,,,/BrileRa;component/Resources/CoverFormats/epub.png"));
         }
         #endregion
     }
