@@ -67,7 +67,7 @@ namespace BrileRa.ViewModel
             // The stored hotkey is a Win32 virtual-key code, so it is converted to a WPF Key
             // before binding.
             captureHotkeys = KeyInterop.KeyFromVirtualKey((int)App.Settings.CaptureHotKey.Key);
-            captureModifier = App.Settings.CaptureHotKey.Modifiers;
+            captureModifier = (ModifierKeys)App.Settings.CaptureHotKey.Modifiers;
         }
     }
 }

@@ -228,7 +228,7 @@ namespace BrileRa.ViewModel.Modular
         /// </summary>
         public void StartRecording()
         {
-            Messenger.Default.Send(null, MessageToken.WhiteboardRectangle);
+            Messenger.Default.Send<object>(null, MessageToken.WhiteboardRectangle);
             CaptureModel captureModel = CaptureFactory.CreateServiceModel(ModuleType, ModuleParameter, DrawingParameter);
             RecordManager.StartStopRecording(captureModel);
 
