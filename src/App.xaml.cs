@@ -188,6 +188,8 @@ namespace BrileRa
             //关闭相机连接
             ViewModelLocator.Instance.Camera.CloseConnect();
             ViewModelLocator.Instance.Camera.CloseSubCamera();
+            // Keeps the camera properties and the settings window's choices for the next start.
+            SettingXmlAccesser.SaveSettings();
             //删除运行时临时文件
             Config.DeleteTemp();
             if (Config.NeedReboot)
