@@ -25,10 +25,10 @@ namespace BrileRa.Tests
         {
             var capture = Capture(NameFormat.Number, OutputFormat.JPG, "scan");
             var first = PathHelper.CreateFileFullPath(capture, "jpg");
-            Assert.Equal("scan1.jpg", Path.GetFileName(first));
+            Assert.Equal("scan1.jpg", TempFolder.Name(first));
 
             File.WriteAllText(first, "");
-            Assert.Equal("scan2.jpg", Path.GetFileName(PathHelper.CreateFileFullPath(capture, "jpg")));
+            Assert.Equal("scan2.jpg", TempFolder.Name(PathHelper.CreateFileFullPath(capture, "jpg")));
         }
 
         [Fact]
@@ -36,19 +36,19 @@ namespace BrileRa.Tests
         {
             var capture = Capture(NameFormat.NoSuffix, OutputFormat.PDF, "book");
             var first = PathHelper.CreateFileFullPath(capture, "pdf");
-            Assert.Equal("book.pdf", Path.GetFileName(first));
+            Assert.Equal("book.pdf", TempFolder.Name(first));
 
             File.WriteAllText(first, "");
-            Assert.Equal("book_1.pdf", Path.GetFileName(PathHelper.CreateFileFullPath(capture, "pdf")));
+            Assert.Equal("book_1.pdf", TempFolder.Name(PathHelper.CreateFileFullPath(capture, "pdf")));
         }
 
         [Fact]
         public void DateNamesAndOcrSuffix()
         {
-            var name = Path.GetFileName(PathHelper.CreateFileFullPath(Capture(NameFormat.DateTime, OutputFormat.PDF_Searchable, "a_"), "pdf"));
+            var name = TempFolder.Name(PathHelper.CreateFileFullPath(Capture(NameFormat.DateTime, OutputFormat.PDF_Searchable, "a_"), "pdf"));
             Assert.Matches(@"^a_\d{14}_OCR\.pdf$", name);
 
-            var empty = Path.GetFileName(PathHelper.CreateFileFullPath(Capture(NameFormat.DateTime, OutputFormat.JPG, null), "jpg"));
+            var empty = TempFolder.Name(PathHelper.CreateFileFullPath(Capture(NameFormat.DateTime, OutputFormat.JPG, null), "jpg"));
             Assert.Matches(@"^\d{14}\.jpg$", empty);
         }
 

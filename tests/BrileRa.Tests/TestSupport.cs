@@ -1,27 +1,12 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Runtime.InteropServices;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace BrileRa.Tests
 {
-    /// <summary>
-    /// A test that needs OpenCV's native library, which is served for x64 Linux only.
-    /// </summary>
-    public sealed class OpenCvFactAttribute : FactAttribute
-    {
-        public OpenCvFactAttribute()
-        {
-            if (RuntimeInformation.OSArchitecture != Architecture.X64)
-            {
-                Skip = "OpenCV's native library is served for x64 only";
-            }
-        }
-    }
-
     /// <summary>
     /// A fresh folder for one test, deleted afterwards.
     /// </summary>
@@ -51,6 +36,16 @@ namespace BrileRa.Tests
 
             return File(name);
         }
+
+        /// <summary>
+        /// Reads an image without keeping its file open.
+        /// </summary>
+        public static Bitmap Load(string path) => new Bitmap(new MemoryStream(System.IO.File.ReadAllBytes(path)));
+
+        /// <summary>
+        /// The file name of a path that the program joined with a Windows separator.
+        /// </summary>
+        public static string Name(string path) => path.Substring(path.LastIndexOfAny(new[] { '/', '\\' }) + 1);
 
         public void Dispose()
         {
