@@ -232,7 +232,7 @@ namespace BrileRa.ViewModel
             foreach (var module in ModuleViewModels)
             {
                 module.DisplayParameter.PreviewHeight = ViewModelLocator.Instance.Camera.ResolutionOptionModel.VideoFrameSize.Height;
-                module.DisplayParameter.PreviewWidth = ViewModelLocator.Instance.Camera.ResolutionOptionModel.VideoFrameSize.Height;
+                module.DisplayParameter.PreviewWidth = ViewModelLocator.Instance.Camera.ResolutionOptionModel.VideoFrameSize.Width;
                 module.DisplayParameter.OldPreviewHeight = module.DisplayParameter.PreviewHeight;
                 module.DisplayParameter.OldPreviewWidth = module.DisplayParameter.PreviewWidth;
                 CalculationOnePreSize(module, arg.PreHeight, arg.PreWidth);
