@@ -37,6 +37,7 @@ namespace BrileRa.ViewModel
             Messenger.Default.Register<ScanChangedEventArg>(this, MessageToken.NavigationScanChanged, ScanChangedChanged);
             Messenger.Default.Register<QueueCollectionChangedEventArgs>(this, MessageToken.QueueCollectionChanged, QueueCollectionChanged);
             Messenger.Default.Register<QueueChangIsEnabledEventArg>(this, MessageToken.QueueIsEnabledChanged, QueueChangIsEnabled);
+            Messenger.Default.Register<bool>(this, MessageToken.ShadeLayerChanged, isTiming => ShadeLayer = isTiming);
         }
 
         /// <summary>
