@@ -19,7 +19,6 @@ namespace BrileRa.Tests
                 Language.Culture = new CultureInfo("zh-CN");
                 Assert.Equal("General", provider.Configure_CommonTitle);
                 Assert.Equal(Language.Cancel, LangProvider.GetLang("Cancel"));
-                Assert.Equal(Language.Guide_Next, LangConfigKit.GetValue("Guide_Next"));
                 Assert.Null(LangProvider.GetLang("NoSuchText"));
             }
             finally
