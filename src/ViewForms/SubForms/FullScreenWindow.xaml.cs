@@ -44,6 +44,20 @@ namespace BrileRa.ViewForms.SubForms
             PopupThickness.IsOpen = true;
         }
 
+        // Sent to both preview view models, as the colour is; the value a binding passes in while
+        // the popup is closed is not sent.
+        private void SliderThickness_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        {
+            if (PopupThickness.IsOpen)
+                Messenger.Default.Send(new DrawingBrushSizeChangedEventArg { DrawingBrushSize = e.NewValue }, MessageToken.DrawingParameterChanged);
+        }
+
+        private void SliderFontSize_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        {
+            if (PopupThickness.IsOpen)
+                Messenger.Default.Send(new DrawingFontSizeChangedEventArg { DrawingFontSize = e.NewValue }, MessageToken.DrawingParameterChanged);
+        }
+
         private void ButtonDrawColor_OnClick(object sender, RoutedEventArgs e)
         {
             // The helper returns the colour picker shown in the popup.
