@@ -3,8 +3,8 @@ using System;
 namespace BrileRa.Models
 {
     /// <summary>
-    /// Pairs the new size with the previous size (PreWidth, PreHeight) so handlers can compute the
-    /// scale.
+    /// Sent when a frame size takes effect; HandleViewModel lays the previews out by the new frame
+    /// size in PreWidth and PreHeight.
     /// </summary>
     public class ResolutionChangedEventArg : EventArgs
     {

@@ -989,6 +989,7 @@ namespace BrileRa.ViewModel
                 if (e.Status > ChangeStatus.ConnectSuccess)
                 {
                     this.OpenConnect(false);
+                    Messenger.Default.Send(1, MessageToken.CuerrentDeviceChanged);
                 }
                 else if (e.Status == ChangeStatus.IdentityFailed)
                 {
@@ -1004,6 +1005,7 @@ namespace BrileRa.ViewModel
                     this.ResolutionOptionModels.Clear();
                     this.ResolutionOptionModel = null;
                     this.CloseConnect();
+                    Messenger.Default.Send(1, MessageToken.CuerrentDeviceChanged);
                 }
             }));
         }
@@ -1232,6 +1234,7 @@ namespace BrileRa.ViewModel
                         this.ResolutionOptionModel = observableCollection[0];
                         this.ResolutionOptionModels = observableCollection;
                     }
+                    Messenger.Default.Send(new DeviceChangedEventArg { CurDeviceModel = this.cameraOptionModel }, MessageToken.CuerrentDeviceChanged);
                 }
             }
         }
@@ -1425,6 +1428,7 @@ namespace BrileRa.ViewModel
             App.Settings.FrameSize = frameSize;
             App.Settings.AutoFocus = this.cameraDevice.FicEnable;
             Messenger.Default.Send<bool>(this.cameraDevice.FicEnable, MessageToken.AutoFocusStatusChanged);
+            Messenger.Default.Send(new ResolutionChangedEventArg { PreWidth = frameSize.Width, PreHeight = frameSize.Height }, MessageToken.CuerrentResolutionChanged);
 
             this.cameraCapture.StopCapture();
             this.cameraCapture.StartCapture(dsDevice, frameSize.Width, frameSize.Height);
