@@ -7,11 +7,23 @@ namespace BrileRa.ViewForms
     public partial class CameraView : UserControl
     {
         /// <summary>
-        /// Loads the XAML markup; this view has no code-behind logic.
+        /// Loads the XAML markup; choosing a secondary camera or size is handed to the camera model.
         /// </summary>
         public CameraView()
         {
             InitializeComponent();
+        }
+
+        private void Subcap_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ViewModel.ViewModelLocator.Instance.Camera.SelectSubcap();
+        }
+
+        private void SubResolution_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // Only a running secondary camera is restarted; filling the lists must not start it.
+            if (SubCameraSwitch.IsChecked == true)
+                ViewModel.ViewModelLocator.Instance.Camera.SelectSubResolution();
         }
     }
 }
