@@ -538,22 +538,22 @@ namespace BrileRa.Controls
             StartPointWithEllipse = e.GetPosition(CropPanel);
             switch ((o as Ellipse).Tag.ToString())
             {
-                case "TopL":
+                case "0":
                     {
                         LeftTopEllipse.CaptureMouse();
                         break;
                     }
-                case "TopR":
+                case "1":
                     {
                         RightTopEllipse.CaptureMouse();
                         break;
                     }
-                case "BottomR":
+                case "2":
                     {
                         RightBottomEllipse.CaptureMouse();
                         break;
                     }
-                case "BottomL":
+                case "3":
                     {
                         LeftBottomEllipse.CaptureMouse();
                         break;
@@ -587,25 +587,25 @@ namespace BrileRa.Controls
                     {
                         switch (ellipse.Tag.ToString())
                         {
-                            case "TopL":
+                            case "0":
                                 {
                                     this.MoveControl(this.LeftBottomEllipse, x, 0, Convert.ToInt32(this.LeftBottomEllipse.Tag));
                                     this.MoveControl(this.RightTopEllipse, 0, y, Convert.ToInt32(this.RightTopEllipse.Tag));
                                     break;
                                 }
-                            case "TopR":
+                            case "1":
                                 {
                                     this.MoveControl(this.RightBottomEllipse, x, 0, Convert.ToInt32(this.RightBottomEllipse.Tag));
                                     this.MoveControl(this.LeftTopEllipse, 0, y, Convert.ToInt32(this.LeftTopEllipse.Tag));
                                     break;
                                 }
-                            case "BottomR":
+                            case "2":
                                 {
                                     this.MoveControl(this.RightTopEllipse, x, 0, Convert.ToInt32(this.RightTopEllipse.Tag));
                                     this.MoveControl(this.LeftBottomEllipse, 0, y, Convert.ToInt32(this.LeftBottomEllipse.Tag));
                                     break;
                                 }
-                            case "BottomL":
+                            case "3":
                                 {
                                     this.MoveControl(this.LeftTopEllipse, x, 0, Convert.ToInt32(this.LeftTopEllipse.Tag));
                                     this.MoveControl(this.RightBottomEllipse, 0, y, Convert.ToInt32(this.RightBottomEllipse.Tag));
@@ -625,22 +625,22 @@ namespace BrileRa.Controls
         {
             switch ((o as Ellipse).Tag.ToString())
             {
-                case "TopL":
+                case "0":
                     {
                         LeftTopEllipse.ReleaseMouseCapture();
                         break;
                     }
-                case "TopR":
+                case "1":
                     {
                         RightTopEllipse.ReleaseMouseCapture();
                         break;
                     }
-                case "BottomR":
+                case "2":
                     {
                         RightBottomEllipse.ReleaseMouseCapture();
                         break;
                     }
-                case "BottomL":
+                case "3":
                     {
                         LeftBottomEllipse.ReleaseMouseCapture();
                         break;
