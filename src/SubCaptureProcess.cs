@@ -106,6 +106,7 @@ namespace BrileRa
 				{
 					multiPageModel.FileInfo.Path = captureModel.SubCameraSrcPath;
 					multiPageModel.FileInfo.Name = PathHelper.GetFileNameByFullPath(captureModel.SubCameraSrcPath);
+					multiPageModel.IsProcessing = false;
 					multiPageModel.IsProcessComplate = true;
 				}
 			}

@@ -1,9 +1,10 @@
 // Stands in for the camera SDK's frame grabber. StartCapture runs a background loop that raises
 // OnReceiveFrameEvent 15 times a second with a 24-bit BGR frame (top-down, rows padded to 4 bytes)
 // in unmanaged memory that stays valid while the handlers run. The frame is the image file named
-// by the environment variable BRILERA_CAMERA_IMAGE, scaled to the frame size, or else a generated
-// white page on a dark desk. ConnectSuccess is raised when the first frame is ready, ConnectFailed
-// when the device is not the virtual camera or the image cannot be read.
+// by the environment variable BRILERA_CAMERA_IMAGE (BRILERA_SUBCAMERA_IMAGE for the second virtual
+// camera), scaled to the frame size, or else a generated white page on a dark grey desk (turned the
+// other way on a blue desk for the second camera). ConnectSuccess is raised when the first frame is
+// ready, ConnectFailed when the device is not a virtual camera or the image cannot be read.
 using System;
 using System.Diagnostics;
 using System.Drawing;
@@ -54,9 +55,10 @@ namespace DorlanoScan.Kernel
             byte[] frame;
             try
             {
-                if (!CameraDevice.IsVirtual(device))
-                    throw new ArgumentException("Not the virtual camera: " + device?.Name);
-                frame = RenderFrame(width, height, stride);
+                var camera = CameraDevice.Find(device);
+                if (camera == null)
+                    throw new ArgumentException("Not a virtual camera: " + device?.Name);
+                frame = RenderFrame(width, height, stride, camera.Index);
             }
             catch (Exception ex)
             {
@@ -105,9 +107,10 @@ namespace DorlanoScan.Kernel
             }
         }
 
-        private static byte[] RenderFrame(int width, int height, int stride)
+        private static byte[] RenderFrame(int width, int height, int stride, int index)
         {
-            string path = Environment.GetEnvironmentVariable("BRILERA_CAMERA_IMAGE");
+            string variable = index == 0 ? "BRILERA_CAMERA_IMAGE" : "BRILERA_SUBCAMERA_IMAGE";
+            string path = Environment.GetEnvironmentVariable(variable);
             using (var bitmap = new Bitmap(width, height, PixelFormat.Format24bppRgb))
             {
                 using (var graphics = Graphics.FromImage(bitmap))
@@ -123,7 +126,7 @@ namespace DorlanoScan.Kernel
                         }
                         catch (Exception ex)
                         {
-                            throw new IOException("Cannot read BRILERA_CAMERA_IMAGE " + path + ": " + ex.Message, ex);
+                            throw new IOException("Cannot read " + variable + " " + path + ": " + ex.Message, ex);
                         }
                         using (source)
                         using (var edges = new ImageAttributes())
@@ -134,7 +137,7 @@ namespace DorlanoScan.Kernel
                     }
                     else
                     {
-                        DrawPage(graphics, width, height);
+                        DrawPage(graphics, width, height, index);
                     }
                 }
 
@@ -148,14 +151,15 @@ namespace DorlanoScan.Kernel
         }
 
         /// <summary>
-        /// A slightly turned A4-shaped white page with grey text lines, on a dark desk.
+        /// A slightly turned A4-shaped white page with grey text lines, on a dark desk; the second
+        /// camera's page is turned the other way on a blue desk.
         /// </summary>
-        private static void DrawPage(Graphics graphics, int width, int height)
+        private static void DrawPage(Graphics graphics, int width, int height, int index)
         {
-            graphics.Clear(Color.FromArgb(45, 45, 48));
+            graphics.Clear(index == 0 ? Color.FromArgb(45, 45, 48) : Color.FromArgb(30, 50, 90));
             float pageHeight = height * 0.8f, pageWidth = Math.Min(pageHeight / 1.414f, width * 0.8f);
             graphics.TranslateTransform(width / 2f, height / 2f);
-            graphics.RotateTransform(3);
+            graphics.RotateTransform(index == 0 ? 3 : -3);
             graphics.FillRectangle(Brushes.White, -pageWidth / 2, -pageHeight / 2, pageWidth, pageHeight);
             using (var pen = new Pen(Color.FromArgb(90, 90, 90), Math.Max(1f, pageHeight / 120)))
             {

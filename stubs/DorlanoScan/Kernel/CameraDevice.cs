@@ -1,6 +1,7 @@
-// Stands in for the camera SDK's device class. No driver is reached: one virtual camera is
-// listed, with a few frame sizes; it has no light, takes the camera-control and image values set
-// on it and gives them back, and is never plugged or unplugged. Its frames come from CameraCapture.
+// Stands in for the camera SDK's device class. No driver is reached: two virtual cameras are
+// listed (so the secondary camera can be chosen), with a few frame sizes; the device has a light
+// whose level SwitchLight keeps, takes the camera-control and image values set on it and gives
+// them back, and is never plugged or unplugged. Its frames come from CameraCapture.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -10,13 +11,10 @@ namespace DorlanoScan.Kernel
 {
     public class CameraDevice
     {
-        private static readonly DeviceEntity VirtualCamera = new DeviceEntity
+        private static readonly DeviceEntity[] VirtualCameras =
         {
-            Device = new DsDevice("Virtual Camera", @"virtual:\camera\0"),
-            Name = "Virtual Camera",
-            Series = "Virtual",
-            VenderId = "0000",
-            ProductId = "0000"
+            new DeviceEntity { Device = new DsDevice("Virtual Camera", @"virtual:\camera\0"), Name = "Virtual Camera", Index = 0, Series = "Virtual", VenderId = "0000", ProductId = "0000" },
+            new DeviceEntity { Device = new DsDevice("Virtual Camera 2", @"virtual:\camera\1"), Name = "Virtual Camera 2", Index = 1, Series = "Virtual", VenderId = "0000", ProductId = "0001" }
         };
 
         private static readonly OutputEntity[] FrameSizes =
@@ -39,7 +37,9 @@ namespace DorlanoScan.Kernel
 
         public bool VirtualMark { get; set; }
 
-        public bool LedEnable => false;
+        public bool LedEnable => true;
+
+        private byte LightLevel { get; set; }
 
         public bool FicEnable => true;
 
@@ -49,21 +49,28 @@ namespace DorlanoScan.Kernel
 
         public VideoProcAmp VideoProcAmp { get; } = new VideoProcAmp();
 
-        internal static bool IsVirtual(DsDevice device) => device?.DevicePath == VirtualCamera.Device.DevicePath;
+        /// <summary>
+        /// The listed virtual camera with the device's path, or null.
+        /// </summary>
+        internal static DeviceEntity Find(DsDevice device) => Array.Find(VirtualCameras, c => c.Device.DevicePath == device?.DevicePath);
 
-        public bool SwitchLight(byte level) => false;
+        public bool SwitchLight(byte level)
+        {
+            LightLevel = level;
+            return true;
+        }
 
-        public DeviceEntity[] SupportedDevices(bool refresh) => new[] { VirtualCamera };
+        public DeviceEntity[] SupportedDevices(bool refresh) => (DeviceEntity[])VirtualCameras.Clone();
 
         public bool SwitchDevice(DsDevice device)
         {
-            master = IsVirtual(device) ? VirtualCamera : null;
+            master = Find(device);
             return master != null;
         }
 
         public bool SwitchDeputy(DsDevice device)
         {
-            deputy = IsVirtual(device) ? VirtualCamera : null;
+            deputy = Find(device);
             return deputy != null;
         }
 
