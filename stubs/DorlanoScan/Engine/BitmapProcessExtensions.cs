@@ -243,14 +243,16 @@ namespace DorlanoScan.Engine
         }
 
         /// <summary>
-        /// Draws text (font family, size in points, colour, opacity 0-100). Single places one copy at
-        /// position (WPSH tiles); WSHorzontal, -Double and -Triple stack 1, 2 or 3 lines there;
-        /// WSOblique tiles the whole image at 45 degrees.
+        /// Draws text (font family, size in points, colour, opacity). Opacity is read as the watermark
+        /// settings store it: 0 half transparent, 1 opaque, any other value a percentage. Single
+        /// places one copy at position (WPSH tiles); WSHorzontal, -Double and -Triple stack 1, 2 or 3
+        /// lines there; WSOblique tiles the whole image at 45 degrees.
         /// </summary>
         public static Image InsertTextWatermark(this Bitmap bmp, string text, string fontFamily, float fontSize, Color color, WatermarkStyle style, WatermarkPosition position, int opacity)
         {
             var result = Copy(bmp);
-            int alpha = color.A * Math.Max(0, Math.Min(100, opacity)) / 100;
+            int percent = opacity == 0 ? 50 : opacity == 1 ? 100 : opacity;
+            int alpha = color.A * Math.Max(0, Math.Min(100, percent)) / 100;
             using (var g = Graphics.FromImage(result))
             using (var font = new Font(fontFamily, fontSize))
             using (var brush = new SolidBrush(Color.FromArgb(alpha, color)))
