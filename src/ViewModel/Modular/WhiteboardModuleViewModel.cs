@@ -468,6 +468,8 @@ namespace BrileRa.ViewModel.Modular
             });
             try
             {
+                // The snapshot is grabbed from the screen, where the preview is already turned.
+                captureModel.VideoAngle = 0;
                 Messenger.Default.Send(captureModel.SrcPath, MessageToken.WhiteboardCapture);
                 return true;
             }
