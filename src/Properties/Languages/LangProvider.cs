@@ -401,6 +401,7 @@ namespace BrileRa.Properties.Languages
             OnPropertyChanged(nameof(SkinType_Dark));
             OnPropertyChanged(nameof(SkinType_Default));
             OnPropertyChanged(nameof(SkinType_Header));
+            OnPropertyChanged(nameof(SkinType_Violet));
             OnPropertyChanged(nameof(Start));
             OnPropertyChanged(nameof(StartRecording));
             OnPropertyChanged(nameof(Stop));
@@ -778,6 +779,7 @@ namespace BrileRa.Properties.Languages
         public string SkinType_Dark => Language.SkinType_Dark;
         public string SkinType_Default => Language.SkinType_Default;
         public string SkinType_Header => Language.SkinType_Header;
+        public string SkinType_Violet => Language.SkinType_Violet;
         public string Start => Language.Start;
         public string StartRecording => Language.StartRecording;
         public string Stop => Language.Stop;

@@ -4488,6 +4488,15 @@ namespace BrileRa.Properties.Languages {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Violet.
+        /// </summary>
+        public static string SkinType_Violet {
+            get {
+                return ResourceManager.GetString("SkinType_Violet", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Start.
         /// </summary>
         public static string Start {
