@@ -169,6 +169,7 @@ namespace BrileRa.Models
         /// <summary>
         /// Capture context that the page is bound to. It is assigned from outside this class.
         /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
         public CaptureModel ServiceDataContext
         {
             get
