@@ -87,6 +87,7 @@ namespace BrileRa
 
             PathHelper.DeleteTemplePath();
             instanceMutex.ReleaseMutex();
+            instanceMutex.Close();
         }
     }
 }

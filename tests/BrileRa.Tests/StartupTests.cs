@@ -11,6 +11,9 @@ namespace BrileRa.Tests
         public void OnlyTheFirstCopyRuns()
         {
             Assert.True(Config.FirstInstance(new string[0]));
+            // A copy started while the first exits for a restart runs.
+            Config.DeleteTemp();
+            Assert.True(Config.FirstInstance(new string[0]));
             Assert.False(Config.FirstInstance(new string[0]));
         }
 
