@@ -635,8 +635,8 @@ namespace BrileRa.ViewModel
                                 DataObject data = new DataObject(
                                     DataFormats.FileDrop,
                                     new string[] { CurrentFile.Path });
-                                // The cast assumes the event comes from a ContentPresenter; any
-                                // other source throws and is logged.
+                                // The view raises this on each item's ContentPresenter, so the cast
+                                // holds there; any other source throws and is logged.
                                 DragDrop.DoDragDrop((ContentPresenter)args.Source, data,System.Windows.DragDropEffects.Copy);
                             }
                         }
