@@ -1,5 +1,6 @@
 // Stands in for the engine's image file methods, done with System.Drawing: encoder lookup and turning an
-// image file by quarter turns (read into memory first, so source and destination may be the same file).
+// image file by quarter turns, a positive angle counter-clockwise (read into memory first, so source and
+// destination may be the same file).
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -16,7 +17,7 @@ namespace DorlanoScan.Engine
         }
 
         /// <summary>
-        /// Turns the image clockwise by angle degrees (a multiple of 90) and saves it in its own format.
+        /// Turns the image counter-clockwise by angle degrees (a multiple of 90) and saves it in its own format.
         /// </summary>
         public static void Rotate(string srcPath, string dstPath, int angle)
         {
@@ -24,9 +25,9 @@ namespace DorlanoScan.Engine
             switch (((angle % 360) + 360) % 360)
             {
                 case 0: turn = RotateFlipType.RotateNoneFlipNone; break;
-                case 90: turn = RotateFlipType.Rotate90FlipNone; break;
+                case 90: turn = RotateFlipType.Rotate270FlipNone; break;
                 case 180: turn = RotateFlipType.Rotate180FlipNone; break;
-                case 270: turn = RotateFlipType.Rotate270FlipNone; break;
+                case 270: turn = RotateFlipType.Rotate90FlipNone; break;
                 default: throw new ArgumentOutOfRangeException(nameof(angle));
             }
             using (var stream = new MemoryStream(File.ReadAllBytes(srcPath)))
