@@ -226,7 +226,7 @@ namespace BrileRa.ViewModel.Modular
 
         private void PhotoSelectedChanged()
         {
-            if (ModuleParameter.Photo.PhotoMode == PhotoMode.Auto)
+            if (ModuleParameter.Photo.PhotoMode == PhotoMode.Manual)
             {
                 PhotoCaptureVisibility = Visibility.Visible;
                 PhotoIntervalVisibility = Visibility.Collapsed;
@@ -1254,7 +1254,7 @@ namespace BrileRa.ViewModel.Modular
             DrawingParameter.Watermark = Watermark;
 
 
-            if (ModuleParameter.Photo.PhotoMode == PhotoMode.Auto)
+            if (ModuleParameter.Photo.PhotoMode == PhotoMode.Manual)
             {
                 PhotoCaptureVisibility = Visibility.Visible;
                 PhotoIntervalVisibility = Visibility.Collapsed;

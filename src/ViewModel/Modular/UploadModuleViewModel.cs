@@ -153,7 +153,7 @@ namespace BrileRa.ViewModel.Modular
             {
                 return new RelayCommand((Action)delegate
                 {
-                    if (base.ModuleParameter.Photo.PhotoMode == PhotoMode.Auto)
+                    if (base.ModuleParameter.Photo.PhotoMode == PhotoMode.Manual)
                     {
                         PhotoCaptureVisibility = Visibility.Visible;
                         PhotoIntervalVisibility = Visibility.Collapsed;
@@ -862,7 +862,7 @@ namespace BrileRa.ViewModel.Modular
             DrawingParameter.Navigation = base.ModuleType;
             DrawingParameter.NavigationParameterModel = base.ModuleParameter;
             DrawingParameter.Watermark = Watermark;
-            if (base.ModuleParameter.Photo.PhotoMode == PhotoMode.Auto)
+            if (base.ModuleParameter.Photo.PhotoMode == PhotoMode.Manual)
             {
                 base.PhotoCaptureVisibility = Visibility.Visible;
                 base.PhotoIntervalVisibility = Visibility.Collapsed;
