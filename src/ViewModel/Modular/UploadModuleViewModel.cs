@@ -640,6 +640,7 @@ namespace BrileRa.ViewModel.Modular
             {
                 var barcodes = BarcodeHelper.DecodingCode128(bitmap, false);
                 var result = BarcodeHelper.DecodingQRCode(bitmap, false);
+                stringList.AddRange(barcodes.Concat(result));
                 if (barcodes.Count == 0 || result.Count == 0) { HandyControl.Controls.Growl.Warning(LangProvider.Instance.DecodingFailed, ""); }
             }
             return ((IEnumerable<string>)stringList).Distinct<string>().ToList().ToArray();
