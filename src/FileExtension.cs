@@ -8,16 +8,17 @@ namespace BrileRa
 
         /// <summary>
         /// The flag selects the image extension for the combined formats, otherwise the document
-        /// extension; None and JPG take the same branch as Excel_JPG, so JPG without the flag
-        /// yields xlsx.
+        /// extension; None takes the same branch as Excel_JPG.
         /// </summary>
         public string GetExtensionNameFromType(OutputFormat outPut, bool isImageOrExcel = false)
         {
             string Ex = "";
             switch (outPut)
             {
-                case OutputFormat.None:
                 case OutputFormat.JPG:
+                    Ex = "jpg";
+                    break;
+                case OutputFormat.None:
                 case OutputFormat.Excel_JPG:
                     Ex = isImageOrExcel ? "jpg" : "xlsx";
                     break;
