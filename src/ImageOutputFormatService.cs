@@ -94,6 +94,8 @@ namespace BrileRa
                 case OutputFormat.JPG:
                 case OutputFormat.JPEG:
                 case OutputFormat.JPE:
+                case OutputFormat.Excel_JPG:
+                case OutputFormat.Text_JPG:
                     // The JPEG save takes no quality setting, so the compression level has no
                     // effect here.
                     src.Save(newPath, System.Drawing.Imaging.ImageFormat.Jpeg);

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using BrileRa.Enums;
+using BrileRa.Helper;
 using BrileRa.Models;
 using Xunit;
 
@@ -76,6 +77,36 @@ namespace BrileRa.Tests
             }
 
             Assert.Equal(string.Empty, ImageOutputFormatService.ImageOutputFormatByPath(folder.File("missing.jpg"), output, "p", NameFormat.Number, Compression.Standard, OutputFormat.PNG, 200, 200));
+
+            var jpg = ImageOutputFormatService.ImageOutputFormatByPath(src, Path.Combine(folder.Path, "jpg"), "p", NameFormat.Number, Compression.Standard, OutputFormat.JPG, 200, 200);
+            Assert.Equal("p1.jpg", TempFolder.Name(jpg));
+            using (var written = TempFolder.Load(jpg))
+            {
+                Assert.Equal(ImageFormat.Jpeg, written.RawFormat);
+            }
+        }
+
+        [Theory]
+        [InlineData(OutputFormat.Excel_JPG)]
+        [InlineData(OutputFormat.Text_JPG)]
+        public void CodeListOutputsSaveTheirImageAsJpg(OutputFormat format)
+        {
+            var capture = new CaptureModel
+            {
+                CurrentModuleFolderPath = Path.Combine(folder.Path, "out"),
+                OutputInfo = new OutputImageModel { NameFormat = NameFormat.Number, OutputFormat = format, Prefix = "code" }
+            };
+            var path = PathHelper.GetFinalFilePath(capture, true);
+            using (var bmp = new Bitmap(folder.Page("src.jpg")))
+            {
+                ImageOutputFormatService.ImageOutputFormatWithNewPath(bmp, path, format, 200, 200);
+            }
+
+            Assert.Equal("code1.jpg", TempFolder.Name(path));
+            using (var written = TempFolder.Load(path))
+            {
+                Assert.Equal(ImageFormat.Jpeg, written.RawFormat);
+            }
         }
 
         [Fact]

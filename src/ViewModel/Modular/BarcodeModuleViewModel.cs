@@ -965,7 +965,7 @@ namespace BrileRa.ViewModel.Modular
                 if (captureModel.OutputInfo.NameFormat == NameFormat.BarCode)
                 {
                     var destFilePath = Path.Combine(RecordParameter.CurrentFolderPath,
-                        $@"{ToFileName(result)}{extensionName}");
+                        $@"{ToFileName(result)}.{extensionName}");
                     // Barcode names can repeat across captures, so a new unique name is generated
                     // rather than overwriting an existing PDF.
                     resultDstPath = PathHelper.CreateNewNameIsExistSameFileName(destFilePath);
@@ -1003,7 +1003,7 @@ namespace BrileRa.ViewModel.Modular
                 if (captureModel.BarcodeType == BarcodeFormat.D2Barcode)
                 {
                     captureModel.OutputInfo.NameFormat = NameFormat.DateTime;
-                    outFileName = PathHelper.GetFinalFilePath(captureModel);
+                    outFileName = PathHelper.GetFinalFilePath(captureModel, true);
                 }
                 else
                 {
@@ -1015,15 +1015,15 @@ namespace BrileRa.ViewModel.Modular
                     }
                     var fileExtension = new FileExtension();
                     var extensionName =
-                        fileExtension.GetExtensionNameFromType(captureModel.OutputInfo.OutputFormat);
+                        fileExtension.GetExtensionNameFromType(captureModel.OutputInfo.OutputFormat, true);
                     var destFilePath = Path.Combine(captureModel.CurrentModuleFolderPath,
-                        $@"{ToFileName(result)}{LangProvider.Instance.Barcode}{extensionName}");
+                        $@"{ToFileName(result)}{LangProvider.Instance.Barcode}.{extensionName}");
                     outFileName = PathHelper.CreateNewNameIsExistSameFileName(destFilePath);
                 }
             }
             else
             {
-                outFileName = PathHelper.GetFinalFilePath(captureModel);
+                outFileName = PathHelper.GetFinalFilePath(captureModel, true);
             }
             // When the final path already exists, the old file and its preview item and icon cache
             // entry are removed first, so the preview list does not keep a stale entry for the

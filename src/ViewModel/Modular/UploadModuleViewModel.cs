@@ -748,7 +748,7 @@ namespace BrileRa.ViewModel.Modular
                 if (captureModel.BarcodeType == BarcodeFormat.D2Barcode)
                 {
                     captureModel.OutputInfo.NameFormat = NameFormat.DateTime;
-                    srcPath = PathHelper.GetFinalFilePath(captureModel, false);
+                    srcPath = PathHelper.GetFinalFilePath(captureModel, true);
                 }
                 else
                 {
@@ -757,14 +757,14 @@ namespace BrileRa.ViewModel.Modular
                         Directory.CreateDirectory(captureModel.CurrentModuleFolderPath);
                     }
                     FileExtension fileExtension = new FileExtension();
-                    string extensionNameFromType = fileExtension.GetExtensionNameFromType(captureModel.OutputInfo.OutputFormat, false);
+                    string extensionNameFromType = fileExtension.GetExtensionNameFromType(captureModel.OutputInfo.OutputFormat, true);
                     string path = Path.Combine(captureModel.CurrentModuleFolderPath, firstText + "." + extensionNameFromType);
                     srcPath = PathHelper.CreateNewNameIsExistSameFileName(path);
                 }
             }
             else
             {
-                srcPath = PathHelper.GetFinalFilePath(captureModel, false);
+                srcPath = PathHelper.GetFinalFilePath(captureModel, true);
             }
             // An existing file at the target path is deleted, its record item removed, and its
             // cached icon dropped, so the list does not show a stale thumbnail for the replaced
