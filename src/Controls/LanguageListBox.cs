@@ -6,7 +6,8 @@ namespace BrileRa.Controls
 {
     /// <summary>
     /// The OCR language list of a module view: it shows the module's chosen languages selected and
-    /// hands its live selection to the module, which reads it when the list loses focus.
+    /// hands its live selection to the module, which reads it when the list loses focus. The module
+    /// takes no empty selection, so the list hands it on again once a pick is made.
     /// </summary>
     public class LanguageListBox : ListBox
     {
@@ -26,6 +27,13 @@ namespace BrileRa.Controls
                 }
 
                 module.SelectLanguageOptions = SelectedItems;
+            };
+            SelectionChanged += (s, e) =>
+            {
+                if (DataContext is BaseModuleViewModel module)
+                {
+                    module.SelectLanguageOptions = SelectedItems;
+                }
             };
         }
     }
