@@ -5,8 +5,8 @@ namespace BrileRa
 	public class MultiPageFactory
 	{
 		/// <summary>
-		/// A queue page for a batch capture: it shows its export check box, has an empty file entry
-		/// that the capture fills in, and stays disabled and processing until then.
+		/// A queue page for a batch capture: it shows its export check box ticked, has an empty file
+		/// entry that the capture fills in, and stays disabled and processing until then.
 		/// </summary>
 		public static MultiPageModel CreateMultiPageWithExport()
 		{
@@ -14,6 +14,7 @@ namespace BrileRa
 			{
 				FileInfo = new FileModel(),
 				IsProcessing = true,
+				IsExportChecked = true,
 				ExportCheckedVisibility = System.Windows.Visibility.Visible
 			};
 		}
