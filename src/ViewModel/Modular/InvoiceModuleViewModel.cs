@@ -1338,12 +1338,16 @@ namespace BrileRa.ViewModel.Modular
 
             this.MergeImagesIsEnable = ViewModelLocator.Instance.Camera.SubConnected;
 
-            // These refreshes run off the UI thread when the module is shown.
+            // These refreshes run on the UI dispatcher after the current message finishes, as in
+            // Document, since the scan mode's page slots go into bound collections.
             Task.Factory.StartNew(() =>
             {
-                this.OnCroppingChanged();
-                this.OnScanChanged();
-                this.SetOutputFormat();
+                DispatcherHelper.CheckBeginInvokeOnUI(() =>
+                {
+                    this.OnCroppingChanged();
+                    this.OnScanChanged();
+                    this.SetOutputFormat();
+                });
             });
         }
 
