@@ -153,7 +153,7 @@ namespace BrileRa.ViewModel.Modular
             {
                 return new RelayCommand((Action)delegate
                 {
-                    if (base.ModuleParameter.Photo.PhotoMode == PhotoMode.Auto)
+                    if (base.ModuleParameter.Photo.PhotoMode == PhotoMode.Manual)
                     {
                         PhotoCaptureVisibility = Visibility.Visible;
                         PhotoIntervalVisibility = Visibility.Collapsed;
@@ -640,6 +640,7 @@ namespace BrileRa.ViewModel.Modular
             {
                 var barcodes = BarcodeHelper.DecodingCode128(bitmap, false);
                 var result = BarcodeHelper.DecodingQRCode(bitmap, false);
+                stringList.AddRange(barcodes.Concat(result));
                 if (barcodes.Count == 0 || result.Count == 0) { HandyControl.Controls.Growl.Warning(LangProvider.Instance.DecodingFailed, ""); }
             }
             return ((IEnumerable<string>)stringList).Distinct<string>().ToList().ToArray();
@@ -747,7 +748,7 @@ namespace BrileRa.ViewModel.Modular
                 if (captureModel.BarcodeType == BarcodeFormat.D2Barcode)
                 {
                     captureModel.OutputInfo.NameFormat = NameFormat.DateTime;
-                    srcPath = PathHelper.GetFinalFilePath(captureModel, false);
+                    srcPath = PathHelper.GetFinalFilePath(captureModel, true);
                 }
                 else
                 {
@@ -756,14 +757,14 @@ namespace BrileRa.ViewModel.Modular
                         Directory.CreateDirectory(captureModel.CurrentModuleFolderPath);
                     }
                     FileExtension fileExtension = new FileExtension();
-                    string extensionNameFromType = fileExtension.GetExtensionNameFromType(captureModel.OutputInfo.OutputFormat, false);
+                    string extensionNameFromType = fileExtension.GetExtensionNameFromType(captureModel.OutputInfo.OutputFormat, true);
                     string path = Path.Combine(captureModel.CurrentModuleFolderPath, firstText + "." + extensionNameFromType);
                     srcPath = PathHelper.CreateNewNameIsExistSameFileName(path);
                 }
             }
             else
             {
-                srcPath = PathHelper.GetFinalFilePath(captureModel, false);
+                srcPath = PathHelper.GetFinalFilePath(captureModel, true);
             }
             // An existing file at the target path is deleted, its record item removed, and its
             // cached icon dropped, so the list does not show a stale thumbnail for the replaced
@@ -862,7 +863,7 @@ namespace BrileRa.ViewModel.Modular
             DrawingParameter.Navigation = base.ModuleType;
             DrawingParameter.NavigationParameterModel = base.ModuleParameter;
             DrawingParameter.Watermark = Watermark;
-            if (base.ModuleParameter.Photo.PhotoMode == PhotoMode.Auto)
+            if (base.ModuleParameter.Photo.PhotoMode == PhotoMode.Manual)
             {
                 base.PhotoCaptureVisibility = Visibility.Visible;
                 base.PhotoIntervalVisibility = Visibility.Collapsed;
