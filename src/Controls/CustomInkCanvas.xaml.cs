@@ -89,6 +89,7 @@ namespace BrileRa.Controls
 						// the first match.
 						this.MainInkCanvas.Strokes.Remove(erasedStroke);
 						this.MainInkCanvas.Children.RemoveAt(i);
+						e.Cancel = true;
 						return;
 					}
 				}
@@ -743,10 +744,10 @@ namespace BrileRa.Controls
 			{
 				// Rescales by the change in width: 800 to 1000 gives 1.25. The first size change
 				// only stores the width, because the old width is 0.
-				double valu = this.Width / this.oldWidth;
+				double valu = e.NewSize.Width / this.oldWidth;
 				ListHelper.ChangeViewBoxValue(this.MainInkCanvas, valu);
 			}
-			this.oldWidth = this.Width;
+			this.oldWidth = e.NewSize.Width;
 		}
 
 		private void Strokes_StrokesChanged(object sender, StrokeCollectionChangedEventArgs e)
@@ -864,7 +865,7 @@ namespace BrileRa.Controls
 		private void ChangeDrawingFont(double number)
 		{
 			// 减2是为了统一缩放的起点
-			this.TextEditor.FontSize -= 2;
+			this.TextEditor.FontSize = number - 2;
 			// The result always ends between 16 and 60. Example: 10 becomes 8, then 14, then 16;
 			// 24 stays 24.
 			this.TextEditor.FontSize = Math.Max(14, this.TextEditor.FontSize);
