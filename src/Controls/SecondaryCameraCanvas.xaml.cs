@@ -170,8 +170,8 @@ namespace BrileRa.Controls {
             }
         }
         /// <summary>
-        /// The grid moves only while the cursor is SizeAll and the left button is down. Each step
-        /// adds the pointer movement since the previous event.
+        /// The grid moves only while the cursor is SizeAll, the left button is down and no resize
+        /// thumb holds the mouse. Each step adds the pointer movement since the previous event.
         /// </summary>
         private void GridPreview_MouseMove(object sender, MouseEventArgs e) {
             grid = sender as Grid;
@@ -180,7 +180,7 @@ namespace BrileRa.Controls {
             Point point = e.GetPosition(this.MovePanel);
             double width = grid.Height;
             double height = grid.Width;
-            if (grid.Cursor == Cursors.SizeAll && e.LeftButton == MouseButtonState.Pressed) {
+            if (grid.Cursor == Cursors.SizeAll && e.LeftButton == MouseButtonState.Pressed && !(Mouse.Captured is Thumb)) {
                 SetPoint(grid, new Point(left + point.X - this.point.X, top + point.Y - this.point.Y));
             }
             // The last pointer position is stored on every move, including hover, so the first
