@@ -36,7 +36,7 @@ namespace BrileRa.Controls
             var obj = c as WaitLoadImage;
             if (obj != null)
             {
-                if (d.NewValue is string)
+                if (d.NewValue is string || d.NewValue == null)
                 {
                     try
                     {
