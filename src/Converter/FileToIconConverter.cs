@@ -132,9 +132,12 @@ namespace BrileRa.Converter
             if (!_threadResourseDic.ContainsKey(filepath))
             {
                 FileType fileType = FileTypeHelper.CheckFileType(filepath);
-                _generatedResourceDic[filepath].IsImage = fileType == FileType.Picture;
+                lock (_generatedResourceDic)
+                {
+                    _generatedResourceDic[filepath].IsImage = fileType == FileType.Picture;
+                }
                 ImageSource bitmapSource = new WriteableBitmap(FileTypeHelper.LoadDefaultThumbnail(fileType) as BitmapSource);
-                if (_generatedResourceDic[filepath].IsImage)
+                if (fileType == FileType.Picture)
                 {
                     //载入默认图，异步加入缓存
                     lock (_fileCacheList)
@@ -202,13 +205,24 @@ namespace BrileRa.Converter
                     string filepath = string.Empty;
                     lock (_fileCacheList)
                     {
+                        if (_fileCacheList.Count == 0)
+                        {
+                            continue;
+                        }
                         filepath = _fileCacheList[0];
                         _fileCacheList.Remove(filepath);
                     }
 
-                    // Throws if DeleteValue removed the model after the path was dequeued; the
-                    // catch below logs the error and the loop moves on to the next path.
-                    FileModel fm = _generatedResourceDic[filepath];
+                    // DeleteValue may have removed the model after the path was dequeued; the
+                    // path is then skipped.
+                    FileModel fm;
+                    lock (_generatedResourceDic)
+                    {
+                        if (!_generatedResourceDic.TryGetValue(filepath, out fm))
+                        {
+                            continue;
+                        }
+                    }
                     System.Drawing.Bitmap bitmap = null;
                     Image tImage = null;
                     try
@@ -242,6 +256,7 @@ namespace BrileRa.Converter
                             using (MemoryStream ms = new MemoryStream())
                             {
                                 tImage.Save(ms, ImageFormat.Png);
+                                ms.Position = 0;
                                 BitmapImage image = new BitmapImage();
                                 image.BeginInit();
                                 image.StreamSource = ms;
@@ -251,7 +266,10 @@ namespace BrileRa.Converter
                                 //设置缓存
                                 image.CacheOption = BitmapCacheOption.OnLoad;
                                 image.EndInit();
-                                _threadResourseDic[filepath] = image;
+                                lock (_fileCacheList)
+                                {
+                                    _threadResourseDic[filepath] = image;
+                                }
                                 tImage.Dispose();
                                 bitmap.Dispose();
                                 ms.Dispose();
@@ -304,17 +322,23 @@ namespace BrileRa.Converter
             {
 
 
-                if (_generatedResourceDic.ContainsKey(name))
+                lock (_generatedResourceDic)
                 {
-                    _generatedResourceDic.Remove(name);
+                    if (_generatedResourceDic.ContainsKey(name))
+                    {
+                        _generatedResourceDic.Remove(name);
+                    }
                 }
-                if (_fileCacheList.Contains(name))
+                lock (_fileCacheList)
                 {
-                    _fileCacheList.Remove(name);
-                }
-                if (_threadResourseDic.ContainsKey(name))
-                {
-                    _threadResourseDic.Remove(name);
+                    if (_fileCacheList.Contains(name))
+                    {
+                        _fileCacheList.Remove(name);
+                    }
+                    if (_threadResourseDic.ContainsKey(name))
+                    {
+                        _threadResourseDic.Remove(name);
+                    }
                 }
             }
         }
@@ -355,6 +379,7 @@ namespace BrileRa.Converter
                     using (MemoryStream ms = new MemoryStream())
                     {
                         tImage.Save(ms, ImageFormat.Png);
+                        ms.Position = 0;
                         BitmapImage image = new BitmapImage();
                         image.BeginInit();
                         image.StreamSource = ms;
@@ -362,7 +387,10 @@ namespace BrileRa.Converter
                         //设置缓存
                         image.CacheOption = BitmapCacheOption.OnLoad;
                         image.EndInit();
-                        _threadResourseDic[imagePath] = image;
+                        lock (_fileCacheList)
+                        {
+                            _threadResourseDic[imagePath] = image;
+                        }
                         tImage.Dispose();
                         bitmap.Dispose();
 
