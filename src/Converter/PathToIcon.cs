@@ -114,6 +114,7 @@ namespace BrileRa.Converter
                     using (MemoryStream ms = new MemoryStream())
                     {
                         tImage.Save(ms, ImageFormat.Png);
+                        ms.Position = 0;
                         System.Windows.Media.Imaging.BitmapImage iiii = new System.Windows.Media.Imaging.BitmapImage();
                         iiii.BeginInit();
                         iiii.StreamSource = ms;
