@@ -98,7 +98,7 @@ namespace BrileRa.Helper
 
                 switch (outputInfo.OutputFormat) {
                     case OutputFormat.PDF:
-                        ConvertPdfHelper.Processing(srcPathList.ToArray(), captureModel.DstPath, SetPDFQuality(captureModel.CompressionType), null);
+                        Flag = ConvertPdfHelper.Processing(srcPathList.ToArray(), captureModel.DstPath, SetPDFQuality(captureModel.CompressionType), null);
                         break;
 
                     default:
@@ -131,7 +131,7 @@ namespace BrileRa.Helper
 
                         // Memory is trimmed before OCR, which is the heavier conversion.
                         NativeMethods.TrimMemoryUse();
-                        ConvertOcrHelper.Processing(srcPathList.ToArray(), captureModel.DstPath, captureModel.Language, format, mode, null);
+                        Flag = ConvertOcrHelper.Processing(srcPathList.ToArray(), captureModel.DstPath, captureModel.Language, format, mode, null);
                         break;
                 }
 
@@ -145,6 +145,7 @@ namespace BrileRa.Helper
 
                 DebugHelper.WriteException(ex, "ExportHelper");
 
+                Flag = false;
                 return Flag;
             }
         }
@@ -212,6 +213,7 @@ namespace BrileRa.Helper
                 }
                 catch (Exception ex) {
                     DebugHelper.WriteException(ex, "ExportHelper");
+                    isProcessSuccessed = false;
                 }
             }).ContinueWith((task) => {
                 EndExport(captureModel.Navigation, dialog, desPath, srcPathList);
