@@ -299,15 +299,13 @@ namespace BrileRa.Helper
             captureModel.IsImage = false;
             switch (captureModel.OutputInfo.OutputFormat)
             {
-                // Excel is listed with the image formats, so its extension comes from the enum
-                // name "excel" and not from FileExtension.
-                case OutputFormat.Excel:
                 case OutputFormat.JPG:
                 case OutputFormat.TIF:
                 case OutputFormat.BMP:
                 case OutputFormat.PNG:
                     captureModel.IsImage = true;
                     return GetSavedPictureFullPath(captureModel);
+                case OutputFormat.Excel:
                 default:
                     FileExtension fileEx = new FileExtension();
                     var fileExtension = fileEx.GetExtensionNameFromType(captureModel.OutputInfo.OutputFormat, isImageOrExcel);                    
@@ -477,11 +475,16 @@ namespace BrileRa.Helper
 
             var fileName = string.Empty;
             var suffix = string.Empty;
+            var multiNumber = 0;
             string finalString;
 
             while (true)
             {
                 fileName = GetFileNameByFormat(navigationPath, nameFormat);
+                if (nameFormat == NameFormat.NoSuffix && multiNumber != 0)
+                {
+                    fileName = GetMultiNumberSuffix(multiNumber);
+                }
 
                 suffix = GetSuffixByFormat(outputFormat);
 
@@ -501,6 +504,11 @@ namespace BrileRa.Helper
                 // BarCode is counted like Number, but its names are not added to _itemlist.
                 if (nameFormat == NameFormat.Number || nameFormat == NameFormat.BarCode)
                     _dict[navigationPath]++;
+
+                if (nameFormat == NameFormat.NoSuffix)
+                {
+                    multiNumber++;
+                }
 
                 if (_itemlist.Contains(finalString))
                 {
