@@ -16,8 +16,8 @@ namespace BrileRa.Helper
             var sinq = Math.Sin(q);
             double JT = w * 0.5, BT = h * 0.5;
             // Size of the rotated image box; for a 90° turn of 400×300 this gives W=300 and H=400.
-            var W = Math.Abs(w * cosq + h * sinq);
-            var H = Math.Abs(h * cosq - w * sinq);
+            var W = Math.Abs(w * cosq) + Math.Abs(h * sinq);
+            var H = Math.Abs(h * cosq) + Math.Abs(w * sinq);
 
             // The point is moved relative to the old centre, rotated, then moved relative to the
             // new centre.
