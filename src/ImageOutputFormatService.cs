@@ -18,7 +18,7 @@ namespace BrileRa
                 return string.Empty;
             }
             // The target name is built before conversion, so the path is returned even for formats
-            // the switch does not convert, such as TIF.
+            // the switch does not convert.
             string newPath = CreateFileFullPath(navigationPath, prefix, nameFormat, output);
             switch (output)
             {
@@ -28,6 +28,12 @@ namespace BrileRa
                     break;
                 case OutputFormat.PNG:
                     ImageProcessHelper.ConvertImage(oldPath, newPath, xDpi, yDpi, 75);
+                    break;
+                case OutputFormat.TIF:
+                    using (Bitmap bitmap = new Bitmap(oldPath))
+                    {
+                        ImageOutputFormatWithNewPath(bitmap, newPath, output, xDpi, yDpi);
+                    }
                     break;
                 case OutputFormat.JPG:
                 case OutputFormat.JPEG:
