@@ -478,7 +478,7 @@ namespace BrileRa
                                 captureModel.DstList.Add(newBmp);
 
                                 imi = new ImageInfoModel();
-                                imi.Path = captureModel.DstPathList[0];
+                                imi.Path = captureModel.DstPathList[i];
                                 imi.LeftTopPointX = point2fs[0].X;
                                 imi.LeftTopPointY = point2fs[0].Y;
                                 imi.RightTopPointX = point2fs[1].X;
@@ -540,7 +540,7 @@ namespace BrileRa
                                 // The returned info list is still added in detection order.
                                 captureModel.DstList.Insert(0, newBmp);
                                 imi = new ImageInfoModel();
-                                imi.Path = captureModel.DstPathList[0];
+                                imi.Path = captureModel.DstPathList[i];
                                 imi.LeftTopPointX = point2fs[0].X;
                                 imi.LeftTopPointY = point2fs[0].Y;
                                 imi.RightTopPointX = point2fs[1].X;
