@@ -2170,12 +2170,12 @@ namespace BrileRa.Models
             // 120..480.
             var scaleW = _previewWidth / OldPreviewWidth;
             var scaleH = _previewHeight / OldPreviewHeight;
-            // The spine line is reset to the left edge on every call, running from the top to the
-            // last pixel row, _previewHeight - 1, so it stays inside the preview. ShowManualBook
-            // moves it to the centre.
-            BookTopPointX = 0;
+            // The spine line keeps its horizontal place, scaled to the current width, and runs from
+            // the top to the last pixel row, _previewHeight - 1, so it stays inside the preview.
+            // ShowManualBook moves it to the centre.
+            BookTopPointX = BookTopPointX * scaleW;
             BookTopPointY = 0;
-            BookBottomPointX = 0;
+            BookBottomPointX = BookBottomPointX * scaleW;
             BookBottomPointY = _previewHeight - 1;
             if (ManualFreeLeftTopPointX <= 0)
             {
@@ -2284,33 +2284,35 @@ namespace BrileRa.Models
                 {
                     CroppLineWidth = CroppLineWidth * scaleH;
                 }
-                // A cropping rect whose initialisation was deferred because the preview had no
-                // size is built here first. CalculationCroppingPoints below then multiplies its
-                // corners as well, so a rect built at the current size is also scaled once.
+                // Existing corners are scaled first. A cropping rect whose initialisation was
+                // deferred because the preview had no size is then built at the current size.
+                #region 其他图重新绘制
+                CalculationCroppingPoints(scaleH, scaleW);
                 if (_isInitilizationCroppingRect)
                 {
                     InitilizationCroppingRectSize();
                     _isInitilizationCroppingRect = false;
                 }
-                #region 其他图重新绘制
-                CalculationCroppingPoints(scaleH, scaleW);
-                // Same order as the cropping rect. The deferred barcode box is built first and
-                // then scaled by CalculationBarCodePoints, so its corners are multiplied twice:
-                // once inside InitilizationBarcodeRect and once here.
+                // The deferred barcode box is built or rescaled inside InitilizationBarcodeRect,
+                // so CalculationBarCodePoints only runs when no initialisation is pending.
                 if (_isInitilizationBarCodeCroppingRect)
                 {
                     InitilizationBarcodeRect();
                     _isInitilizationBarCodeCroppingRect = false;
                 }
-                CalculationBarCodePoints(scaleH, scaleW);
-                // The mosaic defaults are placed at most once from this path. Clearing the flag
-                // means later resizes only rescale the five areas and never reset them.
+                else
+                {
+                    CalculationBarCodePoints(scaleH, scaleW);
+                }
+                // Areas are rescaled first, then the mosaic defaults are placed at most once from
+                // this path at the current size. Clearing the flag means later resizes only
+                // rescale the five areas and never reset them.
+                CalculationMosaioSize(scaleH, scaleW);
                 if (_isInitilizationMosaioRect)
                 {
                     InitilizeMosaicRectSize();
                     _isInitilizationMosaioRect = false;
                 }
-                CalculationMosaioSize(scaleH, scaleW);
                 // Computes its own scale from the same reference size and does not take
                 // scaleH/scaleW. Changing how the scale is derived here therefore does not change
                 // the manual free rect.
@@ -2364,8 +2366,8 @@ namespace BrileRa.Models
         /// </summary>
         private void CalculationMagnifierPosition(double scaleH, double scaleW)
         {
-            MagnifierLeft = MagnifierLeft * scaleH;
-            MagnifierTop = MagnifierTop * scaleW;
+            MagnifierLeft = MagnifierLeft * scaleW;
+            MagnifierTop = MagnifierTop * scaleH;
         }
         /// <summary>
         /// 显示辅相机
