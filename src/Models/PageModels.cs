@@ -476,9 +476,9 @@ namespace BrileRa.Models
                 mergePageType = value;
 
                 // The alert text is recalculated before MergePageType is announced.
-                // CreateAlertText writes the field directly, so AlertText gets no change notice of
-                // its own.
+                // CreateAlertText writes the field directly, so AlertText is announced here.
                 CreateAlertText(mergePageType);
+                RaisePropertyChanged(() => AlertText);
 
                 RaisePropertyChanged(() => MergePageType);
             }
