@@ -90,7 +90,7 @@ namespace BrileRa
 				}
 				if (captureModel.ScanModel == ScanOutputType.Batch)
 				{
-					if (captureModel.IsImage || captureModel.OutputInfo.OutputFormat == OutputFormat.Excel_JPG)
+					if (captureModel.IsImage)
 					{
 						if (!captureModel.IsMergeImages)
 						{
