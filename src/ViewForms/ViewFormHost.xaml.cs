@@ -26,7 +26,8 @@ namespace BrileRa.ViewForms
                 {
                     var t= CameraDisplay.PointToScreen(new System.Windows.Point(0, 0));
                     // The int casts truncate, so an origin at 10.7, 20.2 becomes 10, 20.
-                    System.Drawing.Rectangle rectangle = new System.Drawing.Rectangle((int)t.X, (int)t.Y, (int)CameraDisplay.ActualWidth, (int)CameraDisplay.ActualHeight);
+                    var b = CameraDisplay.PointToScreen(new System.Windows.Point(CameraDisplay.ActualWidth, CameraDisplay.ActualHeight));
+                    System.Drawing.Rectangle rectangle = new System.Drawing.Rectangle((int)t.X, (int)t.Y, (int)(b.X - t.X), (int)(b.Y - t.Y));
                     Screenshot screenshot = new DorlanoScan.Core.Screenshot();
                     var captured= screenshot.CaptureRectangle(rectangle);
                     captured.Save(a);
@@ -35,9 +36,10 @@ namespace BrileRa.ViewForms
             Messenger.Default.Register<object>(this, MessageToken.WhiteboardRectangle, a =>
             {
                 var t = CameraDisplay.PointToScreen(new System.Windows.Point(0, 0));
+                var b = CameraDisplay.PointToScreen(new System.Windows.Point(CameraDisplay.ActualWidth, CameraDisplay.ActualHeight));
                 // Stores the display's screen region for recording. The message payload is
                 // ignored.
-                RecordManager.RegionRectangle= new System.Drawing.Rectangle((int)t.X, (int)t.Y, (int)CameraDisplay.ActualWidth, (int)CameraDisplay.ActualHeight);
+                RecordManager.RegionRectangle= new System.Drawing.Rectangle((int)t.X, (int)t.Y, (int)(b.X - t.X), (int)(b.Y - t.Y));
             });
         }
 
