@@ -1307,7 +1307,7 @@ namespace BrileRa.ViewModel
                 }
                 if (first)
                 {
-                    if (cameraDevice.SwitchDevice(observableCollection[0].Device))
+                    if (cameraDevice.SwitchDevice(CameraOptionModel.Device))
                     {
                         OutputEntity[] array3 = cameraDevice.SupportedDeviceFrameSizes();
                         ObservableCollection<ResolutionOptionModel> observableCollection2 = new ObservableCollection<ResolutionOptionModel>();
