@@ -67,6 +67,7 @@ namespace BrileRa.ViewModel.Modular
             ModuleType = ModuleType.Barcode;
             SingleImageProcessThread = new BackgroundWorker();
             SingleImageProcessThread.DoWork += BarcodePostProcess_DoWork;
+            SingleImageProcessThread.RunWorkerCompleted += BarcodePostProcess_RunWorkerCompleted;
             SingleImageProcessThread.WorkerSupportsCancellation = true;
             Messenger.Default.Register<object>(this, MessageToken.BarcodeInitialize, OnBarcodeInitialize);
             Messenger.Default.Register<object>(this, MessageToken.SupportedLanguageChanged, OnSupportedLanguageChanged);
@@ -378,7 +379,7 @@ namespace BrileRa.ViewModel.Modular
             PhotoOptionModels = PhotoOptionModel.CreateOptionModels();
             ModuleParameter.Photo = PhotoOptionModels.FirstOrDefault(option => option.PhotoMode == photo);
 
-            var interval = ModuleParameter.Interval.IntervalTime;
+            var interval = ModuleParameter.Interval?.IntervalTime;
             IntervalOptionModels = IntervalOptionModel.CreateOptionModels(App.Settings.IntervalOptions);
             ModuleParameter.Interval = IntervalOptionModels.FirstOrDefault(option => option.IntervalTime == interval);
 
@@ -641,14 +642,25 @@ namespace BrileRa.ViewModel.Modular
                 // ArgumentException. SrcPath is the lookup key in DoWork, so two models that share
                 // a SrcPath would resolve to the same entry.
                 CroppingCaptureModelDicQueue.Add(captureModel, childPaths); // 进队列
+                // The worker is started only when it is idle. A worker that is already running
+                // drains the new entry in its own while loop or restarts in its completion handler.
+                if (!SingleImageProcessThread.IsBusy)
+                {
+                    IsImageProcess = true;
+                    SingleImageProcessThread.RunWorkerAsync();
+                }
             }
-            // The worker is started only when it is idle. A worker that is already running drains
-            // the new entry in its own while loop, because the entry was added under the lock
-            // before this check.
-            if (!SingleImageProcessThread.IsBusy)
+        }
+
+        private void BarcodePostProcess_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            lock (CroppingCaptureModelQueue)
             {
-                IsImageProcess = true;
-                SingleImageProcessThread.RunWorkerAsync();
+                if (e.Error == null && CroppingCaptureModelQueue.Count > 0 && !SingleImageProcessThread.IsBusy)
+                {
+                    IsImageProcess = true;
+                    SingleImageProcessThread.RunWorkerAsync();
+                }
             }
         }
 
@@ -717,13 +729,11 @@ namespace BrileRa.ViewModel.Modular
 
                     for (var i = 0; i < captureModel.DstList.Count; i++)
                     {
-                        // outChildPaths holds one key per crop rectangle, in the order
-                        // BeforeCapture added them, and DstPathList is filled in the same order.
-                        // Index i therefore lines up the preview item, the output path and the
-                        // processed image. For Text and Excel an extra folder-preview key is
-                        // appended after the rectangles, so there the list is one longer than
-                        // DstList.
-                        var itemKey = outChildPaths[i];
+                        // For image output outChildPaths holds one key per crop rectangle, in the
+                        // order BeforeCapture added them, and DstPathList is filled in the same
+                        // order; Text_JPG and Excel_JPG append a folder-preview key after them.
+                        // PDF, Text and Excel record a single key, which every crop shares.
+                        var itemKey = outChildPaths[Math.Min(i, outChildPaths.Count - 1)];
                         Messenger.Default.Send(new RecordBeginItemProcessEventArg(itemKey), MessageToken.RecordBeginItemProcess);
                         ImageProcessHelper.ImageProcess(captureModel, i);
                         ImageProcessHelper.SaveImage(captureModel.DstList[i], captureModel.DstPathList[i], captureModel.xDPI, captureModel.yDPI, 100);
@@ -763,10 +773,10 @@ namespace BrileRa.ViewModel.Modular
                 }
                 finally
                 {
-                    // This lock object is different from the one Enqueue uses
-                    // (CroppingCaptureModelQueue), so this removal is not serialised against a
+                    // This lock object is the same one Enqueue uses
+                    // (CroppingCaptureModelQueue), so this removal is serialised against a
                     // concurrent Add.
-                    lock (CroppingCaptureModelDicQueue)
+                    lock (CroppingCaptureModelQueue)
                     {
                         CroppingCaptureModelDicQueue.Remove(captureModel);
                     }
