@@ -92,10 +92,12 @@ namespace BrileRa.ViewModel.Modular
 
             this.SingleImageProcessThread = new BackgroundWorker();
             this.SingleImageProcessThread.DoWork += this.SingleImageProcessThread_DoWork;
+            this.SingleImageProcessThread.RunWorkerCompleted += this.SingleImageProcessThread_RunWorkerCompleted;
             this.SingleImageProcessThread.WorkerSupportsCancellation = true;
 
             this.MultipleImageProcessThread = new BackgroundWorker();
             this.MultipleImageProcessThread.DoWork += this.MultipleImageProcessThread_DoWork;
+            this.MultipleImageProcessThread.RunWorkerCompleted += this.MultipleImageProcessThread_RunWorkerCompleted;
             this.MultipleImageProcessThread.WorkerSupportsCancellation = true;
 
             Messenger.Default.Register<object>(this, MessageToken.BookInitialize, this.OnBookInitialize);
@@ -713,7 +715,7 @@ namespace BrileRa.ViewModel.Modular
             var flag = true;
             try
             {
-                if (ModuleParameter.Scan.ScanMode == ScanMode.DoubleHorzontal)
+                if (ModuleParameter.Scan.ScanMode == ScanMode.DoubleHorzontal || ModuleParameter.Scan.ScanMode == ScanMode.ScanIdCard)
                 {
                     flag = !IsTiming && GetExportList().Count == 2 && ViewModelLocator.Instance.Camera.CamConnected && IsExport;
                 }
@@ -940,7 +942,7 @@ namespace BrileRa.ViewModel.Modular
             PhotoOptionModels = BrileRa.Models.PhotoOptionModel.CreateOptionModels();
             ModuleParameter.Photo = this.PhotoOptionModels.FirstOrDefault(option => option.PhotoMode == photo);
 
-            int intervalTime = this.ModuleParameter.Interval.IntervalTime;
+            int? intervalTime = this.ModuleParameter.Interval?.IntervalTime;
             IntervalOptionModels = BrileRa.Models.IntervalOptionModel.CreateOptionModels(App.Settings.IntervalOptions);
             ModuleParameter.Interval = this.IntervalOptionModels.FirstOrDefault(option => option.IntervalTime == intervalTime);
 
@@ -1227,13 +1229,37 @@ namespace BrileRa.ViewModel.Modular
             {
                 BookModuleViewModel.ImageSrcPathList.Add(captureModel.SrcPath);
                 BookModuleViewModel.ImageCaptureDic.Add(captureModel, pageModels);
+                // If the worker is still running it picks up this item in its loop or its
+                // completion handler, so it is not started again.
+                if (!SingleImageProcessThread.IsBusy)
+                {
+                    IsImageProcess = true;
+                    SingleImageProcessThread.RunWorkerAsync();
+                }
             }
-            // If the worker is still running it picks up this item in its loop, so it is not
-            // started again.
-            if (!SingleImageProcessThread.IsBusy)
+        }
+
+        private void SingleImageProcessThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            lock (ImageSrcPathList)
             {
-                IsImageProcess = true;
-                SingleImageProcessThread.RunWorkerAsync();
+                if (e.Error == null && ImageSrcPathList.Count > 0 && !SingleImageProcessThread.IsBusy)
+                {
+                    IsImageProcess = true;
+                    SingleImageProcessThread.RunWorkerAsync();
+                }
+            }
+        }
+
+        private void MultipleImageProcessThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            lock (NormalSrcPathList)
+            {
+                if (e.Error == null && NormalSrcPathList.Count > 0 && !MultipleImageProcessThread.IsBusy)
+                {
+                    IsImageProcess = true;
+                    MultipleImageProcessThread.RunWorkerAsync();
+                }
             }
         }
 
@@ -1335,7 +1361,7 @@ namespace BrileRa.ViewModel.Modular
                 }
                 finally
                 {
-                    lock (ImageCaptureDic)
+                    lock (ImageSrcPathList)
                     {
                         BookModuleViewModel.ImageCaptureDic.Remove(captureModel);
                     }
@@ -1486,7 +1512,7 @@ namespace BrileRa.ViewModel.Modular
                         {
                             pageModel = pageModels[i];
                             // 开始处理队列
-                            DispatcherHelper.CheckBeginInvokeOnUI(() =>
+                            DispatcherHelper.UIDispatcher.Invoke(() =>
                             {
                                 pageModel.IsProcessing = true;
                                 CommandManager.InvalidateRequerySuggested();
@@ -1508,7 +1534,11 @@ namespace BrileRa.ViewModel.Modular
                             DebugHelper.WriteException(ex, GlobalResources.M("1795900261"));
                             // A failing region marks its page complete, and processing goes on
                             // with the next region.
-                            this.ProcessComplete(captureModel, pageModel);
+                            if (pageModel != null)
+                            {
+                                pageModel.IsProcessing = false;
+                                pageModel.IsProcessComplate = true;
+                            }
                         }
                     }
                 }
@@ -1544,7 +1574,7 @@ namespace BrileRa.ViewModel.Modular
                 pageModel.IsProcessComplate = true;
             }
 
-            lock (NormalCaptureDic)
+            lock (NormalSrcPathList)
             {
                 if (NormalCaptureDic.Any(o => o.Key.SrcPath == captureModel.SrcPath))
                 {
