@@ -440,10 +440,10 @@ namespace BrileRa.ViewModel.Modular
             bool result = true;
             try
             {
-                if (ModuleParameter.Scan.ScanMode == ScanMode.DoubleHorzontal || ModuleParameter.Scan.ScanMode == ScanMode.DoubleVertical)
+                if (ModuleParameter.Scan.ScanMode == ScanMode.DoubleHorzontal || ModuleParameter.Scan.ScanMode == ScanMode.DoubleVertical || ModuleParameter.Scan.ScanMode == ScanMode.ScanIdCard)
                 {
-                    // Two-page spread modes export only with exactly two finished pages, one per
-                    // side.
+                    // Two-page spread and ID-card modes export only with exactly two finished
+                    // pages, one per side.
                     result = !IsTiming && GetExportList().Count == 2 && ViewModelLocator.Instance.Camera.CamConnected && IsExport;
                     return result;
                 }
@@ -469,10 +469,12 @@ namespace BrileRa.ViewModel.Modular
 
             SingleImageProcessThread = new BackgroundWorker();
             SingleImageProcessThread.DoWork += SingleImageProcessThread_DoWork;
+            SingleImageProcessThread.RunWorkerCompleted += SingleImageProcessThread_RunWorkerCompleted;
             SingleImageProcessThread.WorkerSupportsCancellation = true;
 
             MultipleImageProcessThread = new BackgroundWorker();
             MultipleImageProcessThread.DoWork += MultipleImageProcessThread_DoWork;
+            MultipleImageProcessThread.RunWorkerCompleted += MultipleImageProcessThread_RunWorkerCompleted;
             MultipleImageProcessThread.WorkerSupportsCancellation = true;
 
             Messenger.Default.Register<object>(this, MessageToken.DocumentInitialize, DocumentInitialize);
@@ -806,7 +808,8 @@ namespace BrileRa.ViewModel.Modular
                     _multipleImageProcessDictionary.Add(captureModel, pageModels);
                 }
                 // IsBusy is read on the UI thread, where both the enqueue and the start happen, so
-                // a capture added while the worker runs is picked up by its loop.
+                // a capture added while the worker runs is picked up by its loop or its completion
+                // handler.
                 if (!MultipleImageProcessThread.IsBusy)
                 {
                     IsImageProcess = true;
@@ -820,11 +823,33 @@ namespace BrileRa.ViewModel.Modular
             {
                 _imageProcessNameList.Add(captureModel.SrcPath);
                 _imageProcessDictionary.Add(captureModel, processIds);
+                if (!SingleImageProcessThread.IsBusy)
+                {
+                    IsImageProcess = true;
+                    SingleImageProcessThread.RunWorkerAsync();
+                }
             }
-            if (!SingleImageProcessThread.IsBusy)
+        }
+        private void SingleImageProcessThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            lock (_imageProcessNameList)
             {
-                IsImageProcess = true;
-                SingleImageProcessThread.RunWorkerAsync();
+                if (e.Error == null && _imageProcessNameList.Count > 0 && !SingleImageProcessThread.IsBusy)
+                {
+                    IsImageProcess = true;
+                    SingleImageProcessThread.RunWorkerAsync();
+                }
+            }
+        }
+        private void MultipleImageProcessThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            lock (_multipleImageProcessNameList)
+            {
+                if (e.Error == null && _multipleImageProcessNameList.Count > 0 && !MultipleImageProcessThread.IsBusy)
+                {
+                    IsImageProcess = true;
+                    MultipleImageProcessThread.RunWorkerAsync();
+                }
             }
         }
         /// <summary>
@@ -861,7 +886,7 @@ namespace BrileRa.ViewModel.Modular
         {
             // Drains the single-capture queue in FIFO order; AfterSingleCapture only starts the
             // worker when it is not busy, so paths queued while it runs are picked up by this
-            // loop.
+            // loop or by the completion handler.
             while (_imageProcessNameList.Count > 0)
             {
                 IsImageProcess = true;
@@ -910,7 +935,7 @@ namespace BrileRa.ViewModel.Modular
                 {
                     // The entry is removed in finally so a failed image never blocks the queue;
                     // the model is disposed on another task after this pass has finished with it.
-                    lock (_imageProcessDictionary)
+                    lock (_imageProcessNameList)
                     {
                         _imageProcessDictionary.Remove(currentCaptureModel);
                     }
@@ -972,10 +997,8 @@ namespace BrileRa.ViewModel.Modular
                     {
                         try
                         {
-                            // currentPageModel is captured by the UI closure below and reassigned
-                            // on each pass, so the closure may see a later page once it runs.
                             currentPageModel = pageModels[i];
-                            DispatcherHelper.CheckBeginInvokeOnUI(() =>
+                            DispatcherHelper.UIDispatcher.Invoke(() =>
                             {
                                 currentPageModel.IsProcessing = true;
                                 CommandManager.InvalidateRequerySuggested();
@@ -992,10 +1015,13 @@ namespace BrileRa.ViewModel.Modular
                         catch (Exception exception)
                         {
                             DebugHelper.WriteException(exception, "DocumentModuleViewModel->MultipleImageProcessThread_DoWork");
-                            // A failed page is marked complete and the model removed at once so it
-                            // does not stay shown as processing; later pages of the same capture
-                            // still run.
-                            SetMultiFileExportStatusComplete(currentCaptureModel, currentPageModel);
+                            // A failed page is marked complete so it does not stay shown as
+                            // processing; later pages of the same capture still run.
+                            if (currentPageModel != null)
+                            {
+                                currentPageModel.IsProcessing = false;
+                                currentPageModel.IsProcessComplate = true;
+                            }
                         }
                     }
                 }
@@ -1023,7 +1049,7 @@ namespace BrileRa.ViewModel.Modular
                 currentPageModel.IsProcessing = false;
                 currentPageModel.IsProcessComplate = true;
             }
-            lock (_multipleImageProcessDictionary)
+            lock (_multipleImageProcessNameList)
             {
                 // 清除queue 中对应的 Model
                 if (_multipleImageProcessDictionary.Any(o => o.Key.SrcPath == currentCaptureModel.SrcPath))
@@ -1197,7 +1223,7 @@ namespace BrileRa.ViewModel.Modular
             #region
             //初始化 timer
 
-            var intervalTime = ModuleParameter.Interval.IntervalTime;
+            var intervalTime = ModuleParameter.Interval?.IntervalTime;
             IntervalOptionModels = IntervalOptionModel.CreateOptionModels(App.Settings.IntervalOptions);
             ModuleParameter.Interval = IntervalOptionModels.FirstOrDefault(option => option.IntervalTime == intervalTime);
 
