@@ -63,9 +63,11 @@ namespace BrileRa.ViewModel.Modular
             // queues.
             this.SingleImageProcessThread.DoWork += SingleProcessThread_DoWork;
             this.SingleImageProcessThread.WorkerSupportsCancellation = true;
+            this.SingleImageProcessThread.RunWorkerCompleted += SingleProcessThread_RunWorkerCompleted;
 
             this.MultipleImageProcessThread = new BackgroundWorker();
             this.MultipleImageProcessThread.DoWork += MultipleProcessThread_DoWork;
+            this.MultipleImageProcessThread.RunWorkerCompleted += MultipleProcessThread_RunWorkerCompleted;
             this.MultipleImageProcessThread.WorkerSupportsCancellation = true;
 
             // Initialize when the invoice module is shown
@@ -492,9 +494,10 @@ namespace BrileRa.ViewModel.Modular
             try
             {
                 if (this.ModuleParameter.Scan.ScanMode == ScanMode.DoubleHorzontal ||
-               this.ModuleParameter.Scan.ScanMode == ScanMode.DoubleVertical)
+               this.ModuleParameter.Scan.ScanMode == ScanMode.DoubleVertical ||
+               this.ModuleParameter.Scan.ScanMode == ScanMode.ScanIdCard)
                 {
-                    // Paired modes can export only when exactly two pages are ready. For example,
+                    // Paired and ID-card modes can export only when exactly two pages are ready. For example,
                     // with one page queued the export button stays disabled.
                     result = !this.IsTiming && this.GetExportList().Count == 2 && ViewModelLocator.Instance.Camera.CamConnected && this.IsExport;
                 }
@@ -716,7 +719,7 @@ namespace BrileRa.ViewModel.Modular
             // Photo
             this.PhotoOptionModels = PhotoOptionModel.CreateOptionModels();
             this.ModuleParameter.Photo = this.PhotoOptionModels.FirstOrDefault(option => option.PhotoMode == photo);
-            var interval = this.ModuleParameter.Interval.IntervalTime;
+            var interval = this.ModuleParameter.Interval?.IntervalTime;
 
             // Interval
             this.IntervalOptionModels = IntervalOptionModel.CreateOptionModels(App.Settings.IntervalOptions);
@@ -1002,7 +1005,7 @@ namespace BrileRa.ViewModel.Modular
 
                 // Runs on the UI thread, so the busy check and the start cannot race with another
                 // capture queued through the dispatcher. A running worker picks up the new entry
-                // in its loop.
+                // in its loop or its completion handler.
                 if (!this.MultipleImageProcessThread.IsBusy)
                 {
                     this.IsImageProcess = true;
@@ -1017,14 +1020,14 @@ namespace BrileRa.ViewModel.Modular
             {
                 _paths.Add(captureModel.SrcPath);
                 _pathsModel.Add(captureModel, temps);
-            }
 
-            // When the worker is already running, nothing is started here; its loop picks up the
-            // entry just added.
-            if (!this.SingleImageProcessThread.IsBusy)
-            {
-                this.IsImageProcess = true;
-                this.SingleImageProcessThread.RunWorkerAsync();
+                // When the worker is already running, nothing is started here; its loop or its
+                // completion handler picks up the entry just added.
+                if (!this.SingleImageProcessThread.IsBusy)
+                {
+                    this.IsImageProcess = true;
+                    this.SingleImageProcessThread.RunWorkerAsync();
+                }
             }
         }
 
@@ -1117,7 +1120,7 @@ namespace BrileRa.ViewModel.Modular
                 }
                 finally
                 {
-                    lock (_pathsModel)
+                    lock (_paths)
                     {
                         _pathsModel.Remove(captureModel);
                     }
@@ -1143,6 +1146,31 @@ namespace BrileRa.ViewModel.Modular
 
             this.IsImageProcess = false;
             this.SingleImageProcessThread.CancelAsync();
+        }
+
+        private void SingleProcessThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            lock (_paths)
+            {
+                // Starts the worker again for captures queued while the previous run was ending.
+                if (e.Error == null && _paths.Count > 0 && !this.SingleImageProcessThread.IsBusy)
+                {
+                    this.IsImageProcess = true;
+                    this.SingleImageProcessThread.RunWorkerAsync();
+                }
+            }
+        }
+
+        private void MultipleProcessThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            lock (_pathsMulti)
+            {
+                if (e.Error == null && _pathsMulti.Count > 0 && !this.MultipleImageProcessThread.IsBusy)
+                {
+                    this.IsImageProcess = true;
+                    this.MultipleImageProcessThread.RunWorkerAsync();
+                }
+            }
         }
 
         private void ImageListProcessCapture(CaptureModel captureModel, List<string> temps)
@@ -1256,7 +1284,7 @@ namespace BrileRa.ViewModel.Modular
                             // Kept outside the per-page try so the catch and finally below know
                             // the last page touched.
                             multiPageModel = temps[i];
-                            DispatcherHelper.CheckBeginInvokeOnUI(() =>
+                            DispatcherHelper.UIDispatcher.Invoke(() =>
                             {
                                 multiPageModel.IsProcessing = true;
                                 CommandManager.InvalidateRequerySuggested();
@@ -1274,6 +1302,15 @@ namespace BrileRa.ViewModel.Modular
                         catch (Exception exc)
                         {
                             DebugHelper.WriteException(exc, MethodBase.GetCurrentMethod());
+                            BasePageModel failedPage = multiPageModel;
+                            DispatcherHelper.CheckBeginInvokeOnUI(() =>
+                            {
+                                if (failedPage != null)
+                                {
+                                    failedPage.IsProcessing = false;
+                                }
+                                CommandManager.InvalidateRequerySuggested();
+                            });
                         }
                     }
 
@@ -1313,7 +1350,7 @@ namespace BrileRa.ViewModel.Modular
                 multiPageModel.IsProcessComplate = true;
             }
 
-            lock (_pathsModelMulti)
+            lock (_pathsMulti)
             {
                 // Removes the model only if it is still present.
                 if (_pathsModelMulti.Any(o => o.Key.SrcPath == captureModel.SrcPath))
