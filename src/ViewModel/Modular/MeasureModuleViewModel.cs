@@ -41,6 +41,7 @@ namespace BrileRa.ViewModel.Modular
 
             SingleImageProcessThread = new BackgroundWorker();
             SingleImageProcessThread.DoWork += SingleImageProcess_DoWork;
+            SingleImageProcessThread.RunWorkerCompleted += SingleImageProcess_RunWorkerCompleted;
             SingleImageProcessThread.WorkerSupportsCancellation = true;
 
             Messenger.Default.Register<object>(this, MessageToken.MeasureInitialize, OnMeasureInitialize);
@@ -280,7 +281,7 @@ namespace BrileRa.ViewModel.Modular
             // longer in the list.
             ModuleParameter.Photo = PhotoOptionModels.FirstOrDefault(option => option.PhotoMode == cameraPhotoMode);
 
-            var intervalTime = ModuleParameter.Interval.IntervalTime;
+            var intervalTime = ModuleParameter.Interval?.IntervalTime;
             IntervalOptionModels = IntervalOptionModel.CreateOptionModels(App.Settings.IntervalOptions);
             ModuleParameter.Interval = IntervalOptionModels.FirstOrDefault(option => option.IntervalTime == intervalTime);
 
@@ -411,14 +412,14 @@ namespace BrileRa.ViewModel.Modular
             {
                 queueList.Add(captureModel.SrcPath);
                 processList.Add(captureModel, guidShootList);
-            }
-            // Only one run of the worker is started at a time. If it is busy, the path just queued
-            // above is picked up by its running loop, because that loop keeps going until the
-            // queue is empty.
-            if (!SingleImageProcessThread.IsBusy)
-            {
-                IsImageProcess = true;
-                SingleImageProcessThread.RunWorkerAsync();
+                // Only one run of the worker is started at a time. If it is busy, the path just
+                // queued above is picked up by its running loop or, if that loop has already
+                // ended, by its completion handler.
+                if (!SingleImageProcessThread.IsBusy)
+                {
+                    IsImageProcess = true;
+                    SingleImageProcessThread.RunWorkerAsync();
+                }
             }
         }
         /// <summary>
@@ -439,6 +440,18 @@ namespace BrileRa.ViewModel.Modular
                 { ItemPath = captureModel.DstPath }, MessageToken.RecordUpdateItem);
             }
             return guid;
+        }
+
+        private void SingleImageProcess_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            lock (queueList)
+            {
+                if (e.Error == null && queueList.Count > 0 && !SingleImageProcessThread.IsBusy)
+                {
+                    IsImageProcess = true;
+                    SingleImageProcessThread.RunWorkerAsync();
+                }
+            }
         }
 
         private void SingleImageProcess_DoWork(object sender, DoWorkEventArgs e)
@@ -462,6 +475,7 @@ namespace BrileRa.ViewModel.Modular
                 }
                 var captureModel = item.Key;
                 var guidList = item.Value;
+                var processedCount = 0;
 
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {
@@ -546,6 +560,7 @@ namespace BrileRa.ViewModel.Modular
 
                         // 染色队列状态(完成工作)
                         Messenger.Default.Send(new RecordEndItemProcessEventArg(guidShoot, true), MessageToken.RecordEndItemProcess);
+                        processedCount++;
                     }
 
 
@@ -553,11 +568,15 @@ namespace BrileRa.ViewModel.Modular
                 catch (Exception ex)
                 {
                     DebugHelper.WriteException(ex, "SingleImageProcess");
+                    foreach (var guid in guidList.Skip(processedCount))
+                    {
+                        Messenger.Default.Send(new RecordEndItemProcessEventArg(guid, false), MessageToken.RecordEndItemProcess);
+                    }
                 }
                 finally
                 {
                     // 清除垃圾
-                    lock (processList)
+                    lock (queueList)
                     {
                         processList.Remove(captureModel);
                     }
