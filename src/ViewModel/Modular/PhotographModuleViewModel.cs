@@ -51,6 +51,7 @@ namespace BrileRa.ViewModel.Modular
 
             SingleImageProcessThread = new BackgroundWorker();
             SingleImageProcessThread.DoWork += new DoWorkEventHandler(SingleImageProcessThread_DoWork);
+            SingleImageProcessThread.RunWorkerCompleted += SingleImageProcessThread_RunWorkerCompleted;
             SingleImageProcessThread.WorkerSupportsCancellation = true;
 
             Messenger.Default.Register<object>(this, MessageToken.PhotographInitialize, x => { ModuleInit(x); });
@@ -389,7 +390,7 @@ namespace BrileRa.ViewModel.Modular
             this.PhotoOptionModels = PhotoOptionModel.CreateOptionModels();
             this.ModuleParameter.Photo = this.PhotoOptionModels.FirstOrDefault(option => option.PhotoMode == modePhoto);
             
-            var modeInterval = this.ModuleParameter.Interval.IntervalTime;
+            var modeInterval = this.ModuleParameter.Interval?.IntervalTime;
             this.IntervalOptionModels = IntervalOptionModel.CreateOptionModels(App.Settings.IntervalOptions);
             this.ModuleParameter.Interval = this.IntervalOptionModels.FirstOrDefault(option => option.IntervalTime == modeInterval);
             
@@ -520,15 +521,25 @@ namespace BrileRa.ViewModel.Modular
             {
                 singleImageProcessQueue.Add(captureModel.SrcPath);
                 singleImageProcessUnit.Add(captureModel, fileSrcPathList);
-            }
 
-            // If the worker is running, the new item is picked up by its while loop instead. An
-            // item added just as the loop exits can stay queued until the next capture restarts
-            // the worker.
-            if (SingleImageProcessThread.IsBusy == false)
+                // If the worker is running, the new item is picked up by its while loop instead,
+                // or by its completion handler if the loop has just exited.
+                if (SingleImageProcessThread.IsBusy == false)
+                {
+                    IsImageProcess = true;
+                    SingleImageProcessThread.RunWorkerAsync();
+                }
+            }
+        }
+        void SingleImageProcessThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            lock (singleImageProcessQueue)
             {
-                IsImageProcess = true;
-                SingleImageProcessThread.RunWorkerAsync();
+                if (e.Error == null && singleImageProcessQueue.Count > 0 && SingleImageProcessThread.IsBusy == false)
+                {
+                    IsImageProcess = true;
+                    SingleImageProcessThread.RunWorkerAsync();
+                }
             }
         }
         string CreateItem(CaptureModel captureModel, ref List<string> fileSrcPathList)
@@ -618,9 +629,9 @@ namespace BrileRa.ViewModel.Modular
                 }
                 finally
                 {
-                    // This locks the dictionary, while enqueueing locks the list, so the two locks
-                    // do not exclude each other.
-                    lock (singleImageProcessUnit)
+                    // This takes the same list lock as enqueueing, so Add and Remove exclude each
+                    // other.
+                    lock (singleImageProcessQueue)
                     {
                         singleImageProcessUnit.Remove(captureModel);
                     }
