@@ -42,6 +42,7 @@ namespace BrileRa.ViewModel.Modular
             ModuleType = ModuleType.Upload;
             SingleImageProcessThread = new BackgroundWorker();
             SingleImageProcessThread.DoWork += new DoWorkEventHandler(SingleImageProcessThread_DoWork);
+            SingleImageProcessThread.RunWorkerCompleted += SingleImageProcessThread_RunWorkerCompleted;
             SingleImageProcessThread.WorkerSupportsCancellation = true;
             // The cropping command runs off the UI thread when the module is initialized. It
             // resets measure and separate modes and sends the current cropping type.
@@ -482,14 +483,25 @@ namespace BrileRa.ViewModel.Modular
             {
                 uploadProcessList.Add(cloneCapture.SrcPath);
                 processModelDicts.Add(cloneCapture, itemKeys);
+                // If the worker is already running, it will pick up this entry in its while loop,
+                // or its completion handler will if the loop has just exited. Otherwise it is
+                // started here.
+                if (!SingleImageProcessThread.IsBusy)
+                {
+                    IsImageProcess = true;
+                    SingleImageProcessThread.RunWorkerAsync();
+                }
             }
-            // If the worker is already running, it will pick up this entry in its while loop.
-            // Otherwise it is started here. An item added just as the loop exits may wait until
-            // the next capture starts the worker again.
-            if (!SingleImageProcessThread.IsBusy)
+        }
+        private void SingleImageProcessThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            lock (uploadProcessList)
             {
-                IsImageProcess = true;
-                SingleImageProcessThread.RunWorkerAsync();
+                if (e.Error == null && uploadProcessList.Count > 0 && !SingleImageProcessThread.IsBusy)
+                {
+                    IsImageProcess = true;
+                    SingleImageProcessThread.RunWorkerAsync();
+                }
             }
         }
         /// <summary>
@@ -560,9 +572,10 @@ namespace BrileRa.ViewModel.Modular
                     ModularProcess.BeforeProcess(key);
                     // value[i] is the record key created for output i in BeforeCapture, so the key
                     // list and DstPathList must stay in the same order as the cropping rectangles.
+                    // Text, Excel and PDF have one key for all outputs, so the last key is reused.
                     for (int i = 0; i < key.DstList.Count; i++)
                     {
-                        string createRecordFile = value[i];
+                        string createRecordFile = value[Math.Min(i, value.Count - 1)];
                         Messenger.Default.Send(new RecordBeginItemProcessEventArg(createRecordFile), MessageToken.RecordBeginItemProcess);
                         ImageProcessHelper.ImageProcess(key, i);
                         // The processed output is written to its temporary path at quality 100
@@ -595,6 +608,10 @@ namespace BrileRa.ViewModel.Modular
                             }
                         });
                     }
+                    if (key.OutputInfo.OutputFormat == OutputFormat.PDF)
+                    {
+                        SavePDFFile(key, value[0]);
+                    }
                 }
                 catch (Exception value3)
                 {
@@ -604,7 +621,7 @@ namespace BrileRa.ViewModel.Modular
                 {
                     // The model is removed from the dictionary whatever the outcome, so the lookup
                     // for the next queued path searches only pending captures.
-                    lock (processModelDicts)
+                    lock (uploadProcessList)
                     {
                         processModelDicts.Remove(key);
                     }
@@ -848,7 +865,7 @@ namespace BrileRa.ViewModel.Modular
             PhotoMode photoMode = base.ModuleParameter.Photo.PhotoMode;
             base.PhotoOptionModels = PhotoOptionModel.CreateOptionModels();
             base.ModuleParameter.Photo = base.PhotoOptionModels.FirstOrDefault((PhotoOptionModel option) => option.PhotoMode == photoMode);
-            int intervalTime = base.ModuleParameter.Interval.IntervalTime;
+            int? intervalTime = base.ModuleParameter.Interval?.IntervalTime;
             base.IntervalOptionModels = IntervalOptionModel.CreateOptionModels(App.Settings.IntervalOptions);
             base.ModuleParameter.Interval = base.IntervalOptionModels.FirstOrDefault((IntervalOptionModel option) => option.IntervalTime == intervalTime);
             ImageEffect imageEffectMode = base.ModuleParameter.ImageEffect.ImageEffectMode;
