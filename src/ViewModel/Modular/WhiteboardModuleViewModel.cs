@@ -38,6 +38,7 @@ namespace BrileRa.ViewModel.Modular
             ModuleType = ModuleType.Whiteboard;
             SingleImageProcessThread = new BackgroundWorker();
             SingleImageProcessThread.DoWork += SingleImageProcessThread_DoWork;
+            SingleImageProcessThread.RunWorkerCompleted += SingleImageProcessThread_RunWorkerCompleted;
             SingleImageProcessThread.WorkerSupportsCancellation = true;
             // Each handler runs on a pool task; Init touches bound properties and so is sent back
             // to the UI thread, while the cropping and format handlers run on the task itself.
@@ -328,7 +329,7 @@ namespace BrileRa.ViewModel.Modular
             PhotoOptionModels = PhotoOptionModel.CreateOptionModels();
             this.ModuleParameter.Photo = PhotoOptionModels.FirstOrDefault(option => option.PhotoMode == photoMode);
 
-            int interval = ModuleParameter.Interval.IntervalTime;
+            int? interval = ModuleParameter.Interval?.IntervalTime;
             IntervalOptionModels = IntervalOptionModel.CreateOptionModels(App.Settings.IntervalOptions); ;
             this.ModuleParameter.Interval = IntervalOptionModels.FirstOrDefault(option => option.IntervalTime == interval);
 
@@ -507,12 +508,27 @@ namespace BrileRa.ViewModel.Modular
         /// </summary>
         private void AddThread(CaptureModel c, List<string> d)
         { //add path
-            lock (processPath) { processPath.Add(c.SrcPath); whiteboardModelInfos.Add(c, d); }
-            //start thread
-            if (!SingleImageProcessThread.IsBusy)
+            lock (processPath)
             {
-                IsImageProcess = true;
-                SingleImageProcessThread.RunWorkerAsync();
+                processPath.Add(c.SrcPath); whiteboardModelInfos.Add(c, d);
+                //start thread
+                if (!SingleImageProcessThread.IsBusy)
+                {
+                    IsImageProcess = true;
+                    SingleImageProcessThread.RunWorkerAsync();
+                }
+            }
+        }
+
+        private void SingleImageProcessThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            lock (processPath)
+            {
+                if (e.Error == null && processPath.Count > 0 && !SingleImageProcessThread.IsBusy)
+                {
+                    IsImageProcess = true;
+                    SingleImageProcessThread.RunWorkerAsync();
+                }
             }
         }
         /// <summary>
@@ -642,8 +658,8 @@ namespace BrileRa.ViewModel.Modular
                 }
             }
             // Reached only when the queue is empty; a capture queued after the Count check but
-            // before this line sees IsBusy still true and is not started until the next AddThread
-            // call.
+            // before this line sees IsBusy still true and is started again from the completion
+            // handler.
             IsImageProcess = false;
             SingleImageProcessThread.CancelAsync();
 
