@@ -173,11 +173,12 @@ namespace BrileRa.ViewModel
                     });
                     int progressIndex = 0;
                     int maxCount = QueueParameter.MultiFileCollection.Count;
+                    var pages = QueueParameter.MultiFileCollection.ToList();
                     // Files are deleted on a worker thread. Each progress update is posted to the
                     // UI dispatcher, because the dialog belongs to the UI thread.
                     Task.Factory.StartNew(()=> {
                    
-                        foreach (var page in QueueParameter.MultiFileCollection)
+                        foreach (var page in pages)
                         {
                             progressIndex++;
                             FileHelper.DeleteFile(page.FileInfo.Path);
@@ -194,14 +195,15 @@ namespace BrileRa.ViewModel
                                 });
                             });
                         }
-                        // The collection is cleared on the UI thread only after every file of
+                        // The deleted pages are removed on the UI thread only after every file of
                         // every page has been deleted. The bound list is changed from the
                         // dispatcher, and the dialog is closed there as well.
                         DispatcherHelper.CheckBeginInvokeOnUI(() =>
                         {
                             try
                             {
-                                 QueueParameter.MultiFileCollection.Clear();
+                                foreach (var page in pages) QueueParameter.MultiFileCollection.Remove(page);
+                                ResortIndex(QueueParameter.MultiFileCollection);
                                 dialog.Close();
                             }
                             catch (Exception ex)
@@ -1010,10 +1012,12 @@ namespace BrileRa.ViewModel
                 case ScanMode.ScanIdCard:
                     QueueParameter.UnSelectAllCheckVisible = Visibility.Collapsed;
                     QueueParameter.SelectAllCheckVisible = Visibility.Collapsed;
+                    bool clearQueue = !QueueParameter.IsScanIdCard;
                     QueueParameter.IsScanIdCard = true;
                     IsVoiceTipCanVisible = false;
-                    // ID card mode clears the existing queue before building its two slots.
-                    LVDeleteAll();
+                    // Entering ID card mode from another mode clears the existing queue before building its
+                    // two slots; replaying it while already in ID card mode keeps the queue.
+                    if (clearQueue) LVDeleteAll();
                     ScanIdCardMode();
                     break;
                 case ScanMode.Multiple:
@@ -1249,6 +1253,7 @@ namespace BrileRa.ViewModel
 
                     QueueParameter.MergeFileCollection.Remove(removeFile);
                     QueueParameter.MergeFileCollection.Insert(idx, mergeFile);
+                    SetMerChangeViewWithNoramlMerge();
                     // Selection jumps to the other slot, so front and back fill in turn. Filling
                     // slot 0 selects slot 1 next, and filling slot 1 selects slot 0.
                     if (idx == 0)
