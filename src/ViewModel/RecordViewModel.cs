@@ -425,8 +425,7 @@ namespace BrileRa.ViewModel
                                 if (okFiles.TryDequeue(out filePath))
                                 {
                                     // The lambda is queued with BeginInvoke and runs later, so it
-                                    // captures this copy of the path to pass to the icon cache
-                                    // rather than the loop variable.
+                                    // captures this copy of the path rather than the loop variable.
                                     string deletedPath = filePath;
                                     DispatcherHelper.CheckBeginInvokeOnUI(() =>
                                     {
@@ -447,7 +446,7 @@ namespace BrileRa.ViewModel
                                             // for example when a scan event already removed it;
                                             // the catch logs this and the remaining files keep
                                             // going.
-                                            FileCollection.Remove(FileCollection.First(s => s.Path == filePath));
+                                            FileCollection.Remove(FileCollection.First(s => s.Path == deletedPath));
                                             FileToIconConverter.GetInstance().DeleteValue(deletedPath);
                                         }
                                         catch (Exception ex)
