@@ -284,9 +284,9 @@ namespace BrileRa.ViewModel.SubForms
                     if (c.Source is HandyControl.Controls.ImageSelector imageSelector)
                     {
                         // In image style the content field carries the selected image path, taken
-                        // from the Uri's AbsolutePath. In text style the same field carries the
+                        // from the Uri's LocalPath. In text style the same field carries the
                         // typed text.
-                        WatermarkContent = imageSelector.Uri.AbsolutePath;
+                        WatermarkContent = imageSelector.Uri.LocalPath;
                     }
                 });
             }
