@@ -31,6 +31,7 @@ namespace BrileRa.Helper
             {
                 //将图片保存为png
                 image.Save(stream, ImageFormat.Png);
+                stream.Position = 0;
                 BitmapImage bitmapImage = new BitmapImage();
                 bitmapImage.BeginInit();
                 bitmapImage.StreamSource = stream;
