@@ -86,6 +86,29 @@ namespace BrileRa.Tests
             }
         }
 
+        [Fact]
+        public void ExportedTifIsWritten()
+        {
+            var path = ImageOutputFormatService.ImageOutputFormatByPath(folder.Page("src.jpg"), Path.Combine(folder.Path, "tif"), "p", NameFormat.Number, Compression.Standard, OutputFormat.TIF, 200, 200);
+
+            Assert.Equal("p1.tif", TempFolder.Name(path));
+            using (var written = TempFolder.Load(path))
+            {
+                Assert.Equal(ImageFormat.Tiff, written.RawFormat);
+            }
+        }
+
+        [Fact]
+        public void CentreStaysTheCentreAfterAnEighthTurn()
+        {
+            double x = 200, y = 150;
+            PointHelper.RotatePoint(45, ref x, ref y, 400, 300);
+
+            // The 400x300 box turned by 45 degrees is about 495 wide and high.
+            Assert.Equal(247, x);
+            Assert.Equal(247, y);
+        }
+
         [Theory]
         [InlineData(OutputFormat.Excel_JPG)]
         [InlineData(OutputFormat.Text_JPG)]

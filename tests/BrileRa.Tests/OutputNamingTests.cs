@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
 using BrileRa.Enums;
 using BrileRa.Helper;
 using BrileRa.Models;
@@ -40,6 +41,26 @@ namespace BrileRa.Tests
 
             File.WriteAllText(first, "");
             Assert.Equal("book_1.pdf", TempFolder.Name(PathHelper.CreateFileFullPath(capture, "pdf")));
+        }
+
+        [Fact]
+        public void NoSuffixNamesInAFolderTakeANumberOnlyWhenTaken()
+        {
+            var first = PathHelper.CreateFileFullPath(folder.Path, "book", NameFormat.NoSuffix, OutputFormat.PDF, "pdf");
+            Assert.Equal("book.pdf", TempFolder.Name(first));
+
+            File.WriteAllText(first, "");
+            var next = Task.Run(() => PathHelper.CreateFileFullPath(folder.Path, "book", NameFormat.NoSuffix, OutputFormat.PDF, "pdf"));
+            Assert.True(next.Wait(5000));
+            Assert.Equal("book_1.pdf", TempFolder.Name(next.Result));
+        }
+
+        [Fact]
+        public void ExcelOutputGetsASpreadsheetName()
+        {
+            var capture = Capture(NameFormat.Number, OutputFormat.Excel, "sheet");
+            Assert.Equal("sheet1.xlsx", TempFolder.Name(PathHelper.GetFinalFilePath(capture)));
+            Assert.False(capture.IsImage);
         }
 
         [Fact]
