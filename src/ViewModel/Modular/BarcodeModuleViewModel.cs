@@ -468,7 +468,7 @@ namespace BrileRa.ViewModel.Modular
                             {
                                 ItemPath = captureModel.DstPath,
                                 IsImage = false,
-                                ModelType = 1
+                                ModelType = NetModelType.Single
                             }, MessageToken.RecordAddItem);
                         childFolderPaths.Add(pdfPreviewItemKey);
                         break;
@@ -576,7 +576,7 @@ namespace BrileRa.ViewModel.Modular
                 Messenger.Default.Send(new RecordAddItemEventArg(itemKey)
                 {
                     IsImage = true,
-                    ModelType = 1
+                    ModelType = NetModelType.Single
                 }, MessageToken.RecordAddItem);
             }
         }
@@ -678,7 +678,7 @@ namespace BrileRa.ViewModel.Modular
             Messenger.Default.Send(new RecordAddItemEventArg(unusedItemKey)
             {
                 IsImage = captureModel.IsImage,
-                ModelType = 1
+                ModelType = NetModelType.Single
             }, MessageToken.RecordAddItem);
             captureModel.DstPathList.Add(dstTemplPath);
             childPaths.Add(unusedItemKey);

@@ -1076,7 +1076,7 @@ namespace BrileRa.ViewModel.Modular
                                 IsImage = captureModel.IsImage,
                                 IsProcess = true,
                                 ItemPath = captureModel.DstPath,
-                                ModelType = 1
+                                ModelType = NetModelType.Single
                             }, MessageToken.RecordAddItem);
                             recordIds.Add(updateId);
                             this.NormalCaptureFileDic.Add(captureModel.SrcPath, recordIds);
@@ -1274,7 +1274,7 @@ namespace BrileRa.ViewModel.Modular
             Messenger.Default.Send(new RecordAddItemEventArg(updateId)
             {
                 IsImage = captureModel.IsImage,
-                ModelType = 1
+                ModelType = NetModelType.Single
             }, MessageToken.RecordAddItem);
             captureModel.DstPathList.Add(dstPath);
             recordIds.Add(updateId);

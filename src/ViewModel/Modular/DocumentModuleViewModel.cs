@@ -697,7 +697,7 @@ namespace BrileRa.ViewModel.Modular
                                 IsImage = captureModel.IsImage,
                                 IsProcess = true,
                                 ItemPath = captureModel.DstPath,
-                                ModelType = 1
+                                ModelType = NetModelType.Single
                             }, MessageToken.RecordAddItem);
                             // Non-image output uses a single record item for the whole capture, so
                             // only processIds[0] is used when processing.
@@ -861,7 +861,7 @@ namespace BrileRa.ViewModel.Modular
         {
             var dstTempPath = PathHelper.CreateDstTempleImageFilePath(captureModel.SrcPath);// 生成导出路径
             var id = Guid.NewGuid().ToString();//创建 生成 id
-            Messenger.Default.Send(new RecordAddItemEventArg(id) { IsImage = captureModel.IsImage, ModelType = 1 }, MessageToken.RecordAddItem);
+            Messenger.Default.Send(new RecordAddItemEventArg(id) { IsImage = captureModel.IsImage, ModelType = NetModelType.Single }, MessageToken.RecordAddItem);
             captureModel.DstPathList.Add(dstTempPath);
             pageIds.Add(id);
             if (!captureModel.IsImage)//转图片上方法时不用更新

@@ -864,7 +864,7 @@ namespace BrileRa.ViewModel.Modular
                             // A single record entry stands for the whole document output, whatever
                             // the number of rectangles.
                             string temp = Guid.NewGuid().ToString();
-                            Messenger.Default.Send<RecordAddItemEventArg>(new RecordAddItemEventArg(temp) { IsImage = captureModel.IsImage, IsProcess = true, ItemPath = captureModel.DstPath, ModelType = 1 }, MessageToken.RecordAddItem);
+                            Messenger.Default.Send<RecordAddItemEventArg>(new RecordAddItemEventArg(temp) { IsImage = captureModel.IsImage, IsProcess = true, ItemPath = captureModel.DstPath, ModelType = NetModelType.Single }, MessageToken.RecordAddItem);
                             id.Add(temp);
 
                             this._tempFinishPath.Add(captureModel.SrcPath, id);
@@ -1036,7 +1036,7 @@ namespace BrileRa.ViewModel.Modular
             string srcTempPath = PathHelper.CreateDstTempleImageFilePath(captureModel.SrcPath);
             string temp = Guid.NewGuid().ToString();
 
-            Messenger.Default.Send<RecordAddItemEventArg>(new RecordAddItemEventArg(temp) { IsImage = captureModel.IsImage, ModelType = 1 }, MessageToken.RecordAddItem);
+            Messenger.Default.Send<RecordAddItemEventArg>(new RecordAddItemEventArg(temp) { IsImage = captureModel.IsImage, ModelType = NetModelType.Single }, MessageToken.RecordAddItem);
             captureModel.DstPathList.Add(srcTempPath);
             temps.Add(temp);
 

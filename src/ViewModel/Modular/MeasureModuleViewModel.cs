@@ -347,7 +347,7 @@ namespace BrileRa.ViewModel.Modular
 
                     var guid = Guid.NewGuid().ToString();
                     Messenger.Default.Send(new RecordAddItemEventArg(guid)
-                    { IsImage = captureModel.IsImage, IsProcess = true, ItemPath = captureModel.DstPath, ModelType = 1 }, MessageToken.RecordAddItem);
+                    { IsImage = captureModel.IsImage, IsProcess = true, ItemPath = captureModel.DstPath, ModelType = NetModelType.Single }, MessageToken.RecordAddItem);
 
                     guidList.Add(guid);
                     queueDictionary.Add(captureModel.SrcPath, guidList);
@@ -431,7 +431,7 @@ namespace BrileRa.ViewModel.Modular
             var dstTempleFilePath = PathHelper.CreateDstTempleImageFilePath(captureModel.SrcPath);
             var guid = Guid.NewGuid().ToString();
             Messenger.Default.Send(new RecordAddItemEventArg(guid)
-            { IsImage = captureModel.IsImage, ModelType = 1 }, MessageToken.RecordAddItem);
+            { IsImage = captureModel.IsImage, ModelType = NetModelType.Single }, MessageToken.RecordAddItem);
             captureModel.DstPathList.Add(dstTempleFilePath);
             guidShootList.Add(guid);
             if (!captureModel.IsImage)

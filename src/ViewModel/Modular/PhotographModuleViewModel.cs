@@ -464,7 +464,7 @@ namespace BrileRa.ViewModel.Modular
                         IsImage = captureModel.IsImage,
                         IsProcess = true,
                         ItemPath = captureModel.DstPath,
-                        ModelType = 1
+                        ModelType = NetModelType.Single
                     }, MessageToken.RecordAddItem);
                     fileList.Add(itemGuid);
                     this.fileSrcPathList.Add(captureModel.SrcPath, fileList);
@@ -549,7 +549,7 @@ namespace BrileRa.ViewModel.Modular
             Messenger.Default.Send(new RecordAddItemEventArg(itemGuid)
             {
                 IsImage = captureModel.IsImage,
-                ModelType = 1
+                ModelType = NetModelType.Single
             }, MessageToken.RecordAddItem);
             captureModel.DstPathList.Add(dstPath);
             fileSrcPathList.Add(itemGuid);

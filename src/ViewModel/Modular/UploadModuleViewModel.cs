@@ -332,7 +332,7 @@ namespace BrileRa.ViewModel.Modular
                             Messenger.Default.Send(new RecordAddItemEventArg(itemKey2)
                             {
                                 IsImage = true,
-                                ModelType = 1
+                                ModelType = NetModelType.Single
                             }, MessageToken.RecordAddItem);
                         }
                         captureModel.IsImage = true;
@@ -381,7 +381,7 @@ namespace BrileRa.ViewModel.Modular
                         {
                             ItemPath = captureModel.DstPath,
                             IsImage = false,
-                            ModelType = 1
+                            ModelType = NetModelType.Single
                         }, MessageToken.RecordAddItem);
                         folders.Add(itemKey);
                         break;
@@ -409,7 +409,7 @@ namespace BrileRa.ViewModel.Modular
                 Messenger.Default.Send(new RecordAddItemEventArg(itemKey)
                 {
                     IsImage = true,
-                    ModelType = 1
+                    ModelType = NetModelType.Single
                 }, MessageToken.RecordAddItem);
             }
         }
@@ -515,7 +515,7 @@ namespace BrileRa.ViewModel.Modular
             Messenger.Default.Send(new RecordAddItemEventArg(text2)
             {
                 IsImage = captureModel.IsImage,
-                ModelType = 1
+                ModelType = NetModelType.Single
             }, MessageToken.RecordAddItem);
             captureModel.DstPathList.Add(text);
             itemKeys.Add(text2);

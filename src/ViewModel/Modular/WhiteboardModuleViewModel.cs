@@ -442,7 +442,7 @@ namespace BrileRa.ViewModel.Modular
                     // Non-image output gets one list entry for the whole file, marked as in
                     // progress, rather than one per rectangle.
                     string guid = Guid.NewGuid().ToString();
-                    Messenger.Default.Send(new RecordAddItemEventArg(guid) { IsImage = captureModel.IsImage, IsProcess = true, ItemPath = captureModel.DstPath, ModelType = 1 }, MessageToken.RecordAddItem);
+                    Messenger.Default.Send(new RecordAddItemEventArg(guid) { IsImage = captureModel.IsImage, IsProcess = true, ItemPath = captureModel.DstPath, ModelType = NetModelType.Single }, MessageToken.RecordAddItem);
 
                     processPathTemp.Add(guid);
 
@@ -541,7 +541,7 @@ namespace BrileRa.ViewModel.Modular
 
             string guid = Guid.NewGuid().ToString();
 
-            Messenger.Default.Send(new RecordAddItemEventArg(guid) { IsImage = captureModel.IsImage, ModelType = 1 }, MessageToken.RecordAddItem);
+            Messenger.Default.Send(new RecordAddItemEventArg(guid) { IsImage = captureModel.IsImage, ModelType = NetModelType.Single }, MessageToken.RecordAddItem);
             captureModel.DstPathList.Add(dstPath);
             item.Add(guid);
 
