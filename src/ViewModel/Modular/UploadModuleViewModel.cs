@@ -323,9 +323,9 @@ namespace BrileRa.ViewModel.Modular
                         // DstPathList order.
                         foreach (var item in captureModel.CroppingModel.ListRect)
                         {
-                            string dstTempleImageFilePath2 = PathHelper.CreateDstTempleImageFilePath(captureModel.SrcPath);
+                            string dstTempleImageFilePath = PathHelper.CreateDstTempleImageFilePath(captureModel.SrcPath);
                             
-                            captureModel.DstPathList.Add(dstTempleImageFilePath2);
+                            captureModel.DstPathList.Add(dstTempleImageFilePath);
                             
                             string itemKey2 = PathHelper.GetItemKey();
                             folders.Add(itemKey2);
@@ -341,10 +341,10 @@ namespace BrileRa.ViewModel.Modular
                     // item per rectangle. The folders list then holds a single key for any number
                     // of outputs.
                     case OutputFormat.Text:
-                        foreach (var rect5 in captureModel.CroppingModel.ListRect)
+                        foreach (var rect in captureModel.CroppingModel.ListRect)
                         {
-                            string dstTempleImageFilePath4 = PathHelper.CreateDstTempleImageFilePath(captureModel.Navigation, captureModel.ChildPath);
-                            captureModel.DstPathList.Add(dstTempleImageFilePath4);
+                            string dstTempleImageFilePath = PathHelper.CreateDstTempleImageFilePath(captureModel.Navigation, captureModel.ChildPath);
+                            captureModel.DstPathList.Add(dstTempleImageFilePath);
                         }
                         CreateFolderPreview(folders, captureModel, "TXT");
                         break;
@@ -354,10 +354,10 @@ namespace BrileRa.ViewModel.Modular
                         captureModel.IsImage = true;
                         break;
                     case OutputFormat.Excel:
-                        foreach (var rect7 in captureModel.CroppingModel.ListRect)
+                        foreach (var rect in captureModel.CroppingModel.ListRect)
                         {
-                            string dstTempleImageFilePath6 = PathHelper.CreateDstTempleImageFilePath(captureModel.Navigation, captureModel.ChildPath);
-                            captureModel.DstPathList.Add(dstTempleImageFilePath6);
+                            string dstTempleImageFilePath = PathHelper.CreateDstTempleImageFilePath(captureModel.Navigation, captureModel.ChildPath);
+                            captureModel.DstPathList.Add(dstTempleImageFilePath);
                         }
                         CreateFolderPreview(folders, captureModel, "EXCEL");
                         break;
@@ -371,10 +371,10 @@ namespace BrileRa.ViewModel.Modular
                         // For PDF the combined file gets a random name in the record folder, and a
                         // single record item stands for all pages.
                         captureModel.DstPath = Path.Combine(RecordParameter.CurrentFolderPath, Guid.NewGuid() + ".pdf");
-                        foreach (var rect3 in captureModel.CroppingModel.ListRect)
+                        foreach (var rect in captureModel.CroppingModel.ListRect)
                         {
-                            string dstTempleImageFilePath3 = PathHelper.CreateDstTempleImageFilePath(captureModel.SrcPath);
-                            captureModel.DstPathList.Add(dstTempleImageFilePath3);
+                            string dstTempleImageFilePath = PathHelper.CreateDstTempleImageFilePath(captureModel.SrcPath);
+                            captureModel.DstPathList.Add(dstTempleImageFilePath);
                         }
                         string itemKey = PathHelper.GetItemKey();
                         Messenger.Default.Send(new RecordAddItemEventArg(itemKey)
@@ -422,14 +422,14 @@ namespace BrileRa.ViewModel.Modular
         public void CreateFolderPreview(List<string> folders, CaptureModel captureModel, string desPath)
         {
             captureModel.IsImage = false;
-            string str = Path.Combine(captureModel.CurrentModuleFolderPath, desPath);
+            string folderPath = Path.Combine(captureModel.CurrentModuleFolderPath, desPath);
             string itemKey = PathHelper.GetItemKey();
             folders.Add(itemKey);
             Messenger.Default.Send(new RecordAddItemEventArg(itemKey)
             {
                 IsImage = captureModel.IsImage,
                 IsProcess = false,
-                ItemPath = str
+                ItemPath = folderPath
             }, MessageToken.RecordAddItem);
         }
 
@@ -510,24 +510,24 @@ namespace BrileRa.ViewModel.Modular
         /// </summary>
         private string CreateRecordFile(CaptureModel captureModel, ref List<string> itemKeys)
         {
-            string text = PathHelper.CreateDstTempleImageFilePath(captureModel.SrcPath);
-            string text2 = Guid.NewGuid().ToString();
-            Messenger.Default.Send(new RecordAddItemEventArg(text2)
+            string dstTempleImageFilePath = PathHelper.CreateDstTempleImageFilePath(captureModel.SrcPath);
+            string itemKey = Guid.NewGuid().ToString();
+            Messenger.Default.Send(new RecordAddItemEventArg(itemKey)
             {
                 IsImage = captureModel.IsImage,
                 ModelType = NetModelType.Single
             }, MessageToken.RecordAddItem);
-            captureModel.DstPathList.Add(text);
-            itemKeys.Add(text2);
+            captureModel.DstPathList.Add(dstTempleImageFilePath);
+            itemKeys.Add(itemKey);
             // Non-image records are pointed straight at the combined destination file.
             if (!captureModel.IsImage)
             {
-                Messenger.Default.Send(new RecordUpdateItemEventArg(text2)
+                Messenger.Default.Send(new RecordUpdateItemEventArg(itemKey)
                 {
                     ItemPath = captureModel.DstPath
                 }, MessageToken.RecordUpdateItem);
             }
-            return text2;
+            return itemKey;
         }
         /// <summary>
         /// Drains the shared queue on the worker thread. uploadProcessList keeps arrival order and
@@ -544,7 +544,7 @@ namespace BrileRa.ViewModel.Modular
                 {
                     // First throws if no model has this SrcPath, so ProcessImage must always add
                     // to both collections together under the same lock. The catch below then logs
-                    // the exception, and the finally block runs with key still null.
+                    // the exception, and the finally block runs with captureModel still null.
                     keyValuePair = processModelDicts.First((KeyValuePair<CaptureModel, List<string>> x) => x.Key.SrcPath == uploadProcessList[0]);
                     // The queue head is removed inside the lock, so a capture queued by
                     // ProcessImage during the lookup cannot be removed by mistake.
@@ -553,9 +553,9 @@ namespace BrileRa.ViewModel.Modular
                         uploadProcessList.RemoveAt(0);
                     }
                 }
-                CaptureModel key = keyValuePair.Key;
+                CaptureModel captureModel = keyValuePair.Key;
                 
-                List<string> value = keyValuePair.Value;
+                List<string> itemKeys = keyValuePair.Value;
                 
                 // The capture button stays disabled while an item is being processed. It is
                 // enabled again in the finally block, even when processing throws.
@@ -568,31 +568,31 @@ namespace BrileRa.ViewModel.Modular
                     // The source bitmap is loaded from disk only here, after AfterCapture has
                     // queued the path. This means the file written by ManualCapture must still
                     // exist when the worker reaches it.
-                    key.Src = new Bitmap(key.SrcPath);
-                    ModularProcess.BeforeProcess(key);
-                    // value[i] is the record key created for output i in BeforeCapture, so the key
+                    captureModel.Src = new Bitmap(captureModel.SrcPath);
+                    ModularProcess.BeforeProcess(captureModel);
+                    // itemKeys[i] is the record key created for output i in BeforeCapture, so the key
                     // list and DstPathList must stay in the same order as the cropping rectangles.
                     // Text, Excel and PDF have one key for all outputs, so the last key is reused.
-                    for (int i = 0; i < key.DstList.Count; i++)
+                    for (int i = 0; i < captureModel.DstList.Count; i++)
                     {
-                        string createRecordFile = value[Math.Min(i, value.Count - 1)];
-                        Messenger.Default.Send(new RecordBeginItemProcessEventArg(createRecordFile), MessageToken.RecordBeginItemProcess);
-                        ImageProcessHelper.ImageProcess(key, i);
+                        string itemKey = itemKeys[Math.Min(i, itemKeys.Count - 1)];
+                        Messenger.Default.Send(new RecordBeginItemProcessEventArg(itemKey), MessageToken.RecordBeginItemProcess);
+                        ImageProcessHelper.ImageProcess(captureModel, i);
                         // The processed output is written to its temporary path at quality 100
                         // before barcode analysis, because AnalysisImageBarCode reads the image
                         // back from that file.
-                        ImageProcessHelper.SaveImage(key.DstList[i], key.DstPathList[i], key.xDPI, key.yDPI, 100);
-                        string[] array = AnalysisImageBarCode(key, key.DstPathList[i]);
+                        ImageProcessHelper.SaveImage(captureModel.DstList[i], captureModel.DstPathList[i], captureModel.xDPI, captureModel.yDPI, 100);
+                        string[] barcodes = AnalysisImageBarCode(captureModel, captureModel.DstPathList[i]);
                         // If no codes are found, only the fallback record and folder handling
                         // runs. For PDF output with codes found, nothing further is done per
                         // image.
-                        if (array.Length == 0)
+                        if (barcodes.Length == 0)
                         {
-                            SaveRecordInfo(key, createRecordFile);
+                            SaveRecordInfo(captureModel, itemKey);
                         }
-                        else if (key.OutputInfo.OutputFormat != OutputFormat.PDF)
+                        else if (captureModel.OutputInfo.OutputFormat != OutputFormat.PDF)
                         {
-                            Handle(array, key, i, createRecordFile);
+                            Handle(barcodes, captureModel, i, itemKey);
                         }
                         // The loop variable is copied before it is captured, so the UI callback
                         // uses this iteration's index and not a later value of i.
@@ -602,20 +602,20 @@ namespace BrileRa.ViewModel.Modular
                             // The end-of-processing message is sent only when a capture produced
                             // more than one record item. The bounds check guards against a key
                             // list shorter than the output list.
-                            if (index < value.Count && value.Count > 1)
+                            if (index < itemKeys.Count && itemKeys.Count > 1)
                             {
-                                Messenger.Default.Send(new RecordEndItemProcessEventArg(value[index], false), MessageToken.RecordEndItemProcess);
+                                Messenger.Default.Send(new RecordEndItemProcessEventArg(itemKeys[index], false), MessageToken.RecordEndItemProcess);
                             }
                         });
                     }
-                    if (key.OutputInfo.OutputFormat == OutputFormat.PDF)
+                    if (captureModel.OutputInfo.OutputFormat == OutputFormat.PDF)
                     {
-                        SavePDFFile(key, value[0]);
+                        SavePDFFile(captureModel, itemKeys[0]);
                     }
                 }
-                catch (Exception value3)
+                catch (Exception ex)
                 {
-                    DebugHelper.WriteException(value3, "模块加载错误");
+                    DebugHelper.WriteException(ex, "模块加载错误");
                 }
                 finally
                 {
@@ -623,13 +623,13 @@ namespace BrileRa.ViewModel.Modular
                     // for the next queued path searches only pending captures.
                     lock (uploadProcessList)
                     {
-                        processModelDicts.Remove(key);
+                        processModelDicts.Remove(captureModel);
                     }
                     // The model is disposed on a separate task, so releasing its bitmaps does not
                     // hold up the next queued capture.
                     Task.Factory.StartNew((Action)delegate
                     {
-                        key.Dispose();
+                        captureModel.Dispose();
                     });
                     DispatcherHelper.CheckBeginInvokeOnUI((Action)delegate
                     {
@@ -693,19 +693,19 @@ namespace BrileRa.ViewModel.Modular
         /// </summary>
         private void Handle(string[] barcodes, CaptureModel captureModel, int dstListIndex, string itemKey)
         {
-            string text = barcodes[0];
+            string firstBarcode = barcodes[0];
             switch (captureModel.OutputInfo.OutputFormat)
             {
                 case OutputFormat.PNG:
                 case OutputFormat.BMP:
                 case OutputFormat.JPG:
-                    SaveImage(captureModel, text, dstListIndex, itemKey);
+                    SaveImage(captureModel, firstBarcode, dstListIndex, itemKey);
                     return;
                 case OutputFormat.Text:
                     {
-                        foreach (string text2 in barcodes)
+                        foreach (string barcode in barcodes)
                         {
-                            FileHelper.AppentText(captureModel.CurrentModuleFolderPath, "TXT", text2);
+                            FileHelper.AppentText(captureModel.CurrentModuleFolderPath, "TXT", barcode);
                         }
                         DispatcherHelper.CheckBeginInvokeOnUI((Action)delegate
                         {
@@ -724,7 +724,7 @@ namespace BrileRa.ViewModel.Modular
                     return;
                 case OutputFormat.Excel_JPG:
                     {
-                        string fileName = SaveImage(captureModel, text, dstListIndex, itemKey);
+                        string fileName = SaveImage(captureModel, firstBarcode, dstListIndex, itemKey);
                         foreach (string barcode in barcodes)
                         {
                             FileHelper.AppentExcel(captureModel.CurrentModuleFolderPath, barcode, fileName, "EXCEL", App.Settings.UploadExcelHeaders);
@@ -733,20 +733,20 @@ namespace BrileRa.ViewModel.Modular
                     }
                 case OutputFormat.Text_JPG:
                     {
-                        SaveImage(captureModel, text, dstListIndex, itemKey);
-                        string text3 = "";
-                        foreach (string text4 in barcodes)
+                        SaveImage(captureModel, firstBarcode, dstListIndex, itemKey);
+                        string joinedBarcodes = "";
+                        foreach (string barcode in barcodes)
                         {
-                            if (text3.Length == 0)
+                            if (joinedBarcodes.Length == 0)
                             {
-                                text3 = text4;
+                                joinedBarcodes = barcode;
                             }
                             else
                             {
-                                text3 = text3 + Environment.NewLine + text4;
+                                joinedBarcodes = joinedBarcodes + Environment.NewLine + barcode;
                             }
                         }
-                        FileHelper.AppentText(captureModel.CurrentModuleFolderPath, "TXT", text3);
+                        FileHelper.AppentText(captureModel.CurrentModuleFolderPath, "TXT", joinedBarcodes);
                         break;
                     }
             }
