@@ -48,7 +48,7 @@ namespace BrileRa.ViewModel.Modular
             // resets measure and separate modes and sends the current cropping type.
             Messenger.Default.Register<object>(this, MessageToken.UploadInitialize, delegate (object c)
             {
-                Task.Factory.StartNew((Action)delegate
+                Task.Factory.StartNew(delegate
                 {
                     SelectedCroppingChangedCommand.Execute(null);
                 });
@@ -57,7 +57,7 @@ namespace BrileRa.ViewModel.Modular
             // marshalled back to the UI thread.
             Messenger.Default.Register<object>(this, MessageToken.SupportedLanguageChanged, delegate (object c)
             {
-                Task.Factory.StartNew((Action)delegate
+                Task.Factory.StartNew(delegate
                 {
                     DispatcherHelper.CheckBeginInvokeOnUI(delegate
                     {
@@ -152,7 +152,7 @@ namespace BrileRa.ViewModel.Modular
         {
             get
             {
-                return new RelayCommand((Action)delegate
+                return new RelayCommand(delegate
                 {
                     if (base.ModuleParameter.Photo.PhotoMode == PhotoMode.Manual)
                     {
@@ -211,19 +211,19 @@ namespace BrileRa.ViewModel.Modular
                             if (c == 0)
                             {
                                 Thread.Sleep(100);
-                                DispatcherHelper.CheckBeginInvokeOnUI((Action)delegate
+                                DispatcherHelper.CheckBeginInvokeOnUI(delegate
                                 {
                                     StopTimingButtonIsEnable = false;
                                 });
                                 if (IsTiming)
                                 {
-                                    DispatcherHelper.CheckBeginInvokeOnUI((Action)delegate
+                                    DispatcherHelper.CheckBeginInvokeOnUI(delegate
                                     {
                                         ExcuteAction(ModuleType, ModuleParameter, DrawingParameter);
                                     });
                                 }
                             }
-                            DispatcherHelper.CheckBeginInvokeOnUI((Action)delegate
+                            DispatcherHelper.CheckBeginInvokeOnUI(delegate
                             {
                                 StopTimingButtonIsEnable = true;
                             });
@@ -239,19 +239,19 @@ namespace BrileRa.ViewModel.Modular
                             if (c == 0)
                             {
                                 Thread.Sleep(100);
-                                DispatcherHelper.CheckBeginInvokeOnUI((Action)delegate
+                                DispatcherHelper.CheckBeginInvokeOnUI(delegate
                                 {
                                     StopTimingButtonIsEnable = false;
                                 });
                                 if (base.IsTiming)
                                 {
-                                    DispatcherHelper.CheckBeginInvokeOnUI((Action)delegate
+                                    DispatcherHelper.CheckBeginInvokeOnUI(delegate
                                     {
                                         base.ExcuteAction(base.ModuleType, base.ModuleParameter, base.DrawingParameter);
                                     });
                                 }
                             }
-                            DispatcherHelper.CheckBeginInvokeOnUI((Action)delegate
+                            DispatcherHelper.CheckBeginInvokeOnUI(delegate
                             {
                                 StopTimingButtonIsEnable = true;
                             });
@@ -439,7 +439,7 @@ namespace BrileRa.ViewModel.Modular
         /// </summary>
         public override bool CaptureM(CaptureModel captureModel, List<BasePageModel> pageModelList)
         {
-            DispatcherHelper.CheckBeginInvokeOnUI((Action)delegate
+            DispatcherHelper.CheckBeginInvokeOnUI(delegate
             {
                 CaptureButtonIsEnable = false;
             });
@@ -456,7 +456,7 @@ namespace BrileRa.ViewModel.Modular
 
         public override void AfterCapture(CaptureModel captureModel, List<BasePageModel> pageModelList)
         {
-            DispatcherHelper.CheckBeginInvokeOnUI((Action)delegate
+            DispatcherHelper.CheckBeginInvokeOnUI(delegate
             {
                 CaptureButtonIsEnable = true;
                 CommandManager.InvalidateRequerySuggested();
@@ -559,7 +559,7 @@ namespace BrileRa.ViewModel.Modular
                 
                 // The capture button stays disabled while an item is being processed. It is
                 // enabled again in the finally block, even when processing throws.
-                DispatcherHelper.CheckBeginInvokeOnUI((Action)delegate
+                DispatcherHelper.CheckBeginInvokeOnUI(delegate
                 {
                     CaptureButtonIsEnable = false;
                 });
@@ -597,7 +597,7 @@ namespace BrileRa.ViewModel.Modular
                         // The loop variable is copied before it is captured, so the UI callback
                         // uses this iteration's index and not a later value of i.
                         int index = i;
-                        DispatcherHelper.CheckBeginInvokeOnUI((Action)delegate
+                        DispatcherHelper.CheckBeginInvokeOnUI(delegate
                         {
                             // The end-of-processing message is sent only when a capture produced
                             // more than one record item. The bounds check guards against a key
@@ -627,11 +627,11 @@ namespace BrileRa.ViewModel.Modular
                     }
                     // The model is disposed on a separate task, so releasing its bitmaps does not
                     // hold up the next queued capture.
-                    Task.Factory.StartNew((Action)delegate
+                    Task.Factory.StartNew(delegate
                     {
                         captureModel.Dispose();
                     });
-                    DispatcherHelper.CheckBeginInvokeOnUI((Action)delegate
+                    DispatcherHelper.CheckBeginInvokeOnUI(delegate
                     {
                         CaptureButtonIsEnable = true;
                         CommandManager.InvalidateRequerySuggested();
@@ -660,7 +660,7 @@ namespace BrileRa.ViewModel.Modular
                 stringList.AddRange(barcodes.Concat(result));
                 if (barcodes.Count == 0 || result.Count == 0) { HandyControl.Controls.Growl.Warning(LangProvider.Instance.DecodingFailed, ""); }
             }
-            return ((IEnumerable<string>)stringList).Distinct<string>().ToList().ToArray();
+            return stringList.Distinct<string>().ToList().ToArray();
         }
         /// <summary>
         /// Runs when no code was found. Image-bearing outputs have their pending record item
@@ -671,7 +671,7 @@ namespace BrileRa.ViewModel.Modular
         {
             if (captureModel.OutputInfo.OutputFormat == OutputFormat.JPG || captureModel.OutputInfo.OutputFormat == OutputFormat.Excel_JPG || captureModel.OutputInfo.OutputFormat == OutputFormat.Text_JPG)
             {
-                DispatcherHelper.CheckBeginInvokeOnUI((Action)delegate
+                DispatcherHelper.CheckBeginInvokeOnUI(delegate
                 {
                     Messenger.Default.Send(new RecordDeleteItemEventArg(itemKey), MessageToken.RecordDeleteItem);
                 });
@@ -707,7 +707,7 @@ namespace BrileRa.ViewModel.Modular
                         {
                             FileHelper.AppentText(captureModel.CurrentModuleFolderPath, "TXT", barcode);
                         }
-                        DispatcherHelper.CheckBeginInvokeOnUI((Action)delegate
+                        DispatcherHelper.CheckBeginInvokeOnUI(delegate
                         {
                             Messenger.Default.Send(new RecordEndItemProcessEventArg(itemKey, true), MessageToken.RecordEndItemProcess);
                         });
@@ -717,7 +717,7 @@ namespace BrileRa.ViewModel.Modular
                     // For Excel the whole code array goes into one call with no file name.
                     // Excel_JPG instead adds one row per code, linked to the saved image name.
                     FileHelper.AppentExcel(captureModel.CurrentModuleFolderPath, barcodes, string.Empty, "EXCEL", App.Settings.UploadExcelHeaders);
-                    DispatcherHelper.CheckBeginInvokeOnUI((Action)delegate
+                    DispatcherHelper.CheckBeginInvokeOnUI(delegate
                     {
                         Messenger.Default.Send(new RecordEndItemProcessEventArg(itemKey, true), MessageToken.RecordEndItemProcess);
                     });
@@ -789,14 +789,14 @@ namespace BrileRa.ViewModel.Modular
             if (File.Exists(srcPath))
             {
                 File.Delete(srcPath);
-                DispatcherHelper.CheckBeginInvokeOnUI((Action)delegate
+                DispatcherHelper.CheckBeginInvokeOnUI(delegate
                 {
                     Messenger.Default.Send(new RecordDeleteItemEventArg(srcPath), MessageToken.RecordDeleteItem);
                 });
                 BrileRa.Converter.FileToIconConverter.GetInstance().DeleteValue(srcPath);
             }
             ImageOutputFormatService.ImageOutputFormatWithNewPath(captureModel.DstList[dstListIndex], srcPath, captureModel.OutputInfo.OutputFormat, captureModel.xDPI, captureModel.yDPI);
-            DispatcherHelper.CheckBeginInvokeOnUI((Action)delegate
+            DispatcherHelper.CheckBeginInvokeOnUI(delegate
             {
                 Messenger.Default.Send(new RecordUpdateItemEventArg(itemKey)
                 {
