@@ -661,12 +661,12 @@ namespace BrileRa.ViewModel.Modular
         /// <returns></returns>
         public virtual bool CaptureButtonCanIsEnable()
         {
-            bool flag = false;
+            bool canEnable = false;
             if (HandlerExtension.ActionLock.IsLocked() && ViewModelLocator.Instance.Camera.CamSaveFlag && ViewModelLocator.Instance.Camera.CamConnected)
             {
-                flag = true;
+                canEnable = true;
             }
-            return flag;
+            return canEnable;
         }
         
         /// <summary>
