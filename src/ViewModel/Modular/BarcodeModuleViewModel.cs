@@ -674,23 +674,23 @@ namespace BrileRa.ViewModel.Modular
         {
             // 创建临时图像文件路径
             var dstTemplPath = PathHelper.CreateDstTempleImageFilePath(captureModel.SrcPath);
-            var unusedItemKey = Guid.NewGuid().ToString();
-            Messenger.Default.Send(new RecordAddItemEventArg(unusedItemKey)
+            var itemKey = Guid.NewGuid().ToString();
+            Messenger.Default.Send(new RecordAddItemEventArg(itemKey)
             {
                 IsImage = captureModel.IsImage,
                 ModelType = NetModelType.Single
             }, MessageToken.RecordAddItem);
             captureModel.DstPathList.Add(dstTemplPath);
-            childPaths.Add(unusedItemKey);
+            childPaths.Add(itemKey);
             // 修改预览图时使用
             if (!captureModel.IsImage)
             {
-                Messenger.Default.Send(new RecordUpdateItemEventArg(unusedItemKey)
+                Messenger.Default.Send(new RecordUpdateItemEventArg(itemKey)
                 {
                     ItemPath = captureModel.DstPath
                 }, MessageToken.RecordUpdateItem);
             }
-            return unusedItemKey;
+            return itemKey;
         }
 
         /// <summary>
