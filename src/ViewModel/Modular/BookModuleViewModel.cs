@@ -712,20 +712,20 @@ namespace BrileRa.ViewModel.Modular
         private bool SrcCanExport()
         {
             // Starts true, so when an exception is thrown and logged the button stays enabled.
-            var flag = true;
+            var canExport = true;
             try
             {
                 if (ModuleParameter.Scan.ScanMode == ScanMode.DoubleHorzontal || ModuleParameter.Scan.ScanMode == ScanMode.ScanIdCard)
                 {
-                    flag = !IsTiming && GetExportList().Count == 2 && ViewModelLocator.Instance.Camera.CamConnected && IsExport;
+                    canExport = !IsTiming && GetExportList().Count == 2 && ViewModelLocator.Instance.Camera.CamConnected && IsExport;
                 }
                 else if (ModuleParameter.Scan.ScanMode == ScanMode.DoubleVertical)
                 {
-                    flag = !IsTiming && GetExportList().Count == 2 && ViewModelLocator.Instance.Camera.CamConnected && IsExport;
+                    canExport = !IsTiming && GetExportList().Count == 2 && ViewModelLocator.Instance.Camera.CamConnected && IsExport;
                 }
                 else
                 {
-                    flag = !IsTiming && GetExportList().Count > 0 && ViewModelLocator.Instance.Camera.CamConnected && IsExport;
+                    canExport = !IsTiming && GetExportList().Count > 0 && ViewModelLocator.Instance.Camera.CamConnected && IsExport;
                 }
             }
             catch (Exception ex)
@@ -733,7 +733,7 @@ namespace BrileRa.ViewModel.Modular
                 DebugHelper.WriteException(ex, GlobalResources.M("5"));
             }
         
-            return flag;
+            return canExport;
         }
 
         /// <summary>
@@ -742,11 +742,11 @@ namespace BrileRa.ViewModel.Modular
         /// </summary>
         public void ExportFunc(ModuleType navigaionEunm, ModuleParameterModel navigationParameter, List<string> srcPathList)
         {
-            var modelPath = CaptureFactory.CreateServiceModel(navigaionEunm, navigationParameter, this.DrawingParameter);
-            if (this.UpdateServiceModel(ref modelPath))
+            var captureModel = CaptureFactory.CreateServiceModel(navigaionEunm, navigationParameter, this.DrawingParameter);
+            if (this.UpdateServiceModel(ref captureModel))
             {
-                modelPath.IsImage = FileHelper.CheckIsImage(modelPath);
-                this.Export(true, modelPath, srcPathList);
+                captureModel.IsImage = FileHelper.CheckIsImage(captureModel);
+                this.Export(true, captureModel, srcPathList);
             }
         }
 
@@ -1134,12 +1134,12 @@ namespace BrileRa.ViewModel.Modular
             {
                 // The secondary camera captures only when it is connected, and its result does not
                 // change the returned flag.
-                bool flag = ViewModelLocator.Instance.Camera.ManualCapture(captureModel.SrcPath);
+                bool captured = ViewModelLocator.Instance.Camera.ManualCapture(captureModel.SrcPath);
                 if (ViewModelLocator.Instance.Camera.SubConnected)
                 {
                     ViewModelLocator.Instance.Camera.ManualCaptureSubcap(captureModel.SubCameraSrcPath);
                 }
-                return flag;
+                return captured;
             }
             catch (Exception ex)
             {
