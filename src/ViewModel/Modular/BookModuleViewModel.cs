@@ -1420,7 +1420,6 @@ namespace BrileRa.ViewModel.Modular
         /// </summary>
         private void AfterCaptureforPdf(CaptureModel captureModel, string recordId)
         {
-            string modelId = recordId;
             for (int i = 0; i < captureModel.DstPathList.Count; i++)
             {
                 ImageProcessHelper.ImageProcess(captureModel, i);
@@ -1446,12 +1445,12 @@ namespace BrileRa.ViewModel.Modular
 
             DispatcherHelper.CheckBeginInvokeOnUI(() =>
             {
-                Messenger.Default.Send(new RecordEndItemProcessEventArg(modelId, true), MessageToken.RecordEndItemProcess);
+                Messenger.Default.Send(new RecordEndItemProcessEventArg(recordId, true), MessageToken.RecordEndItemProcess);
                 // When the document is missing after export, a warning is shown and the record
                 // keeps its path.
                 if (File.Exists(captureModel.DstPath))
                 {
-                    Messenger.Default.Send(new RecordUpdateItemEventArg(modelId)
+                    Messenger.Default.Send(new RecordUpdateItemEventArg(recordId)
                     {
                         ItemPath = captureModel.DstPath
                     }, MessageToken.RecordUpdateItem);
