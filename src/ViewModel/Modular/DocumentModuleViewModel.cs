@@ -217,9 +217,9 @@ namespace BrileRa.ViewModel.Modular
 
         public RelayCommand<bool> ManualThresholdChangedCommand => new RelayCommand<bool>(ManualThresholdSelectedChanged);
 
-        private void ManualThresholdSelectedChanged(bool n)
+        private void ManualThresholdSelectedChanged(bool isManual)
         {
-            ViewModelLocator.Instance.Camera.ManualThreshold = n;
+            ViewModelLocator.Instance.Camera.ManualThreshold = isManual;
         }
 
         public RelayCommand SelectedPhotoChangedCommand => new RelayCommand(PhotoSelectedChanged);
@@ -272,9 +272,9 @@ namespace BrileRa.ViewModel.Modular
         }
         public void SetAllOutputFormatIsEnableToTrue()
         {
-            foreach (var i in OutputFormatOptionModels)
+            foreach (var item in OutputFormatOptionModels)
             {
-                i.ItemIsEnable = true;
+                item.ItemIsEnable = true;
             }
         }
 
@@ -361,19 +361,19 @@ namespace BrileRa.ViewModel.Modular
             // The selected languages are rebuilt from the UI selection; entries that are not
             // LanguageOptionModel are skipped.
             ModuleParameter.Languages.Clear();
-            foreach (var i in SelectLanguageOptions)
+            foreach (var item in SelectLanguageOptions)
             {
-                var n = i as LanguageOptionModel;
-                if (n != null)
+                var language = item as LanguageOptionModel;
+                if (language != null)
                 {
-                    ModuleParameter.Languages.Add(n.InternalName);
+                    ModuleParameter.Languages.Add(language.InternalName);
                 }
             }
         }
 
-        public RelayCommand CaptureCommand => new RelayCommand(Camera, CaptureCommandCanExcute);
+        public RelayCommand CaptureCommand => new RelayCommand(Capture, CaptureCommandCanExcute);
 
-        private void Camera()
+        private void Capture()
         {
             ExcuteAction(ModuleType, ModuleParameter, DrawingParameter);
             DispatcherHelper.CheckBeginInvokeOnUI(() => CommandManager.InvalidateRequerySuggested());
@@ -687,8 +687,8 @@ namespace BrileRa.ViewModel.Modular
                             {
                                 // Non-image outputs such as PDF or OCR formats get one temp image
                                 // per crop, all combined into one final file in DstPath.
-                                var index = PathHelper.CreateDstTempleImageFilePath(captureModel.SrcPath);
-                                captureModel.DstPathList.Add(index);
+                                var dstPath = PathHelper.CreateDstTempleImageFilePath(captureModel.SrcPath);
+                                captureModel.DstPathList.Add(dstPath);
                             }
 
                             var id = Guid.NewGuid().ToString();
@@ -1158,14 +1158,14 @@ namespace BrileRa.ViewModel.Modular
                 });
             });
         }
-        private void IsMergeImagesSubConnected(bool n)
+        private void IsMergeImagesSubConnected(bool connected)
         {
-            MergeImagesIsEnable = n;
-            if (!n)
+            MergeImagesIsEnable = connected;
+            if (!connected)
             {
                 // The merge option is cleared only when the sub camera disconnects; a reconnect
                 // re-enables the option but leaves it off.
-                ModuleParameter.MergeImages = n;
+                ModuleParameter.MergeImages = connected;
             }
         }
 
@@ -1265,9 +1265,9 @@ namespace BrileRa.ViewModel.Modular
                 LanguageOptionModels = LanguageOptionModel.CreateOptionModels();
 
                 SelectLanguageOptions = new ObservableCollection<LanguageOptionModel>();
-                foreach (var i in LanguageOptionModels.Where(option => ModuleParameter.Languages.Contains(option.InternalName)).ToList())
+                foreach (var language in LanguageOptionModels.Where(option => ModuleParameter.Languages.Contains(option.InternalName)).ToList())
                 {
-                    SelectLanguageOptions.Add(i);
+                    SelectLanguageOptions.Add(language);
                 }
             }
             catch (Exception e)
