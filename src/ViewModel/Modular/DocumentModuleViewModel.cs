@@ -979,7 +979,7 @@ namespace BrileRa.ViewModel.Modular
 
                 var currentCaptureModel = kvp.Key;
                 var pageModels = kvp.Value;
-                var currentPageModel = (BasePageModel)null;
+                BasePageModel currentPageModel = null;
                 try
                 {
                     currentCaptureModel.Src = new Bitmap(currentCaptureModel.SrcPath);
