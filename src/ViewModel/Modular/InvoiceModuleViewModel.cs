@@ -534,10 +534,8 @@ namespace BrileRa.ViewModel.Modular
         private bool Export(bool isShowProcess, CaptureModel captureModel, List<string> srcPathList)
         {
             bool success = false;
-            // This local hides the static field of the same name and refers to the caller's list.
-            // The merge branches below clear it and put the merged path in, so the caller's list
-            // changes too.
-            List<string> _paths = srcPathList;
+            // The merge branches below clear srcPathList and put the merged path in, so the
+            // caller's list changes too.
 
             try
             {
@@ -555,7 +553,7 @@ namespace BrileRa.ViewModel.Modular
                 {
                     case ScanMode.Single:
                     case ScanMode.Multiple:
-                        success = ExportHelper.Export(_paths, captureModel, isShowProcess);
+                        success = ExportHelper.Export(srcPathList, captureModel, isShowProcess);
                         break;
 
                     case ScanMode.DoubleHorzontal:
@@ -573,7 +571,7 @@ namespace BrileRa.ViewModel.Modular
                         {
                             this.IsMerging = true;
                             // Needs at least two paths: the front and back pages.
-                            return ImageProcessHelper.MergeIdCard(_paths[0], _paths[1], mergeSrcPath);
+                            return ImageProcessHelper.MergeIdCard(srcPathList[0], srcPathList[1], mergeSrcPath);
                         }).ContinueWith(t =>
                         {
                             this.IsMerging = false;
@@ -581,12 +579,12 @@ namespace BrileRa.ViewModel.Modular
                             {
                                 // On success the two page paths are replaced by the single merged
                                 // image before export.
-                                _paths.Clear();
-                                _paths.Add(mergeSrcPath);
+                                srcPathList.Clear();
+                                srcPathList.Add(mergeSrcPath);
 
                                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                                 {
-                                    success = ExportHelper.Export(_paths, captureModel, isShowProcess);
+                                    success = ExportHelper.Export(srcPathList, captureModel, isShowProcess);
                                 });
                             }
                         });
@@ -600,13 +598,13 @@ namespace BrileRa.ViewModel.Modular
                 if (mergeMode != MergeMode.None)
                 {
                     // Needs two paths. On merge failure nothing is exported.
-                    if (!ImageProcessHelper.ToolBar_Merge(_paths[0], _paths[1], mergeSrcPath, mergeMode))
+                    if (!ImageProcessHelper.ToolBar_Merge(srcPathList[0], srcPathList[1], mergeSrcPath, mergeMode))
                     {
                         return false;
                     }
-                    _paths.Clear();
-                    _paths.Add(mergeSrcPath);
-                    success = ExportHelper.Export(_paths, captureModel, isShowProcess);
+                    srcPathList.Clear();
+                    srcPathList.Add(mergeSrcPath);
+                    success = ExportHelper.Export(srcPathList, captureModel, isShowProcess);
                 }
 
                 return success;
