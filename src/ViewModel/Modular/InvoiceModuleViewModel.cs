@@ -398,9 +398,9 @@ namespace BrileRa.ViewModel.Modular
             foreach (var item in this.SelectLanguageOptions)
             {
                 // Items that are not language options are ignored.
-                if (item is LanguageOptionModel item2)
+                if (item is LanguageOptionModel language)
                 {
-                    this.ModuleParameter.Languages.Add(item2.InternalName);
+                    this.ModuleParameter.Languages.Add(language.InternalName);
                 }
             }
         }
@@ -818,7 +818,7 @@ namespace BrileRa.ViewModel.Modular
         {
             try
             {
-                List<string> id = new List<string>();
+                List<string> temps = new List<string>();
                 if (!this.UpdateServiceModel(ref captureModel))
                 {
                     return false;
@@ -840,12 +840,12 @@ namespace BrileRa.ViewModel.Modular
                             // and ImageListProcessCapture later indexes temps by page.
                             for (int i = 0; i < captureModel.CroppingModel.ListRect.Count; i++)
                             {
-                                this.CreateMultiPage(captureModel, ref id);
+                                this.CreateMultiPage(captureModel, ref temps);
                             }
 
                             // Keyed by source path. Dictionary.Add throws on a duplicate path, and
                             // the catch below then makes BeforeCapture return false.
-                            this._tempFinishPath.Add(captureModel.SrcPath, id);
+                            this._tempFinishPath.Add(captureModel.SrcPath, temps);
                         }
                         else
                         {
@@ -855,17 +855,17 @@ namespace BrileRa.ViewModel.Modular
                             // DstPath.
                             for (int i = 0; i < captureModel.CroppingModel.ListRect.Count; i++)
                             {
-                                string srcTempPath = PathHelper.CreateDstTempleImageFilePath(captureModel.SrcPath);
-                                captureModel.DstPathList.Add(srcTempPath);
+                                string dstTempPath = PathHelper.CreateDstTempleImageFilePath(captureModel.SrcPath);
+                                captureModel.DstPathList.Add(dstTempPath);
                             }
 
                             // A single record entry stands for the whole document output, whatever
                             // the number of rectangles.
-                            string temp = Guid.NewGuid().ToString();
-                            Messenger.Default.Send<RecordAddItemEventArg>(new RecordAddItemEventArg(temp) { IsImage = captureModel.IsImage, IsProcess = true, ItemPath = captureModel.DstPath, ModelType = NetModelType.Single }, MessageToken.RecordAddItem);
-                            id.Add(temp);
+                            string tempId = Guid.NewGuid().ToString();
+                            Messenger.Default.Send<RecordAddItemEventArg>(new RecordAddItemEventArg(tempId) { IsImage = captureModel.IsImage, IsProcess = true, ItemPath = captureModel.DstPath, ModelType = NetModelType.Single }, MessageToken.RecordAddItem);
+                            temps.Add(tempId);
 
-                            this._tempFinishPath.Add(captureModel.SrcPath, id);
+                            this._tempFinishPath.Add(captureModel.SrcPath, temps);
                         }
 
                         break;
@@ -1031,21 +1031,21 @@ namespace BrileRa.ViewModel.Modular
 
         private string CreateMultiPage(CaptureModel captureModel, ref List<string> temps)
         {
-            string srcTempPath = PathHelper.CreateDstTempleImageFilePath(captureModel.SrcPath);
-            string temp = Guid.NewGuid().ToString();
+            string dstTempPath = PathHelper.CreateDstTempleImageFilePath(captureModel.SrcPath);
+            string tempId = Guid.NewGuid().ToString();
 
-            Messenger.Default.Send<RecordAddItemEventArg>(new RecordAddItemEventArg(temp) { IsImage = captureModel.IsImage, ModelType = NetModelType.Single }, MessageToken.RecordAddItem);
-            captureModel.DstPathList.Add(srcTempPath);
-            temps.Add(temp);
+            Messenger.Default.Send<RecordAddItemEventArg>(new RecordAddItemEventArg(tempId) { IsImage = captureModel.IsImage, ModelType = NetModelType.Single }, MessageToken.RecordAddItem);
+            captureModel.DstPathList.Add(dstTempPath);
+            temps.Add(tempId);
 
             if (!captureModel.IsImage)
             {
                 // For document output, the record points at the final document path instead of a
                 // per-page image.
-                Messenger.Default.Send<RecordUpdateItemEventArg>(new RecordUpdateItemEventArg(temp) { ItemPath = captureModel.DstPath }, MessageToken.RecordUpdateItem);
+                Messenger.Default.Send<RecordUpdateItemEventArg>(new RecordUpdateItemEventArg(tempId) { ItemPath = captureModel.DstPath }, MessageToken.RecordUpdateItem);
             }
 
-            return temp;
+            return tempId;
         }
 
         private void CreateMultiPage(CaptureModel captureModel, List<BasePageModel> pageModels)
@@ -1314,9 +1314,9 @@ namespace BrileRa.ViewModel.Modular
 
                     continue;
                 }
-                catch (Exception Exc)
+                catch (Exception exc)
                 {
-                    DebugHelper.WriteException(Exc, MethodBase.GetCurrentMethod());
+                    DebugHelper.WriteException(exc, MethodBase.GetCurrentMethod());
 
                     this.CheckProcessState(captureModel, multiPageModel);
 
