@@ -531,9 +531,9 @@ namespace BrileRa.ViewModel.Modular
                                         Color.Red,
                                         Color.White);
                                     // 绘制绿色边框
-                                    foreach (var obj in rects)
+                                    foreach (var rect in rects)
                                     {
-                                        g.DrawPolygon(pen, TransRect.ToPointF(obj.Points));
+                                        g.DrawPolygon(pen, TransRect.ToPointF(rect.Points));
                                     }
                                 }
                             }
