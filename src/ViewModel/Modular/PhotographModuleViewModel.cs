@@ -613,8 +613,8 @@ namespace BrileRa.ViewModel.Modular
                             // multi-crop shot can share a base name.
                             if (i == 0)
                                 captureModel.MultiCroppingFileName = Path.GetFileNameWithoutExtension(dstPath);
-                            int pdfClaValue = ExportHelper.SetPDFQuality(captureModel.CompressionType);
-                            ImageProcessHelper.ImageOutput(captureModel.DstList[i], dstPath, captureModel.OutputInfo.OutputFormat, captureModel.xDPI, captureModel.yDPI, pdfClaValue);
+                            int pdfQuality = ExportHelper.SetPDFQuality(captureModel.CompressionType);
+                            ImageProcessHelper.ImageOutput(captureModel.DstList[i], dstPath, captureModel.OutputInfo.OutputFormat, captureModel.xDPI, captureModel.yDPI, pdfQuality);
                             Messenger.Default.Send(new RecordUpdateItemEventArg(itemGuid)
                             {
                                 ItemPath = dstPath
