@@ -506,11 +506,11 @@ namespace BrileRa.ViewModel.Modular
         /// Queues the capture for the background worker. Both collections are updated in one lock
         /// so the worker never finds a path without its model.
         /// </summary>
-        private void AddThread(CaptureModel c, List<string> d)
+        private void AddThread(CaptureModel captureModel, List<string> ids)
         { //add path
             lock (processPath)
             {
-                processPath.Add(c.SrcPath); whiteboardModelInfos.Add(c, d);
+                processPath.Add(captureModel.SrcPath); whiteboardModelInfos.Add(captureModel, ids);
                 //start thread
                 if (!SingleImageProcessThread.IsBusy)
                 {
@@ -533,9 +533,9 @@ namespace BrileRa.ViewModel.Modular
         }
         /// <summary>
         /// Creates a temporary destination path and a record-list entry for one crop rectangle and
-        /// returns the entry's id; item is extended in place.
+        /// returns the entry's id; ids is extended in place.
         /// </summary>
-        private string AddThreadItem(CaptureModel captureModel, ref List<string> item)
+        private string AddThreadItem(CaptureModel captureModel, ref List<string> ids)
         {
             string dstPath = PathHelper.CreateDstTempleImageFilePath(captureModel.SrcPath);
 
@@ -543,7 +543,7 @@ namespace BrileRa.ViewModel.Modular
 
             Messenger.Default.Send(new RecordAddItemEventArg(guid) { IsImage = captureModel.IsImage, ModelType = NetModelType.Single }, MessageToken.RecordAddItem);
             captureModel.DstPathList.Add(dstPath);
-            item.Add(guid);
+            ids.Add(guid);
 
             if (!captureModel.IsImage)
             {
@@ -562,23 +562,23 @@ namespace BrileRa.ViewModel.Modular
             while (processPath.Count > 0)
             {
                 CaptureModel captureModel;
-                KeyValuePair<CaptureModel, List<string>> m = new KeyValuePair<CaptureModel, List<string>>();
+                KeyValuePair<CaptureModel, List<string>> modelInfo = new KeyValuePair<CaptureModel, List<string>>();
                 lock (processPath)
                 {
 
                     // Looks up the capture by its source path, so two queued captures with the
                     // same SrcPath would both resolve to the first matching entry. First throws if
                     // no entry matches, and that throw happens outside the try block below.
-                    m = whiteboardModelInfos.First(x => x.Key.SrcPath == processPath[0]);
+                    modelInfo = whiteboardModelInfos.First(x => x.Key.SrcPath == processPath[0]);
                     if (processPath.Count > 0)
                         processPath.RemoveAt(0);
                 }
-                captureModel = m.Key;
-                var Value = m.Value;
-                // Value holds one record-list id per crop rectangle for images, or the single id
+                captureModel = modelInfo.Key;
+                var ids = modelInfo.Value;
+                // ids holds one record-list id per crop rectangle for images, or the single id
                 // of the processing item for non-image output; index 0 always exists because
                 // BeforeCapture adds at least one id only when ListRect is non-empty.
-                var id = Value[0];
+                var id = ids[0];
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {
                     CaptureButtonIsEnable = false;
@@ -595,7 +595,7 @@ namespace BrileRa.ViewModel.Modular
                             // The id list and DstList are indexed in parallel: ids were created in
                             // BeforeCapture in ListRect order, so DstList must have no more
                             // entries than there are ids or this indexing throws.
-                            var temId = Value[index];
+                            var temId = ids[index];
                             Messenger.Default.Send(new RecordBeginItemProcessEventArg(temId), MessageToken.RecordBeginItemProcess);
                             ImageProcessHelper.ImageProcess(captureModel, index);
 
