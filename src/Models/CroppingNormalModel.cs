@@ -366,12 +366,12 @@ namespace BrileRa.Models
                     // rotated.
                     case 180:
                     case -180:
-                        double l_temp = item.TopLeftX;
-                        double r_temp = item.TopLeftY;
+                        double oldTopLeftX = item.TopLeftX;
+                        double oldTopLeftY = item.TopLeftY;
                         item.TopLeftX = item.BottomRightX;
                         item.TopLeftY = item.BottomRightY;
-                        item.BottomRightX = l_temp;
-                        item.BottomRightY = r_temp;
+                        item.BottomRightX = oldTopLeftX;
+                        item.BottomRightY = oldTopLeftY;
                         break;
                     // The opposite quarter turn takes top-left from the rotated top-right and
                     // bottom-right from the rotated bottom-left.
