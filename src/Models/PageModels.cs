@@ -107,17 +107,17 @@ namespace BrileRa.Models
             }
         }
 
-        private string path;
+        private string srcPath;
 
         /// <summary>
         /// 源路径
         /// </summary>
         public string SrcPath
         {
-            get { return path; }
+            get { return srcPath; }
             set 
             {
-                path = value;
+                srcPath = value;
 
                 RaisePropertyChanged(() => SrcPath);
             }
@@ -361,10 +361,9 @@ namespace BrileRa.Models
 
 
         /// <summary>
-        /// The field is named bottomPoints but it backs BottomPointsCopy. There is no separate
-        /// BottomPoints property.
+        /// Backs BottomPointsCopy. There is no separate BottomPoints property.
         /// </summary>
-        private PointCollection bottomPoints;
+        private PointCollection bottomPointsCopy;
         /// <summary>
         /// 底部
         /// </summary>
@@ -372,11 +371,11 @@ namespace BrileRa.Models
         {
             set 
             {
-                bottomPoints = value;
+                bottomPointsCopy = value;
 
                 RaisePropertyChanged(() => BottomPointsCopy);
             }
-            get { return bottomPoints; }
+            get { return bottomPointsCopy; }
         }
 
         private bool isHasConvertVoice = false;
