@@ -678,31 +678,31 @@ namespace BrileRa.Models
         public int VideoOutputFormatConvert()
         {
             // The value 0 is also the fallback for every format that has no video mapping.
-            int i = 0;
+            int videoFormatCode = 0;
             switch (OutputFormat)
             {
                 case OutputFormat.AVI:
                     {
-                        i = 1;
+                        videoFormatCode = 1;
                     }
                     break;
                 case OutputFormat.MP4:
                     {
-                        i = 2;
+                        videoFormatCode = 2;
                     }
                     break;
                 case OutputFormat.FLV:
                     {
-                        i = 3;
+                        videoFormatCode = 3;
                     }
                     break;
                 default:
                     {
-                        i = 0;
+                        videoFormatCode = 0;
                     }
                     break;
             }
-            return i;
+            return videoFormatCode;
         }
     }
 }
