@@ -115,20 +115,20 @@ namespace BrileRa.Converter
                     {
                         tImage.Save(ms, ImageFormat.Png);
                         ms.Position = 0;
-                        System.Windows.Media.Imaging.BitmapImage iiii = new System.Windows.Media.Imaging.BitmapImage();
-                        iiii.BeginInit();
-                        iiii.StreamSource = ms;
+                        System.Windows.Media.Imaging.BitmapImage thumbnail = new System.Windows.Media.Imaging.BitmapImage();
+                        thumbnail.BeginInit();
+                        thumbnail.StreamSource = ms;
                         // OnLoad reads the stream fully in EndInit, so the image stays valid after
                         // the using block disposes the MemoryStream.
-                        iiii.DecodePixelWidth = 100;
+                        thumbnail.DecodePixelWidth = 100;
                         //设置缓存
-                        iiii.CacheOption = BitmapCacheOption.OnLoad;
-                        iiii.EndInit();
+                        thumbnail.CacheOption = BitmapCacheOption.OnLoad;
+                        thumbnail.EndInit();
                         tImage.Dispose();
                         // Add, not indexer: it is reached only after the cache-hit return above,
                         // so the key is known to be absent.
-                        threadResourseDic.Add(filePath, iiii);
-                        return iiii;
+                        threadResourseDic.Add(filePath, thumbnail);
+                        return thumbnail;
                     }
                 }
             }
