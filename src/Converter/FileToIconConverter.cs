@@ -246,8 +246,8 @@ namespace BrileRa.Converter
                         }
                         // The original dimensions are read from a separate shared-read stream and
                         // passed to ThumbnailHelper.Resize to get the target size.
-                        System.Drawing.Size _resize1 = ThumbnailHelper.Resize(_imageWidth, _imageHeight);
-                        tImage = bitmap.GetThumbnailImage(_resize1.Width, _resize1.Height, new System.Drawing.Image.GetThumbnailImageAbort(() => false), IntPtr.Zero);
+                        System.Drawing.Size thumbnailSize = ThumbnailHelper.Resize(_imageWidth, _imageHeight);
+                        tImage = bitmap.GetThumbnailImage(thumbnailSize.Width, thumbnailSize.Height, new System.Drawing.Image.GetThumbnailImageAbort(() => false), IntPtr.Zero);
                         // The WPF image is created on the UI thread. tImage and bitmap are
                         // disposed there after encoding, so they must not be disposed on this
                         // thread.
@@ -371,8 +371,8 @@ namespace BrileRa.Converter
                     _imageWidth = image.Width;
                     _imageHeight = image.Height;
                 }
-                System.Drawing.Size _resize1 = ThumbnailHelper.Resize(_imageWidth, _imageHeight);
-                Image tImage = bitmap.GetThumbnailImage(_resize1.Width, _resize1.Height,
+                System.Drawing.Size thumbnailSize = ThumbnailHelper.Resize(_imageWidth, _imageHeight);
+                Image tImage = bitmap.GetThumbnailImage(thumbnailSize.Width, thumbnailSize.Height,
                             new System.Drawing.Image.GetThumbnailImageAbort(() => false), IntPtr.Zero);
                 DispatcherHelper.CheckBeginInvokeOnUI(() =>
                 {
