@@ -178,8 +178,8 @@ namespace BrileRa.Controls {
             double left = Canvas.GetLeft(grid);
             double top = Canvas.GetTop(grid);
             Point point = e.GetPosition(this.MovePanel);
-            double width = grid.Height;
-            double height = grid.Width;
+            double height = grid.Height;
+            double width = grid.Width;
             if (grid.Cursor == Cursors.SizeAll && e.LeftButton == MouseButtonState.Pressed && !(Mouse.Captured is Thumb)) {
                 SetPoint(grid, new Point(left + point.X - this.point.X, top + point.Y - this.point.Y));
             }
@@ -189,14 +189,14 @@ namespace BrileRa.Controls {
             this.point.Y = point.Y;
 
             // Values under 50 and 40 are raised before they are written back to the grid.
-            if (height < 50) {
-                height = 50;
+            if (width < 50) {
+                width = 50;
             }
-            if (width < 40) {
-                width = 40;
+            if (height < 40) {
+                height = 40;
             }
-            grid.Width = height;
-            grid.Height = width;
+            grid.Width = width;
+            grid.Height = height;
         }
         private void GridPreview_MouseLeave(object sender, MouseEventArgs e) {
             grid.Cursor = Cursors.Arrow;
