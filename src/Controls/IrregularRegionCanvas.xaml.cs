@@ -323,7 +323,7 @@ namespace BrileRa.Controls
         /// X minimum over the four vertices, i.e. the left edge of the bounding box used to keep a
         /// whole-shape drag inside the canvas.
         /// </summary>
-        private double getMinEllipse()
+        private double getMinX()
         {
             double aX = this.CentPolygon.Points[0].X;
             double bX = this.CentPolygon.Points[1].X;
@@ -337,21 +337,21 @@ namespace BrileRa.Controls
         /// <summary>
         /// Y minimum over the four vertices, the top of the bounding box.
         /// </summary>
-        private double getMinEllipses()
+        private double getMinY()
         {
-            double aX = this.CentPolygon.Points[0].Y;
-            double bX = this.CentPolygon.Points[1].Y;
-            double cX = this.CentPolygon.Points[2].Y;
-            double dX = this.CentPolygon.Points[3].Y;
-            double ab = Math.Min(aX, bX);
-            double cd = Math.Min(cX, dX);
+            double aY = this.CentPolygon.Points[0].Y;
+            double bY = this.CentPolygon.Points[1].Y;
+            double cY = this.CentPolygon.Points[2].Y;
+            double dY = this.CentPolygon.Points[3].Y;
+            double ab = Math.Min(aY, bY);
+            double cd = Math.Min(cY, dY);
             return Math.Min(ab, cd);
         }
 
         /// <summary>
         /// X maximum, the right edge of the bounding box.
         /// </summary>
-        private double getMaxEllipse()
+        private double getMaxX()
         {
             double aX = this.CentPolygon.Points[0].X;
             double bX = this.CentPolygon.Points[1].X;
@@ -365,14 +365,14 @@ namespace BrileRa.Controls
         /// <summary>
         /// Y maximum, the bottom edge of the bounding box.
         /// </summary>
-        private double getMaxEllipses()
+        private double getMaxY()
         {
-            double aX = this.CentPolygon.Points[0].Y;
-            double bX = this.CentPolygon.Points[1].Y;
-            double cX = this.CentPolygon.Points[2].Y;
-            double dX = this.CentPolygon.Points[3].Y;
-            double ab = Math.Max(aX, bX);
-            double cd = Math.Max(cX, dX);
+            double aY = this.CentPolygon.Points[0].Y;
+            double bY = this.CentPolygon.Points[1].Y;
+            double cY = this.CentPolygon.Points[2].Y;
+            double dY = this.CentPolygon.Points[3].Y;
+            double ab = Math.Max(aY, bY);
+            double cd = Math.Max(cY, dY);
             return Math.Max(ab, cd);
         }
 
@@ -507,8 +507,8 @@ namespace BrileRa.Controls
                 var yForRect = position.Y - StartPoint.Y;
                 // If any corner would leave the canvas, the whole shape stops on that axis; the
                 // other axis can still move, which lets the shape slide along an edge.
-                if (this.getMinEllipse() + xForRect < 0 || this.getMaxEllipse() + xForRect > this.ActualWidth) { xForRect = 0; }
-                if (this.getMinEllipses() + yForRect < 0 || this.getMaxEllipses() + yForRect > this.ActualHeight) { yForRect = 0; }
+                if (this.getMinX() + xForRect < 0 || this.getMaxX() + xForRect > this.ActualWidth) { xForRect = 0; }
+                if (this.getMinY() + yForRect < 0 || this.getMaxY() + yForRect > this.ActualHeight) { yForRect = 0; }
                 CentPolygon.Points[0] = new Point(CentPolygon.Points[0].X + xForRect, CentPolygon.Points[0].Y + yForRect);
                 CentPolygon.Points[1] = new Point(CentPolygon.Points[1].X + xForRect, CentPolygon.Points[1].Y + yForRect);
                 CentPolygon.Points[2] = new Point(CentPolygon.Points[2].X + xForRect, CentPolygon.Points[2].Y + yForRect);
