@@ -15,11 +15,11 @@ namespace BrileRa.Controls
     {
         #region 初始化参数
         //端点原来大小存储  
-        private double topLeftLength;
+        private double thumbSize;
 
         private double topBLength;
         private double leftBLength;
-        private double bottomBLength;
+        private double lastWidth;
 
         private Point StartPointWithEllipse;
         private bool EllipseStarted;
@@ -79,9 +79,9 @@ namespace BrileRa.Controls
             if (c is IrregularRegionCanvas irc)
                 if (d.NewValue is double val)
                 {
-                    // The size is kept in topLeftLength because every later positioning call
-                    // centres ellipses with topLeftLength / 2.
-                    irc.topLeftLength = val;
+                    // The size is kept in thumbSize because every later positioning call
+                    // centres ellipses with thumbSize / 2.
+                    irc.thumbSize = val;
                     irc.LeftTopEllipse.Width = val;
                     irc.LeftTopEllipse.Height = val;
 
@@ -147,7 +147,7 @@ namespace BrileRa.Controls
                     // The setter value is read back through the property, which equals the new
                     // value at this point; only the X of vertex 0 changes and Y is kept.
                     irc.CentPolygon.Points[0] = new Point(irc.LeftTopPointX, irc.CentPolygon.Points[0].Y);
-                    Canvas.SetLeft(irc.LeftTopEllipse, irc.LeftTopPointX - irc.topLeftLength / 2);
+                    Canvas.SetLeft(irc.LeftTopEllipse, irc.LeftTopPointX - irc.thumbSize / 2);
                 }
         }
 
@@ -167,7 +167,7 @@ namespace BrileRa.Controls
                 if (d.NewValue is double val)
                 {
                     irc.CentPolygon.Points[0] = new Point(irc.CentPolygon.Points[0].X, irc.LeftTopPointY);
-                    Canvas.SetTop(irc.LeftTopEllipse, irc.LeftTopPointY - irc.topLeftLength / 2);
+                    Canvas.SetTop(irc.LeftTopEllipse, irc.LeftTopPointY - irc.thumbSize / 2);
                 }
         }
 
@@ -187,9 +187,9 @@ namespace BrileRa.Controls
                 if (d.NewValue is double val)
                 {
                     irc.CentPolygon.Points[3] = new Point(irc.LeftBottomPointX, irc.CentPolygon.Points[3].Y);
-                    // Every ellipse is centred with the same topLeftLength, because all four share
+                    // Every ellipse is centred with the same thumbSize, because all four share
                     // the one ThumbWidth.
-                    Canvas.SetLeft(irc.LeftBottomEllipse, irc.LeftBottomPointX - irc.topLeftLength / 2);
+                    Canvas.SetLeft(irc.LeftBottomEllipse, irc.LeftBottomPointX - irc.thumbSize / 2);
                 }
         }
 
@@ -209,7 +209,7 @@ namespace BrileRa.Controls
                 if (d.NewValue is double val)
                 {
                     irc.CentPolygon.Points[3] = new Point(irc.CentPolygon.Points[3].X, irc.LeftBottomPointY);
-                    Canvas.SetTop(irc.LeftBottomEllipse, irc.LeftBottomPointY - irc.topLeftLength / 2);
+                    Canvas.SetTop(irc.LeftBottomEllipse, irc.LeftBottomPointY - irc.thumbSize / 2);
                 }
         }
 
@@ -229,7 +229,7 @@ namespace BrileRa.Controls
                 if (d.NewValue is double val)
                 {
                     irc.CentPolygon.Points[1] = new Point(irc.RightTopPointX, irc.CentPolygon.Points[1].Y);
-                    Canvas.SetLeft(irc.RightTopEllipse, irc.RightTopPointX - irc.topLeftLength / 2);
+                    Canvas.SetLeft(irc.RightTopEllipse, irc.RightTopPointX - irc.thumbSize / 2);
                 }
         }
 
@@ -249,7 +249,7 @@ namespace BrileRa.Controls
                 if (d.NewValue is double val)
                 {
                     irc.CentPolygon.Points[1] = new Point(irc.CentPolygon.Points[1].X, irc.RightTopPointY);
-                    Canvas.SetTop(irc.RightTopEllipse, irc.RightTopPointY - irc.topLeftLength / 2);
+                    Canvas.SetTop(irc.RightTopEllipse, irc.RightTopPointY - irc.thumbSize / 2);
                 }
         }
 
@@ -269,7 +269,7 @@ namespace BrileRa.Controls
                 if (d.NewValue is double val)
                 {
                     irc.CentPolygon.Points[2] = new Point(irc.RightBottomPointX, irc.CentPolygon.Points[2].Y);
-                    Canvas.SetLeft(irc.RightBottomEllipse, irc.RightBottomPointX - irc.topLeftLength / 2);
+                    Canvas.SetLeft(irc.RightBottomEllipse, irc.RightBottomPointX - irc.thumbSize / 2);
                 }
         }
 
@@ -289,7 +289,7 @@ namespace BrileRa.Controls
                 if (d.NewValue is double val)
                 {
                     viewer.CentPolygon.Points[2] = new Point(viewer.CentPolygon.Points[2].X, viewer.RightBottomPointY);
-                    Canvas.SetTop(viewer.RightBottomEllipse, viewer.RightBottomPointY - viewer.topLeftLength / 2);
+                    Canvas.SetTop(viewer.RightBottomEllipse, viewer.RightBottomPointY - viewer.thumbSize / 2);
                 }
         }
 
@@ -415,7 +415,7 @@ namespace BrileRa.Controls
             //初始化参数  
             leftBLength = this.ActualHeight;
             topBLength = this.ActualWidth;
-            bottomBLength = this.ActualWidth;
+            lastWidth = this.ActualWidth;
 
             // Called last so the diagonal resize cursors replace the SizeAll cursor set by the
             // enable methods above.
@@ -425,14 +425,14 @@ namespace BrileRa.Controls
         private void CropPanel_SizeChanged(object o, SizeChangedEventArgs e)
         {
             //当Crop大小变化时，改变端点的大小  
-            if (bottomBLength != 0)
+            if (lastWidth != 0)
             {
                 // Scale factor from the last recorded width to the new one, e.g. 400 to 600 gives
                 // 1.5, so a 10 px thumb becomes 15 and a corner at (100, 40) moves to (150, 60).
                 // Height is scaled by the same width ratio, so the aspect ratio of the outline is
                 // kept.
-                double rate = this.Width / bottomBLength;
-                // ThumbWidth is scaled before the corner properties so that topLeftLength already
+                double rate = this.Width / lastWidth;
+                // ThumbWidth is scaled before the corner properties so that thumbSize already
                 // holds the new size when each corner callback re-centres its ellipse.
                 this.ThumbWidth *= rate;
                 this.LineWidth *= rate;
@@ -449,7 +449,7 @@ namespace BrileRa.Controls
             }
 
             //重置参数  
-            bottomBLength = this.Width;
+            lastWidth = this.Width;
         }
 
 
@@ -657,17 +657,17 @@ namespace BrileRa.Controls
         /// </summary>  
         private void CentPolygonSetEllipse()
         {
-            Canvas.SetLeft(LeftTopEllipse, CentPolygon.Points[0].X - topLeftLength / 2);
-            Canvas.SetTop(LeftTopEllipse, CentPolygon.Points[0].Y - topLeftLength / 2);
+            Canvas.SetLeft(LeftTopEllipse, CentPolygon.Points[0].X - thumbSize / 2);
+            Canvas.SetTop(LeftTopEllipse, CentPolygon.Points[0].Y - thumbSize / 2);
 
-            Canvas.SetLeft(RightTopEllipse, CentPolygon.Points[1].X - topLeftLength / 2);
-            Canvas.SetTop(RightTopEllipse, CentPolygon.Points[1].Y - topLeftLength / 2);
+            Canvas.SetLeft(RightTopEllipse, CentPolygon.Points[1].X - thumbSize / 2);
+            Canvas.SetTop(RightTopEllipse, CentPolygon.Points[1].Y - thumbSize / 2);
 
-            Canvas.SetLeft(RightBottomEllipse, CentPolygon.Points[2].X - topLeftLength / 2);
-            Canvas.SetTop(RightBottomEllipse, CentPolygon.Points[2].Y - topLeftLength / 2);
+            Canvas.SetLeft(RightBottomEllipse, CentPolygon.Points[2].X - thumbSize / 2);
+            Canvas.SetTop(RightBottomEllipse, CentPolygon.Points[2].Y - thumbSize / 2);
 
-            Canvas.SetLeft(LeftBottomEllipse, CentPolygon.Points[3].X - topLeftLength / 2);
-            Canvas.SetTop(LeftBottomEllipse, CentPolygon.Points[3].Y - topLeftLength / 2);
+            Canvas.SetLeft(LeftBottomEllipse, CentPolygon.Points[3].X - thumbSize / 2);
+            Canvas.SetTop(LeftBottomEllipse, CentPolygon.Points[3].Y - thumbSize / 2);
         }
 
         private void ToPoints()
@@ -784,8 +784,8 @@ namespace BrileRa.Controls
             }
             // The ellipse is placed by its top-left, so half the thumb size is subtracted to
             // centre it on the vertex.
-            Canvas.SetLeft(o as Ellipse, point.X - topLeftLength / 2);
-            Canvas.SetTop(o as Ellipse, point.Y - topLeftLength / 2);
+            Canvas.SetLeft(o as Ellipse, point.X - thumbSize / 2);
+            Canvas.SetTop(o as Ellipse, point.Y - thumbSize / 2);
             // Point is a struct, so the changed copy must be written back for the polygon to
             // change.
             CentPolygon.Points[i] = point;
