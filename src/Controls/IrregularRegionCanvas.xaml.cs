@@ -37,7 +37,7 @@ namespace BrileRa.Controls
 
         public static readonly DependencyProperty RotateProperty = DependencyProperty.Register(
             "Rotate", typeof(double), typeof(IrregularRegionCanvas),
-            new PropertyMetadata(0.0, PropertyChangedCallback));
+            new PropertyMetadata(0.0, OnRotatePropertyChanged));
 
         public double Rotate
         {
@@ -45,7 +45,7 @@ namespace BrileRa.Controls
             set { SetValue(RotateProperty, value); }
         }
 
-        private static void PropertyChangedCallback(DependencyObject c, DependencyPropertyChangedEventArgs d)
+        private static void OnRotatePropertyChanged(DependencyObject c, DependencyPropertyChangedEventArgs d)
         {
             if (c is IrregularRegionCanvas irc)
                 if (d.NewValue is double val)
@@ -55,11 +55,11 @@ namespace BrileRa.Controls
                     // odd multiples use the swapped set.
                     if (val == -180 || val == 0 || val == 180)
                     {
-                        irc.RothShow();
+                        irc.SetUprightCursors();
                     }
                     else if (val == -270 || val == -90 || val == 90 || val == 270)
                     {
-                        irc.AntithState();
+                        irc.SetTurnedCursors();
                     }
                 }
         }
@@ -419,7 +419,7 @@ namespace BrileRa.Controls
 
             // Called last so the diagonal resize cursors replace the SizeAll cursor set by the
             // enable methods above.
-            RothShow();
+            SetUprightCursors();
         }
 
         private void CropPanel_SizeChanged(object o, SizeChangedEventArgs e)
@@ -456,32 +456,32 @@ namespace BrileRa.Controls
         private void LeftBottomPointEnable()
         {
 
-            LeftBottomEllipse.MouseLeftButtonDown += Ton_MouseLeftButtonDown;
-            LeftBottomEllipse.MouseLeftButtonUp += Ton_MouseLeftButtonUp;
+            LeftBottomEllipse.MouseLeftButtonDown += Ellipse_MouseLeftButtonDown;
+            LeftBottomEllipse.MouseLeftButtonUp += Ellipse_MouseLeftButtonUp;
             LeftBottomEllipse.MouseMove += Ellipse_MouseMove;
             LeftBottomEllipse.Cursor = Cursors.SizeAll;
         }
 
         private void RightBottomPointEnable()
         {
-            RightBottomEllipse.MouseLeftButtonDown += Ton_MouseLeftButtonDown;
-            RightBottomEllipse.MouseLeftButtonUp += Ton_MouseLeftButtonUp;
+            RightBottomEllipse.MouseLeftButtonDown += Ellipse_MouseLeftButtonDown;
+            RightBottomEllipse.MouseLeftButtonUp += Ellipse_MouseLeftButtonUp;
             RightBottomEllipse.MouseMove += Ellipse_MouseMove;
             RightBottomEllipse.Cursor = Cursors.SizeAll;
         }
 
         private void RightTopPointEnable()
         {
-            RightTopEllipse.MouseLeftButtonDown += Ton_MouseLeftButtonDown;
-            RightTopEllipse.MouseLeftButtonUp += Ton_MouseLeftButtonUp;
+            RightTopEllipse.MouseLeftButtonDown += Ellipse_MouseLeftButtonDown;
+            RightTopEllipse.MouseLeftButtonUp += Ellipse_MouseLeftButtonUp;
             RightTopEllipse.MouseMove += Ellipse_MouseMove;
             RightTopEllipse.Cursor = Cursors.SizeAll;
         }
 
         private void LeftTopPointEnable()
         {
-            LeftTopEllipse.MouseLeftButtonDown += Ton_MouseLeftButtonDown;
-            LeftTopEllipse.MouseLeftButtonUp += Ton_MouseLeftButtonUp;
+            LeftTopEllipse.MouseLeftButtonDown += Ellipse_MouseLeftButtonDown;
+            LeftTopEllipse.MouseLeftButtonUp += Ellipse_MouseLeftButtonUp;
             LeftTopEllipse.MouseMove += Ellipse_MouseMove;
             LeftTopEllipse.Cursor = Cursors.SizeAll;
         }
@@ -532,7 +532,7 @@ namespace BrileRa.Controls
             ToPoints();
         }
 
-        private void Ton_MouseLeftButtonDown(object o, MouseButtonEventArgs e)
+        private void Ellipse_MouseLeftButtonDown(object o, MouseButtonEventArgs e)
         {
             // The start position is canvas-relative, the same space as the polygon vertices.
             StartPointWithEllipse = e.GetPosition(CropPanel);
@@ -621,7 +621,7 @@ namespace BrileRa.Controls
             }
         }
 
-        private void Ton_MouseLeftButtonUp(object o, MouseButtonEventArgs e)
+        private void Ellipse_MouseLeftButtonUp(object o, MouseButtonEventArgs e)
         {
             switch ((o as Ellipse).Tag.ToString())
             {
@@ -794,7 +794,7 @@ namespace BrileRa.Controls
         /// <summary>  
         /// 向镜形状转换时，调用的函数  
         /// </summary>  
-        private void RothShow()
+        private void SetUprightCursors()
         {
             // Even multiples of 90: left-top and right-bottom lie on the NW-SE diagonal, the other
             // two on NE-SW.
@@ -807,10 +807,10 @@ namespace BrileRa.Controls
         /// <summary>  
         /// 反向形状转换时，调用的函数  
         /// </summary>  
-        private void AntithState()
+        private void SetTurnedCursors()
         {
             // Odd multiples of 90: after a quarter turn the diagonals are swapped relative to
-            // RothShow.
+            // SetUprightCursors.
             LeftTopEllipse.Cursor = Cursors.SizeNESW;
             LeftBottomEllipse.Cursor = Cursors.SizeNWSE;
             RightBottomEllipse.Cursor = Cursors.SizeNESW;
