@@ -285,11 +285,11 @@ namespace BrileRa.Controls
 
         private static void RightBottomPointYPropertyChanged(DependencyObject c, DependencyPropertyChangedEventArgs d)
         {
-            if (c is IrregularRegionCanvas viewer)
+            if (c is IrregularRegionCanvas irc)
                 if (d.NewValue is double val)
                 {
-                    viewer.CentPolygon.Points[2] = new Point(viewer.CentPolygon.Points[2].X, viewer.RightBottomPointY);
-                    Canvas.SetTop(viewer.RightBottomEllipse, viewer.RightBottomPointY - viewer.thumbSize / 2);
+                    irc.CentPolygon.Points[2] = new Point(irc.CentPolygon.Points[2].X, irc.RightBottomPointY);
+                    Canvas.SetTop(irc.RightBottomEllipse, irc.RightBottomPointY - irc.thumbSize / 2);
                 }
         }
 
