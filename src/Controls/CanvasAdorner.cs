@@ -23,9 +23,9 @@ namespace BrileRa.Controls {
         Thumb bottomRightThumb;
         Thumb bottomLeftThumb;
         Grid thumbPart;
-        UIElement CombineName;
+        UIElement adornedElement;
         public CanvasAdorner(UIElement adornedElement) : base(adornedElement) {
-            CombineName = adornedElement;
+            this.adornedElement = adornedElement;
             leftThumb = new Thumb();
             leftThumb.HorizontalAlignment = HorizontalAlignment.Left;
             leftThumb.VerticalAlignment = VerticalAlignment.Center;
@@ -114,7 +114,7 @@ namespace BrileRa.Controls {
         }
 
         void item_DragDelta(object sender, DragDeltaEventArgs e) {
-            FrameworkElement designerItem = CombineName as FrameworkElement;
+            FrameworkElement designerItem = adornedElement as FrameworkElement;
             FrameworkElement thumb = sender as FrameworkElement;
 
             double left, top, wight, height;
