@@ -33,24 +33,24 @@ namespace BrileRa.Controls
         /// </summary>
         static void ImagePathProperty_Action(DependencyObject c, DependencyPropertyChangedEventArgs d)
         {
-            var obj = c as WaitLoadImage;
-            if (obj != null)
+            var image = c as WaitLoadImage;
+            if (image != null)
             {
                 if (d.NewValue is string || d.NewValue == null)
                 {
                     try
                     {
-                        if (string.IsNullOrEmpty(obj.ImagePath) || obj.ImagePath==DataConsts.MergePageTypeA || obj.ImagePath==DataConsts.MergePageTypeB)
+                        if (string.IsNullOrEmpty(image.ImagePath) || image.ImagePath==DataConsts.MergePageTypeA || image.ImagePath==DataConsts.MergePageTypeB)
                         {
-                            obj.Source = null;
+                            image.Source = null;
                             return;
                         }
                         // A cache hit is applied at once, so no background task starts for
                         // thumbnails already loaded.
-                        var dic = PathToIcon.GetInstance().threadResourseDic;
-                        if (dic.ContainsKey(obj.ImagePath))
+                        var cache = PathToIcon.GetInstance().threadResourseDic;
+                        if (cache.ContainsKey(image.ImagePath))
                         {
-                            obj.Source = dic[obj.ImagePath];
+                            image.Source = cache[image.ImagePath];
                             return;
                         }
                         // The wait runs off the UI thread so the Sleep calls never block
@@ -62,24 +62,24 @@ namespace BrileRa.Controls
                             {
                                 for (int i = 0; i < 3; i++)
                                 {
-                                    bool bFlag = false;
+                                    bool loaded = false;
                                     //延迟3*1s,等待PathToIcon读取图像
                                     System.Threading.Thread.Sleep(1 * 1000);
                                     // The check and assignment are posted to the UI thread;
-                                    // because the post is asynchronous, bFlag may still be false
+                                    // because the post is asynchronous, loaded may still be false
                                     // when tested below, so the loop can run again after a hit.
                                     DispatcherHelper.CheckBeginInvokeOnUI(() =>
                                     {
                                         // ImagePath is reread here, so if the binding changed
                                         // during the wait the newer path is the one looked up.
-                                        if (!string.IsNullOrEmpty(obj.ImagePath) && dic.ContainsKey(obj.ImagePath))
+                                        if (!string.IsNullOrEmpty(image.ImagePath) && cache.ContainsKey(image.ImagePath))
                                         {
-                                            obj.Source = dic[obj.ImagePath];
-                                            bFlag = true;
+                                            image.Source = cache[image.ImagePath];
+                                            loaded = true;
 
                                         }
                                     });
-                                    if (bFlag)
+                                    if (loaded)
                                     {
                                         break;
                                     }
