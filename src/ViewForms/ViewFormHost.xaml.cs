@@ -18,28 +18,28 @@ namespace BrileRa.ViewForms
         {
             InitializeComponent();
             // The string payload is the file path the screenshot is saved to.
-            Messenger.Default.Register<string>(this, MessageToken.WhiteboardCapture, a =>
+            Messenger.Default.Register<string>(this, MessageToken.WhiteboardCapture, path =>
             {
                 // Runs on the UI thread, where PointToScreen, ActualWidth and ActualHeight can be
                 // read.
                 DispatcherHelper.UIDispatcher.Invoke(() =>
                 {
-                    var t= CameraDisplay.PointToScreen(new System.Windows.Point(0, 0));
+                    var topLeft= CameraDisplay.PointToScreen(new System.Windows.Point(0, 0));
                     // The int casts truncate, so an origin at 10.7, 20.2 becomes 10, 20.
-                    var b = CameraDisplay.PointToScreen(new System.Windows.Point(CameraDisplay.ActualWidth, CameraDisplay.ActualHeight));
-                    System.Drawing.Rectangle rectangle = new System.Drawing.Rectangle((int)t.X, (int)t.Y, (int)(b.X - t.X), (int)(b.Y - t.Y));
+                    var bottomRight = CameraDisplay.PointToScreen(new System.Windows.Point(CameraDisplay.ActualWidth, CameraDisplay.ActualHeight));
+                    System.Drawing.Rectangle rectangle = new System.Drawing.Rectangle((int)topLeft.X, (int)topLeft.Y, (int)(bottomRight.X - topLeft.X), (int)(bottomRight.Y - topLeft.Y));
                     Screenshot screenshot = new DorlanoScan.Core.Screenshot();
                     var captured= screenshot.CaptureRectangle(rectangle);
-                    captured.Save(a);
+                    captured.Save(path);
                 });
             });
             Messenger.Default.Register<object>(this, MessageToken.WhiteboardRectangle, a =>
             {
-                var t = CameraDisplay.PointToScreen(new System.Windows.Point(0, 0));
-                var b = CameraDisplay.PointToScreen(new System.Windows.Point(CameraDisplay.ActualWidth, CameraDisplay.ActualHeight));
+                var topLeft = CameraDisplay.PointToScreen(new System.Windows.Point(0, 0));
+                var bottomRight = CameraDisplay.PointToScreen(new System.Windows.Point(CameraDisplay.ActualWidth, CameraDisplay.ActualHeight));
                 // Stores the display's screen region for recording. The message payload is
                 // ignored.
-                RecordManager.RegionRectangle= new System.Drawing.Rectangle((int)t.X, (int)t.Y, (int)(b.X - t.X), (int)(b.Y - t.Y));
+                RecordManager.RegionRectangle= new System.Drawing.Rectangle((int)topLeft.X, (int)topLeft.Y, (int)(bottomRight.X - topLeft.X), (int)(bottomRight.Y - topLeft.Y));
             });
         }
 
