@@ -134,8 +134,8 @@ namespace BrileRa.ViewForms
                 if (skinType.Equals(App.Settings.Skin)) { return; }
                 App.Settings.Skin = skinType;
                 App.Settings.Save();
-                var s = (App)Application.Current;
-                s.ChangeSkin(skinType);
+                var app = (App)Application.Current;
+                app.ChangeSkin(skinType);
             }
         }
         /// <summary>
