@@ -238,9 +238,8 @@ namespace BrileRa.Controls
 				// A transparent closed stroke around the text box ties the text to the stroke
 				// collection, so the eraser can hit it and MainCanvas_StrokeErasing can remove the
 				// text with it.
-				Stroke strk = new Stroke(new StylusPointCollection(pointlist));
-				strk.DrawingAttributes = new DrawingAttributes { Color = Brushes.Transparent.Color, Width = 1, Height = 1 };
-				Stroke stroke = strk;
+				Stroke stroke = new Stroke(new StylusPointCollection(pointlist));
+				stroke.DrawingAttributes = new DrawingAttributes { Color = Brushes.Transparent.Color, Width = 1, Height = 1 };
 				textBlock.Tag = stroke;
 				// InkCanvasChangeing is false here, so this add goes through
 				// Strokes_StrokesChanged and is recorded as an Insert.
@@ -271,9 +270,8 @@ namespace BrileRa.Controls
 				pointlist.Add(new System.Windows.Point { X = InkCanvas.GetLeft(this.TextEditor) + this.TextEditor.Width, Y = InkCanvas.GetTop(this.TextEditor) + this.TextEditor.Height });
 				pointlist.Add(new System.Windows.Point { X = InkCanvas.GetLeft(this.TextEditor), Y = InkCanvas.GetTop(this.TextEditor) + this.TextEditor.Height });
 				pointlist.Add(new System.Windows.Point { X = InkCanvas.GetLeft(this.TextEditor), Y = InkCanvas.GetTop(this.TextEditor) });
-				Stroke strk = new Stroke(new StylusPointCollection(pointlist));
-				strk.DrawingAttributes = new DrawingAttributes { Color = System.Windows.Media.Brushes.Transparent.Color, Width = 1, Height = 1 };
-				Stroke stroke = strk;
+				Stroke stroke = new Stroke(new StylusPointCollection(pointlist));
+				stroke.DrawingAttributes = new DrawingAttributes { Color = System.Windows.Media.Brushes.Transparent.Color, Width = 1, Height = 1 };
 				textBlock.Tag = stroke;
 				this.MainInkCanvas.Strokes.Add(stroke);
 				this.MainInkCanvas.Children.Add(textBlock);
