@@ -82,8 +82,8 @@ namespace BrileRa.Controls
 			{
 				if (this.MainInkCanvas.Children[i] is TextBlock)
 				{
-                    Stroke s = ((TextBlock)this.MainInkCanvas.Children[i]).Tag as Stroke;
-					if (s!=null&&erasedStroke.Equals(s))
+                    Stroke textStroke = ((TextBlock)this.MainInkCanvas.Children[i]).Tag as Stroke;
+					if (textStroke!=null&&erasedStroke.Equals(textStroke))
 					{
 						// The stroke and its TextBlock are removed together, and the loop stops at
 						// the first match.
@@ -812,8 +812,8 @@ namespace BrileRa.Controls
 					this.MainInkCanvas.EditingMode = InkCanvasEditingMode.Ink;
 					break;
 				case DrawingType.Ray:
-					System.Windows.Resources.StreamResourceInfo pen = Application.GetResourceStream(new Uri("Assets/Cursor/cursor.cur", UriKind.Relative));
-					this.MainInkCanvas.Cursor = new Cursor(pen.Stream);
+					System.Windows.Resources.StreamResourceInfo cursorResource = Application.GetResourceStream(new Uri("Assets/Cursor/cursor.cur", UriKind.Relative));
+					this.MainInkCanvas.Cursor = new Cursor(cursorResource.Stream);
 					this.MainInkCanvas.UseCustomCursor = true;
 					break;
 				case DrawingType.Erase:
