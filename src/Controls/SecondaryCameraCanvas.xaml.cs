@@ -113,12 +113,12 @@ namespace BrileRa.Controls {
             }
         }
         private FrameworkElementFactory CreateElementFactory(Brush color) {
-            FrameworkElementFactory panel = new FrameworkElementFactory(typeof(Ellipse));
-            panel.SetValue(Ellipse.FillProperty, color);
-            panel.SetValue(Ellipse.StrokeProperty, new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF7A7A7A")));
-            panel.SetValue(Ellipse.StrokeThicknessProperty, 2d);
+            FrameworkElementFactory ellipseFactory = new FrameworkElementFactory(typeof(Ellipse));
+            ellipseFactory.SetValue(Ellipse.FillProperty, color);
+            ellipseFactory.SetValue(Ellipse.StrokeProperty, new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF7A7A7A")));
+            ellipseFactory.SetValue(Ellipse.StrokeThicknessProperty, 2d);
 
-            return panel;
+            return ellipseFactory;
         }
 
         /// <summary>
