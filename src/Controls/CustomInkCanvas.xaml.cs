@@ -82,8 +82,8 @@ namespace BrileRa.Controls
 			{
 				if (this.MainInkCanvas.Children[i] is TextBlock)
 				{
-                    Stroke s = ((TextBlock)this.MainInkCanvas.Children[i]).Tag as Stroke;
-					if (s!=null&&erasedStroke.Equals(s))
+                    Stroke textStroke = ((TextBlock)this.MainInkCanvas.Children[i]).Tag as Stroke;
+					if (textStroke!=null&&erasedStroke.Equals(textStroke))
 					{
 						// The stroke and its TextBlock are removed together, and the loop stops at
 						// the first match.
@@ -238,9 +238,8 @@ namespace BrileRa.Controls
 				// A transparent closed stroke around the text box ties the text to the stroke
 				// collection, so the eraser can hit it and MainCanvas_StrokeErasing can remove the
 				// text with it.
-				Stroke strk = new Stroke(new StylusPointCollection(pointlist));
-				strk.DrawingAttributes = new DrawingAttributes { Color = Brushes.Transparent.Color, Width = 1, Height = 1 };
-				Stroke stroke = strk;
+				Stroke stroke = new Stroke(new StylusPointCollection(pointlist));
+				stroke.DrawingAttributes = new DrawingAttributes { Color = Brushes.Transparent.Color, Width = 1, Height = 1 };
 				textBlock.Tag = stroke;
 				// InkCanvasChangeing is false here, so this add goes through
 				// Strokes_StrokesChanged and is recorded as an Insert.
@@ -271,9 +270,8 @@ namespace BrileRa.Controls
 				pointlist.Add(new System.Windows.Point { X = InkCanvas.GetLeft(this.TextEditor) + this.TextEditor.Width, Y = InkCanvas.GetTop(this.TextEditor) + this.TextEditor.Height });
 				pointlist.Add(new System.Windows.Point { X = InkCanvas.GetLeft(this.TextEditor), Y = InkCanvas.GetTop(this.TextEditor) + this.TextEditor.Height });
 				pointlist.Add(new System.Windows.Point { X = InkCanvas.GetLeft(this.TextEditor), Y = InkCanvas.GetTop(this.TextEditor) });
-				Stroke strk = new Stroke(new StylusPointCollection(pointlist));
-				strk.DrawingAttributes = new DrawingAttributes { Color = System.Windows.Media.Brushes.Transparent.Color, Width = 1, Height = 1 };
-				Stroke stroke = strk;
+				Stroke stroke = new Stroke(new StylusPointCollection(pointlist));
+				stroke.DrawingAttributes = new DrawingAttributes { Color = System.Windows.Media.Brushes.Transparent.Color, Width = 1, Height = 1 };
 				textBlock.Tag = stroke;
 				this.MainInkCanvas.Strokes.Add(stroke);
 				this.MainInkCanvas.Children.Add(textBlock);
@@ -814,8 +812,8 @@ namespace BrileRa.Controls
 					this.MainInkCanvas.EditingMode = InkCanvasEditingMode.Ink;
 					break;
 				case DrawingType.Ray:
-					System.Windows.Resources.StreamResourceInfo pen = Application.GetResourceStream(new Uri("Assets/Cursor/cursor.cur", UriKind.Relative));
-					this.MainInkCanvas.Cursor = new Cursor(pen.Stream);
+					System.Windows.Resources.StreamResourceInfo cursorResource = Application.GetResourceStream(new Uri("Assets/Cursor/cursor.cur", UriKind.Relative));
+					this.MainInkCanvas.Cursor = new Cursor(cursorResource.Stream);
 					this.MainInkCanvas.UseCustomCursor = true;
 					break;
 				case DrawingType.Erase:

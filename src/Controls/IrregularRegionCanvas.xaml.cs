@@ -15,11 +15,11 @@ namespace BrileRa.Controls
     {
         #region 初始化参数
         //端点原来大小存储  
-        private double topLeftLength;
+        private double thumbSize;
 
         private double topBLength;
         private double leftBLength;
-        private double bottomBLength;
+        private double lastWidth;
 
         private Point StartPointWithEllipse;
         private bool EllipseStarted;
@@ -37,7 +37,7 @@ namespace BrileRa.Controls
 
         public static readonly DependencyProperty RotateProperty = DependencyProperty.Register(
             "Rotate", typeof(double), typeof(IrregularRegionCanvas),
-            new PropertyMetadata(0.0, PropertyChangedCallback));
+            new PropertyMetadata(0.0, OnRotatePropertyChanged));
 
         public double Rotate
         {
@@ -45,7 +45,7 @@ namespace BrileRa.Controls
             set { SetValue(RotateProperty, value); }
         }
 
-        private static void PropertyChangedCallback(DependencyObject c, DependencyPropertyChangedEventArgs d)
+        private static void OnRotatePropertyChanged(DependencyObject c, DependencyPropertyChangedEventArgs d)
         {
             if (c is IrregularRegionCanvas irc)
                 if (d.NewValue is double val)
@@ -55,11 +55,11 @@ namespace BrileRa.Controls
                     // odd multiples use the swapped set.
                     if (val == -180 || val == 0 || val == 180)
                     {
-                        irc.RothShow();
+                        irc.SetUprightCursors();
                     }
                     else if (val == -270 || val == -90 || val == 90 || val == 270)
                     {
-                        irc.AntithState();
+                        irc.SetTurnedCursors();
                     }
                 }
         }
@@ -79,9 +79,9 @@ namespace BrileRa.Controls
             if (c is IrregularRegionCanvas irc)
                 if (d.NewValue is double val)
                 {
-                    // The size is kept in topLeftLength because every later positioning call
-                    // centres ellipses with topLeftLength / 2.
-                    irc.topLeftLength = val;
+                    // The size is kept in thumbSize because every later positioning call
+                    // centres ellipses with thumbSize / 2.
+                    irc.thumbSize = val;
                     irc.LeftTopEllipse.Width = val;
                     irc.LeftTopEllipse.Height = val;
 
@@ -147,7 +147,7 @@ namespace BrileRa.Controls
                     // The setter value is read back through the property, which equals the new
                     // value at this point; only the X of vertex 0 changes and Y is kept.
                     irc.CentPolygon.Points[0] = new Point(irc.LeftTopPointX, irc.CentPolygon.Points[0].Y);
-                    Canvas.SetLeft(irc.LeftTopEllipse, irc.LeftTopPointX - irc.topLeftLength / 2);
+                    Canvas.SetLeft(irc.LeftTopEllipse, irc.LeftTopPointX - irc.thumbSize / 2);
                 }
         }
 
@@ -167,7 +167,7 @@ namespace BrileRa.Controls
                 if (d.NewValue is double val)
                 {
                     irc.CentPolygon.Points[0] = new Point(irc.CentPolygon.Points[0].X, irc.LeftTopPointY);
-                    Canvas.SetTop(irc.LeftTopEllipse, irc.LeftTopPointY - irc.topLeftLength / 2);
+                    Canvas.SetTop(irc.LeftTopEllipse, irc.LeftTopPointY - irc.thumbSize / 2);
                 }
         }
 
@@ -187,9 +187,9 @@ namespace BrileRa.Controls
                 if (d.NewValue is double val)
                 {
                     irc.CentPolygon.Points[3] = new Point(irc.LeftBottomPointX, irc.CentPolygon.Points[3].Y);
-                    // Every ellipse is centred with the same topLeftLength, because all four share
+                    // Every ellipse is centred with the same thumbSize, because all four share
                     // the one ThumbWidth.
-                    Canvas.SetLeft(irc.LeftBottomEllipse, irc.LeftBottomPointX - irc.topLeftLength / 2);
+                    Canvas.SetLeft(irc.LeftBottomEllipse, irc.LeftBottomPointX - irc.thumbSize / 2);
                 }
         }
 
@@ -209,7 +209,7 @@ namespace BrileRa.Controls
                 if (d.NewValue is double val)
                 {
                     irc.CentPolygon.Points[3] = new Point(irc.CentPolygon.Points[3].X, irc.LeftBottomPointY);
-                    Canvas.SetTop(irc.LeftBottomEllipse, irc.LeftBottomPointY - irc.topLeftLength / 2);
+                    Canvas.SetTop(irc.LeftBottomEllipse, irc.LeftBottomPointY - irc.thumbSize / 2);
                 }
         }
 
@@ -229,7 +229,7 @@ namespace BrileRa.Controls
                 if (d.NewValue is double val)
                 {
                     irc.CentPolygon.Points[1] = new Point(irc.RightTopPointX, irc.CentPolygon.Points[1].Y);
-                    Canvas.SetLeft(irc.RightTopEllipse, irc.RightTopPointX - irc.topLeftLength / 2);
+                    Canvas.SetLeft(irc.RightTopEllipse, irc.RightTopPointX - irc.thumbSize / 2);
                 }
         }
 
@@ -249,7 +249,7 @@ namespace BrileRa.Controls
                 if (d.NewValue is double val)
                 {
                     irc.CentPolygon.Points[1] = new Point(irc.CentPolygon.Points[1].X, irc.RightTopPointY);
-                    Canvas.SetTop(irc.RightTopEllipse, irc.RightTopPointY - irc.topLeftLength / 2);
+                    Canvas.SetTop(irc.RightTopEllipse, irc.RightTopPointY - irc.thumbSize / 2);
                 }
         }
 
@@ -269,7 +269,7 @@ namespace BrileRa.Controls
                 if (d.NewValue is double val)
                 {
                     irc.CentPolygon.Points[2] = new Point(irc.RightBottomPointX, irc.CentPolygon.Points[2].Y);
-                    Canvas.SetLeft(irc.RightBottomEllipse, irc.RightBottomPointX - irc.topLeftLength / 2);
+                    Canvas.SetLeft(irc.RightBottomEllipse, irc.RightBottomPointX - irc.thumbSize / 2);
                 }
         }
 
@@ -285,11 +285,11 @@ namespace BrileRa.Controls
 
         private static void RightBottomPointYPropertyChanged(DependencyObject c, DependencyPropertyChangedEventArgs d)
         {
-            if (c is IrregularRegionCanvas viewer)
+            if (c is IrregularRegionCanvas irc)
                 if (d.NewValue is double val)
                 {
-                    viewer.CentPolygon.Points[2] = new Point(viewer.CentPolygon.Points[2].X, viewer.RightBottomPointY);
-                    Canvas.SetTop(viewer.RightBottomEllipse, viewer.RightBottomPointY - viewer.topLeftLength / 2);
+                    irc.CentPolygon.Points[2] = new Point(irc.CentPolygon.Points[2].X, irc.RightBottomPointY);
+                    Canvas.SetTop(irc.RightBottomEllipse, irc.RightBottomPointY - irc.thumbSize / 2);
                 }
         }
 
@@ -323,7 +323,7 @@ namespace BrileRa.Controls
         /// X minimum over the four vertices, i.e. the left edge of the bounding box used to keep a
         /// whole-shape drag inside the canvas.
         /// </summary>
-        private double getMinEllipse()
+        private double getMinX()
         {
             double aX = this.CentPolygon.Points[0].X;
             double bX = this.CentPolygon.Points[1].X;
@@ -337,21 +337,21 @@ namespace BrileRa.Controls
         /// <summary>
         /// Y minimum over the four vertices, the top of the bounding box.
         /// </summary>
-        private double getMinEllipses()
+        private double getMinY()
         {
-            double aX = this.CentPolygon.Points[0].Y;
-            double bX = this.CentPolygon.Points[1].Y;
-            double cX = this.CentPolygon.Points[2].Y;
-            double dX = this.CentPolygon.Points[3].Y;
-            double ab = Math.Min(aX, bX);
-            double cd = Math.Min(cX, dX);
+            double aY = this.CentPolygon.Points[0].Y;
+            double bY = this.CentPolygon.Points[1].Y;
+            double cY = this.CentPolygon.Points[2].Y;
+            double dY = this.CentPolygon.Points[3].Y;
+            double ab = Math.Min(aY, bY);
+            double cd = Math.Min(cY, dY);
             return Math.Min(ab, cd);
         }
 
         /// <summary>
         /// X maximum, the right edge of the bounding box.
         /// </summary>
-        private double getMaxEllipse()
+        private double getMaxX()
         {
             double aX = this.CentPolygon.Points[0].X;
             double bX = this.CentPolygon.Points[1].X;
@@ -365,14 +365,14 @@ namespace BrileRa.Controls
         /// <summary>
         /// Y maximum, the bottom edge of the bounding box.
         /// </summary>
-        private double getMaxEllipses()
+        private double getMaxY()
         {
-            double aX = this.CentPolygon.Points[0].Y;
-            double bX = this.CentPolygon.Points[1].Y;
-            double cX = this.CentPolygon.Points[2].Y;
-            double dX = this.CentPolygon.Points[3].Y;
-            double ab = Math.Max(aX, bX);
-            double cd = Math.Max(cX, dX);
+            double aY = this.CentPolygon.Points[0].Y;
+            double bY = this.CentPolygon.Points[1].Y;
+            double cY = this.CentPolygon.Points[2].Y;
+            double dY = this.CentPolygon.Points[3].Y;
+            double ab = Math.Max(aY, bY);
+            double cd = Math.Max(cY, dY);
             return Math.Max(ab, cd);
         }
 
@@ -415,24 +415,24 @@ namespace BrileRa.Controls
             //初始化参数  
             leftBLength = this.ActualHeight;
             topBLength = this.ActualWidth;
-            bottomBLength = this.ActualWidth;
+            lastWidth = this.ActualWidth;
 
             // Called last so the diagonal resize cursors replace the SizeAll cursor set by the
             // enable methods above.
-            RothShow();
+            SetUprightCursors();
         }
 
         private void CropPanel_SizeChanged(object o, SizeChangedEventArgs e)
         {
             //当Crop大小变化时，改变端点的大小  
-            if (bottomBLength != 0)
+            if (lastWidth != 0)
             {
                 // Scale factor from the last recorded width to the new one, e.g. 400 to 600 gives
                 // 1.5, so a 10 px thumb becomes 15 and a corner at (100, 40) moves to (150, 60).
                 // Height is scaled by the same width ratio, so the aspect ratio of the outline is
                 // kept.
-                double rate = this.Width / bottomBLength;
-                // ThumbWidth is scaled before the corner properties so that topLeftLength already
+                double rate = this.Width / lastWidth;
+                // ThumbWidth is scaled before the corner properties so that thumbSize already
                 // holds the new size when each corner callback re-centres its ellipse.
                 this.ThumbWidth *= rate;
                 this.LineWidth *= rate;
@@ -449,39 +449,39 @@ namespace BrileRa.Controls
             }
 
             //重置参数  
-            bottomBLength = this.Width;
+            lastWidth = this.Width;
         }
 
 
         private void LeftBottomPointEnable()
         {
 
-            LeftBottomEllipse.MouseLeftButtonDown += Ton_MouseLeftButtonDown;
-            LeftBottomEllipse.MouseLeftButtonUp += Ton_MouseLeftButtonUp;
+            LeftBottomEllipse.MouseLeftButtonDown += Ellipse_MouseLeftButtonDown;
+            LeftBottomEllipse.MouseLeftButtonUp += Ellipse_MouseLeftButtonUp;
             LeftBottomEllipse.MouseMove += Ellipse_MouseMove;
             LeftBottomEllipse.Cursor = Cursors.SizeAll;
         }
 
         private void RightBottomPointEnable()
         {
-            RightBottomEllipse.MouseLeftButtonDown += Ton_MouseLeftButtonDown;
-            RightBottomEllipse.MouseLeftButtonUp += Ton_MouseLeftButtonUp;
+            RightBottomEllipse.MouseLeftButtonDown += Ellipse_MouseLeftButtonDown;
+            RightBottomEllipse.MouseLeftButtonUp += Ellipse_MouseLeftButtonUp;
             RightBottomEllipse.MouseMove += Ellipse_MouseMove;
             RightBottomEllipse.Cursor = Cursors.SizeAll;
         }
 
         private void RightTopPointEnable()
         {
-            RightTopEllipse.MouseLeftButtonDown += Ton_MouseLeftButtonDown;
-            RightTopEllipse.MouseLeftButtonUp += Ton_MouseLeftButtonUp;
+            RightTopEllipse.MouseLeftButtonDown += Ellipse_MouseLeftButtonDown;
+            RightTopEllipse.MouseLeftButtonUp += Ellipse_MouseLeftButtonUp;
             RightTopEllipse.MouseMove += Ellipse_MouseMove;
             RightTopEllipse.Cursor = Cursors.SizeAll;
         }
 
         private void LeftTopPointEnable()
         {
-            LeftTopEllipse.MouseLeftButtonDown += Ton_MouseLeftButtonDown;
-            LeftTopEllipse.MouseLeftButtonUp += Ton_MouseLeftButtonUp;
+            LeftTopEllipse.MouseLeftButtonDown += Ellipse_MouseLeftButtonDown;
+            LeftTopEllipse.MouseLeftButtonUp += Ellipse_MouseLeftButtonUp;
             LeftTopEllipse.MouseMove += Ellipse_MouseMove;
             LeftTopEllipse.Cursor = Cursors.SizeAll;
         }
@@ -507,8 +507,8 @@ namespace BrileRa.Controls
                 var yForRect = position.Y - StartPoint.Y;
                 // If any corner would leave the canvas, the whole shape stops on that axis; the
                 // other axis can still move, which lets the shape slide along an edge.
-                if (this.getMinEllipse() + xForRect < 0 || this.getMaxEllipse() + xForRect > this.ActualWidth) { xForRect = 0; }
-                if (this.getMinEllipses() + yForRect < 0 || this.getMaxEllipses() + yForRect > this.ActualHeight) { yForRect = 0; }
+                if (this.getMinX() + xForRect < 0 || this.getMaxX() + xForRect > this.ActualWidth) { xForRect = 0; }
+                if (this.getMinY() + yForRect < 0 || this.getMaxY() + yForRect > this.ActualHeight) { yForRect = 0; }
                 CentPolygon.Points[0] = new Point(CentPolygon.Points[0].X + xForRect, CentPolygon.Points[0].Y + yForRect);
                 CentPolygon.Points[1] = new Point(CentPolygon.Points[1].X + xForRect, CentPolygon.Points[1].Y + yForRect);
                 CentPolygon.Points[2] = new Point(CentPolygon.Points[2].X + xForRect, CentPolygon.Points[2].Y + yForRect);
@@ -532,7 +532,7 @@ namespace BrileRa.Controls
             ToPoints();
         }
 
-        private void Ton_MouseLeftButtonDown(object o, MouseButtonEventArgs e)
+        private void Ellipse_MouseLeftButtonDown(object o, MouseButtonEventArgs e)
         {
             // The start position is canvas-relative, the same space as the polygon vertices.
             StartPointWithEllipse = e.GetPosition(CropPanel);
@@ -621,7 +621,7 @@ namespace BrileRa.Controls
             }
         }
 
-        private void Ton_MouseLeftButtonUp(object o, MouseButtonEventArgs e)
+        private void Ellipse_MouseLeftButtonUp(object o, MouseButtonEventArgs e)
         {
             switch ((o as Ellipse).Tag.ToString())
             {
@@ -657,17 +657,17 @@ namespace BrileRa.Controls
         /// </summary>  
         private void CentPolygonSetEllipse()
         {
-            Canvas.SetLeft(LeftTopEllipse, CentPolygon.Points[0].X - topLeftLength / 2);
-            Canvas.SetTop(LeftTopEllipse, CentPolygon.Points[0].Y - topLeftLength / 2);
+            Canvas.SetLeft(LeftTopEllipse, CentPolygon.Points[0].X - thumbSize / 2);
+            Canvas.SetTop(LeftTopEllipse, CentPolygon.Points[0].Y - thumbSize / 2);
 
-            Canvas.SetLeft(RightTopEllipse, CentPolygon.Points[1].X - topLeftLength / 2);
-            Canvas.SetTop(RightTopEllipse, CentPolygon.Points[1].Y - topLeftLength / 2);
+            Canvas.SetLeft(RightTopEllipse, CentPolygon.Points[1].X - thumbSize / 2);
+            Canvas.SetTop(RightTopEllipse, CentPolygon.Points[1].Y - thumbSize / 2);
 
-            Canvas.SetLeft(RightBottomEllipse, CentPolygon.Points[2].X - topLeftLength / 2);
-            Canvas.SetTop(RightBottomEllipse, CentPolygon.Points[2].Y - topLeftLength / 2);
+            Canvas.SetLeft(RightBottomEllipse, CentPolygon.Points[2].X - thumbSize / 2);
+            Canvas.SetTop(RightBottomEllipse, CentPolygon.Points[2].Y - thumbSize / 2);
 
-            Canvas.SetLeft(LeftBottomEllipse, CentPolygon.Points[3].X - topLeftLength / 2);
-            Canvas.SetTop(LeftBottomEllipse, CentPolygon.Points[3].Y - topLeftLength / 2);
+            Canvas.SetLeft(LeftBottomEllipse, CentPolygon.Points[3].X - thumbSize / 2);
+            Canvas.SetTop(LeftBottomEllipse, CentPolygon.Points[3].Y - thumbSize / 2);
         }
 
         private void ToPoints()
@@ -784,8 +784,8 @@ namespace BrileRa.Controls
             }
             // The ellipse is placed by its top-left, so half the thumb size is subtracted to
             // centre it on the vertex.
-            Canvas.SetLeft(o as Ellipse, point.X - topLeftLength / 2);
-            Canvas.SetTop(o as Ellipse, point.Y - topLeftLength / 2);
+            Canvas.SetLeft(o as Ellipse, point.X - thumbSize / 2);
+            Canvas.SetTop(o as Ellipse, point.Y - thumbSize / 2);
             // Point is a struct, so the changed copy must be written back for the polygon to
             // change.
             CentPolygon.Points[i] = point;
@@ -794,7 +794,7 @@ namespace BrileRa.Controls
         /// <summary>  
         /// 向镜形状转换时，调用的函数  
         /// </summary>  
-        private void RothShow()
+        private void SetUprightCursors()
         {
             // Even multiples of 90: left-top and right-bottom lie on the NW-SE diagonal, the other
             // two on NE-SW.
@@ -807,10 +807,10 @@ namespace BrileRa.Controls
         /// <summary>  
         /// 反向形状转换时，调用的函数  
         /// </summary>  
-        private void AntithState()
+        private void SetTurnedCursors()
         {
             // Odd multiples of 90: after a quarter turn the diagonals are swapped relative to
-            // RothShow.
+            // SetUprightCursors.
             LeftTopEllipse.Cursor = Cursors.SizeNESW;
             LeftBottomEllipse.Cursor = Cursors.SizeNWSE;
             RightBottomEllipse.Cursor = Cursors.SizeNESW;
