@@ -1214,8 +1214,7 @@ namespace BrileRa.ViewModel
                     ObservableCollection<ResolutionOptionModel> observableCollection = new ObservableCollection<ResolutionOptionModel>();
                     if (array.Length != 0)
                     {
-                        OutputEntity[] array2 = array;
-                        foreach (OutputEntity outputEntity in array2)
+                        foreach (OutputEntity outputEntity in array)
                         {
                             observableCollection.Add(new ResolutionOptionModel
                             {
@@ -1263,8 +1262,7 @@ namespace BrileRa.ViewModel
             ObservableCollection<CameraOptionModel> observableCollection = new ObservableCollection<CameraOptionModel>();
             if (array.Length != 0)
             {
-                DeviceEntity[] array2 = array;
-                foreach (DeviceEntity deviceEntity in array2)
+                foreach (DeviceEntity deviceEntity in array)
                 {
                     observableCollection.Add(new CameraOptionModel
                     {
@@ -1313,8 +1311,7 @@ namespace BrileRa.ViewModel
                         ObservableCollection<ResolutionOptionModel> observableCollection2 = new ObservableCollection<ResolutionOptionModel>();
                         if (array3.Length != 0)
                         {
-                            OutputEntity[] array4 = array3;
-                            foreach (OutputEntity outputEntity in array4)
+                            foreach (OutputEntity outputEntity in array3)
                             {
                                 observableCollection2.Add(new ResolutionOptionModel
                                 {
@@ -1381,8 +1378,7 @@ namespace BrileRa.ViewModel
                             ObservableCollection<ResolutionOptionModel> observableCollection4 = new ObservableCollection<ResolutionOptionModel>();
                             if (array3.Length != 0)
                             {
-                                OutputEntity[] array4 = array3;
-                                foreach (OutputEntity outputEntity2 in array4)
+                                foreach (OutputEntity outputEntity2 in array3)
                                 {
                                     observableCollection4.Add(new ResolutionOptionModel
                                     {
@@ -1494,8 +1490,7 @@ namespace BrileRa.ViewModel
                 ObservableCollection<ResolutionOptionModel> observableCollection = new ObservableCollection<ResolutionOptionModel>();
                 if (array.Length != 0)
                 {
-                    OutputEntity[] array2 = array;
-                    foreach (OutputEntity outputEntity in array2)
+                    foreach (OutputEntity outputEntity in array)
                     {
                         observableCollection.Add(new ResolutionOptionModel
                         {
@@ -1533,8 +1528,7 @@ namespace BrileRa.ViewModel
             ObservableCollection<CameraOptionModel> observableCollection = new ObservableCollection<CameraOptionModel>();
             if (array.Length != 0)
             {
-                DeviceEntity[] array2 = array;
-                foreach (DeviceEntity deviceEntity in array2)
+                foreach (DeviceEntity deviceEntity in array)
                 {
                     if (this.cameraOptionModel != null && this.cameraOptionModel.Index != deviceEntity.Index)
                     {
@@ -1563,8 +1557,7 @@ namespace BrileRa.ViewModel
                     ObservableCollection<ResolutionOptionModel> observableCollection2 = new ObservableCollection<ResolutionOptionModel>();
                     if (array3.Length != 0)
                     {
-                        OutputEntity[] array4 = array3;
-                        foreach (OutputEntity outputEntity in array4)
+                        foreach (OutputEntity outputEntity in array3)
                         {
                             observableCollection2.Add(new ResolutionOptionModel
                             {
