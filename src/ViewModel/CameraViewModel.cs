@@ -946,21 +946,21 @@ namespace BrileRa.ViewModel
 
                     // Key 0 is reserved for the first fixed entry, so microphones take keys 1 to n
                     // in enumeration order.
-                    var num = 0;
+                    var key = 0;
                     this.AudioDevices.Add(new AudioDeviceModel
                     {
-                        Key = num,
+                        Key = key,
                         DisplayName = KyGFIH0HSN6IKj73CP5.mVVyjd0PXD5O0ZTEZFr.WPG0DdL4f1(unchecked(919857889 - -1647666437) ^ -1727444184)
                     });
-                    num++;
+                    key++;
                     foreach (var microphone in this.iAudioSource.Microphones)
                     {
                         this.AudioDevices.Add(new AudioDeviceModel
                         {
-                            Key = num,
+                            Key = key,
                             DisplayName = microphone.Name
                         });
-                        num++;
+                        key++;
                     }
 
                     // Camera properties are applied only after the capture reports a successful
@@ -1210,13 +1210,13 @@ namespace BrileRa.ViewModel
             {
                 if (this.cameraDevice.SwitchDevice(this.cameraOptionModel.Device))
                 {
-                    OutputEntity[] array = this.cameraDevice.SupportedDeviceFrameSizes();
-                    ObservableCollection<ResolutionOptionModel> observableCollection = new ObservableCollection<ResolutionOptionModel>();
-                    if (array.Length != 0)
+                    OutputEntity[] frameSizes = this.cameraDevice.SupportedDeviceFrameSizes();
+                    ObservableCollection<ResolutionOptionModel> resolutionOptions = new ObservableCollection<ResolutionOptionModel>();
+                    if (frameSizes.Length != 0)
                     {
-                        foreach (OutputEntity outputEntity in array)
+                        foreach (OutputEntity outputEntity in frameSizes)
                         {
-                            observableCollection.Add(new ResolutionOptionModel
+                            resolutionOptions.Add(new ResolutionOptionModel
                             {
                                 DisplayKey = outputEntity.Area.ToString(),
                                 DisplayName = outputEntity.ToString(),
@@ -1226,12 +1226,12 @@ namespace BrileRa.ViewModel
                         }
                     }
                     // With no reported sizes, the previous resolution list and selection are kept.
-                    if (array.Length != 0)
+                    if (frameSizes.Length != 0)
                     {
                         // The selection is set before the list is replaced, so a bound view
                         // receives a selection that is in the new list.
-                        this.ResolutionOptionModel = observableCollection[0];
-                        this.ResolutionOptionModels = observableCollection;
+                        this.ResolutionOptionModel = resolutionOptions[0];
+                        this.ResolutionOptionModels = resolutionOptions;
                     }
                     Messenger.Default.Send(new DeviceChangedEventArg { CurDeviceModel = this.cameraOptionModel }, MessageToken.CuerrentDeviceChanged);
                 }
@@ -1258,13 +1258,13 @@ namespace BrileRa.ViewModel
             ViewModelLocator.Instance.Display.SwitchVisibility = Visibility.Hidden;
             ViewModelLocator.Instance.Display.LoadingText = LangProvider.Instance.DeviceNotFound;
             ViewModelLocator.Instance.Display.LoadingDetails = LangProvider.Instance.DeviceDetails;
-            DeviceEntity[] array = cameraDevice.SupportedDevices(true);
-            ObservableCollection<CameraOptionModel> observableCollection = new ObservableCollection<CameraOptionModel>();
-            if (array.Length != 0)
+            DeviceEntity[] devices = cameraDevice.SupportedDevices(true);
+            ObservableCollection<CameraOptionModel> cameraOptions = new ObservableCollection<CameraOptionModel>();
+            if (devices.Length != 0)
             {
-                foreach (DeviceEntity deviceEntity in array)
+                foreach (DeviceEntity deviceEntity in devices)
                 {
-                    observableCollection.Add(new CameraOptionModel
+                    cameraOptions.Add(new CameraOptionModel
                     {
                         DisplayKey = deviceEntity.Index.ToString(),
                         DisplayName = deviceEntity.Name,
@@ -1278,17 +1278,17 @@ namespace BrileRa.ViewModel
                     });
                 }
             }
-            CameraOptionModels = observableCollection;
-            if (observableCollection.Count > 0)
+            CameraOptionModels = cameraOptions;
+            if (cameraOptions.Count > 0)
             {
                 // With several cameras, the device reported as master is preferred, matched by
                 // DevicePath. The first camera is the fallback.
-                if (array.Length > 1)
+                if (devices.Length > 1)
                 {
                     var masterDevice = cameraDevice.GetMasterDevice();
                     if (masterDevice != null)
                     {
-                        CameraOptionModel = observableCollection.FirstOrDefault(x => x.Device.DevicePath == masterDevice.Device.DevicePath);
+                        CameraOptionModel = cameraOptions.FirstOrDefault(x => x.Device.DevicePath == masterDevice.Device.DevicePath);
                         if (CameraOptionModel == null)
                         {
                             CameraOptionModel = CameraOptionModels[0];
@@ -1307,13 +1307,13 @@ namespace BrileRa.ViewModel
                 {
                     if (cameraDevice.SwitchDevice(CameraOptionModel.Device))
                     {
-                        OutputEntity[] array3 = cameraDevice.SupportedDeviceFrameSizes();
-                        ObservableCollection<ResolutionOptionModel> observableCollection2 = new ObservableCollection<ResolutionOptionModel>();
-                        if (array3.Length != 0)
+                        OutputEntity[] frameSizes = cameraDevice.SupportedDeviceFrameSizes();
+                        ObservableCollection<ResolutionOptionModel> resolutionOptions = new ObservableCollection<ResolutionOptionModel>();
+                        if (frameSizes.Length != 0)
                         {
-                            foreach (OutputEntity outputEntity in array3)
+                            foreach (OutputEntity outputEntity in frameSizes)
                             {
-                                observableCollection2.Add(new ResolutionOptionModel
+                                resolutionOptions.Add(new ResolutionOptionModel
                                 {
                                     DisplayKey = outputEntity.Area.ToString(),
                                     DisplayName = outputEntity.ToString(),
@@ -1322,18 +1322,18 @@ namespace BrileRa.ViewModel
                                 });
                             }
                         }
-                        if (array3.Length != 0)
+                        if (frameSizes.Length != 0)
                         {
-                            ResolutionOptionModel = observableCollection2[0];
-                            ResolutionOptionModels = observableCollection2;
+                            ResolutionOptionModel = resolutionOptions[0];
+                            ResolutionOptionModels = resolutionOptions;
                             if (App.Settings.IsHistory)
                             {
                                 // FrameSize is restored only when it matches an offered size
                                 // exactly; otherwise the first size is used.
-                                ResolutionOptionModel = observableCollection2.FirstOrDefault(x => x.VideoFrameSize == App.Settings.FrameSize);
+                                ResolutionOptionModel = resolutionOptions.FirstOrDefault(x => x.VideoFrameSize == App.Settings.FrameSize);
                                 if (ResolutionOptionModel == null)
                                 {
-                                    ResolutionOptionModel = observableCollection2[0];
+                                    ResolutionOptionModel = resolutionOptions[0];
                                 }
                             }
                             OpenConnect(CameraOptionModel.Device, ResolutionOptionModel.VideoFrameSize);
@@ -1352,47 +1352,47 @@ namespace BrileRa.ViewModel
             // With more than one camera, the secondary list holds every camera except the selected
             // main one, compared by DevicePath. Its first entry and first resolution are
             // preselected.
-            if (array.Length > 1)
+            if (devices.Length > 1)
             {
                 SubcapVisibility = Visibility.Visible;
                 if (CameraOptionModel != null)
                 {
-                    ObservableCollection<CameraOptionModel> observableCollection3 = (SubcapOptionModels = new ObservableCollection<CameraOptionModel>());
+                    ObservableCollection<CameraOptionModel> subcapOptions = (SubcapOptionModels = new ObservableCollection<CameraOptionModel>());
                     using (IEnumerator<CameraOptionModel> enumerator = CameraOptionModels.Where((CameraOptionModel s) => s.Device.DevicePath != CameraOptionModel.Device.DevicePath).ToArray().AsEnumerable().GetEnumerator())
                     {
                         while (enumerator.MoveNext())
                         {
-                            CameraOptionModel current2 = enumerator.Current;
-                            observableCollection3.Add(current2);
+                            CameraOptionModel option = enumerator.Current;
+                            subcapOptions.Add(option);
                         }
                     }
 
-                    if (observableCollection3.Count > 0)
+                    if (subcapOptions.Count > 0)
                     {
-                        SubcapOptionModel = observableCollection3[0];
+                        SubcapOptionModel = subcapOptions[0];
                         // The deputy device is only switched and its sizes listed here; the
                         // secondary capture is not started.
                         if (cameraDevice.SwitchDeputy(SubcapOptionModel.Device))
                         {
-                            OutputEntity[] array3 = cameraDevice.SupportedDeputyFrameSizes();
-                            ObservableCollection<ResolutionOptionModel> observableCollection4 = new ObservableCollection<ResolutionOptionModel>();
-                            if (array3.Length != 0)
+                            OutputEntity[] frameSizes = cameraDevice.SupportedDeputyFrameSizes();
+                            ObservableCollection<ResolutionOptionModel> subResolutionOptions = new ObservableCollection<ResolutionOptionModel>();
+                            if (frameSizes.Length != 0)
                             {
-                                foreach (OutputEntity outputEntity2 in array3)
+                                foreach (OutputEntity outputEntity in frameSizes)
                                 {
-                                    observableCollection4.Add(new ResolutionOptionModel
+                                    subResolutionOptions.Add(new ResolutionOptionModel
                                     {
-                                        DisplayKey = outputEntity2.Area.ToString(),
-                                        DisplayName = outputEntity2.ToString(),
-                                        VideoFrameSize = outputEntity2.VideoFrameSize,
-                                        ImageFrameSize = outputEntity2.ImageFrameSize
+                                        DisplayKey = outputEntity.Area.ToString(),
+                                        DisplayName = outputEntity.ToString(),
+                                        VideoFrameSize = outputEntity.VideoFrameSize,
+                                        ImageFrameSize = outputEntity.ImageFrameSize
                                     });
                                 }
                             }
-                            if (array3.Length != 0)
+                            if (frameSizes.Length != 0)
                             {
-                                SubResolutionOptionModel = observableCollection4[0];
-                                SubResolutionOptionModels = observableCollection4;
+                                SubResolutionOptionModel = subResolutionOptions[0];
+                                SubResolutionOptionModels = subResolutionOptions;
                             }
                         }
                     }
@@ -1486,13 +1486,13 @@ namespace BrileRa.ViewModel
         {
             if (this.subcapOptionModel != null && this.cameraDevice.SwitchDeputy(this.subcapOptionModel.Device))
             {
-                OutputEntity[] array = this.cameraDevice.SupportedDeputyFrameSizes();
-                ObservableCollection<ResolutionOptionModel> observableCollection = new ObservableCollection<ResolutionOptionModel>();
-                if (array.Length != 0)
+                OutputEntity[] frameSizes = this.cameraDevice.SupportedDeputyFrameSizes();
+                ObservableCollection<ResolutionOptionModel> subResolutionOptions = new ObservableCollection<ResolutionOptionModel>();
+                if (frameSizes.Length != 0)
                 {
-                    foreach (OutputEntity outputEntity in array)
+                    foreach (OutputEntity outputEntity in frameSizes)
                     {
-                        observableCollection.Add(new ResolutionOptionModel
+                        subResolutionOptions.Add(new ResolutionOptionModel
                         {
                             DisplayKey = outputEntity.Area.ToString(),
                             DisplayName = outputEntity.ToString(),
@@ -1501,10 +1501,10 @@ namespace BrileRa.ViewModel
                         });
                     }
                 }
-                if (array.Length != 0)
+                if (frameSizes.Length != 0)
                 {
-                    this.SubResolutionOptionModel = observableCollection[0];
-                    this.SubResolutionOptionModels = observableCollection;
+                    this.SubResolutionOptionModel = subResolutionOptions[0];
+                    this.SubResolutionOptionModels = subResolutionOptions;
                 }
             }
         }
@@ -1524,15 +1524,15 @@ namespace BrileRa.ViewModel
         /// </summary>
         public void OpenSubCamera(bool first = false)
         {
-            DeviceEntity[] array = this.cameraDevice.SupportedDevices(true);
-            ObservableCollection<CameraOptionModel> observableCollection = new ObservableCollection<CameraOptionModel>();
-            if (array.Length != 0)
+            DeviceEntity[] devices = this.cameraDevice.SupportedDevices(true);
+            ObservableCollection<CameraOptionModel> subcapOptions = new ObservableCollection<CameraOptionModel>();
+            if (devices.Length != 0)
             {
-                foreach (DeviceEntity deviceEntity in array)
+                foreach (DeviceEntity deviceEntity in devices)
                 {
                     if (this.cameraOptionModel != null && this.cameraOptionModel.Index != deviceEntity.Index)
                     {
-                        observableCollection.Add(new CameraOptionModel
+                        subcapOptions.Add(new CameraOptionModel
                         {
                             DisplayKey = deviceEntity.Index.ToString(),
                             DisplayName = deviceEntity.Name,
@@ -1547,19 +1547,19 @@ namespace BrileRa.ViewModel
                     }
                 }
             }
-            if (observableCollection.Count > 0)
+            if (subcapOptions.Count > 0)
             {
-                SubcapOptionModel = observableCollection[0];
-                SubcapOptionModels = observableCollection;
+                SubcapOptionModel = subcapOptions[0];
+                SubcapOptionModels = subcapOptions;
                 if (first && cameraDevice.SwitchDeputy(SubcapOptionModel.Device))
                 {
-                    OutputEntity[] array3 = cameraDevice.SupportedDeputyFrameSizes();
-                    ObservableCollection<ResolutionOptionModel> observableCollection2 = new ObservableCollection<ResolutionOptionModel>();
-                    if (array3.Length != 0)
+                    OutputEntity[] frameSizes = cameraDevice.SupportedDeputyFrameSizes();
+                    ObservableCollection<ResolutionOptionModel> subResolutionOptions = new ObservableCollection<ResolutionOptionModel>();
+                    if (frameSizes.Length != 0)
                     {
-                        foreach (OutputEntity outputEntity in array3)
+                        foreach (OutputEntity outputEntity in frameSizes)
                         {
-                            observableCollection2.Add(new ResolutionOptionModel
+                            subResolutionOptions.Add(new ResolutionOptionModel
                             {
                                 DisplayKey = outputEntity.Area.ToString(),
                                 DisplayName = outputEntity.ToString(),
@@ -1568,10 +1568,10 @@ namespace BrileRa.ViewModel
                             });
                         }
                     }
-                    if (array3.Length != 0)
+                    if (frameSizes.Length != 0)
                     {
-                        SubResolutionOptionModel = observableCollection2[0];
-                        SubResolutionOptionModels = observableCollection2;
+                        SubResolutionOptionModel = subResolutionOptions[0];
+                        SubResolutionOptionModels = subResolutionOptions;
 
                         OpenSubCamera(SubcapOptionModel.Device, SubResolutionOptionModel.VideoFrameSize);
                     }
