@@ -178,10 +178,10 @@ namespace BrileRa.ViewModel
             get { return new RelayCommand<bool>(new Action<bool>(this.OnLightSwitch), false); }
         }
 
-        private void OnLightSwitch(bool c)
+        private void OnLightSwitch(bool isOn)
         {
-            var a = c ? this.cameraDevice.SwitchLight((byte)this.lightLevel) : this.cameraDevice.SwitchLight(0x00);
-            this.LightLevelVisibility = (a && c) ? Visibility.Visible : Visibility.Collapsed;
+            var switched = isOn ? this.cameraDevice.SwitchLight((byte)this.lightLevel) : this.cameraDevice.SwitchLight(0x00);
+            this.LightLevelVisibility = (switched && isOn) ? Visibility.Visible : Visibility.Collapsed;
         }
 
         /// <summary>
