@@ -924,9 +924,9 @@ namespace BrileRa.ViewModel
             Messenger.Default.Register<bool>(this, MessageToken.AutoFocusStatusChanged, AutoFocusStatusChangedEvent);
         }
 
-        private void AutoFocusStatusChangedEvent(bool obj)
+        private void AutoFocusStatusChangedEvent(bool isAutoFocusEnabled)
         {
-            FocusingVisibility = obj ? Visibility.Visible : Visibility.Collapsed;
+            FocusingVisibility = isAutoFocusEnabled ? Visibility.Visible : Visibility.Collapsed;
         }
 
         /// <summary>
@@ -1017,15 +1017,15 @@ namespace BrileRa.ViewModel
         /// <summary>
         /// 进度改变会触发
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnProcessValueChangedEvent(int obj)
+        /// <param name="processValue"></param>
+        private void OnProcessValueChangedEvent(int processValue)
         {
             // Zero or negative ends the progress: the bar is hidden and the value cleared. A value
             // of exactly 1 is kept but hides the bar after half a second; only values above 1 show
             // it.
-            if (obj > 0)
+            if (processValue > 0)
             {
-                this.ProcessValue = obj;
+                this.ProcessValue = processValue;
                 if (this.ProcessValue > 1)
                 {
                     this.ProcessVisibility = Visibility.Visible;
@@ -1057,10 +1057,10 @@ namespace BrileRa.ViewModel
         /// <summary>
         /// 副焦镜头事件
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnSubCameraStatusChangedEvent(bool obj)
+        /// <param name="isSubCameraOpen"></param>
+        private void OnSubCameraStatusChangedEvent(bool isSubCameraOpen)
         {
-            if (obj)
+            if (isSubCameraOpen)
                 this.DisplayParameter.ShowSubCamera();
             else
                 this.DisplayParameter.HiddenSubCamera();
