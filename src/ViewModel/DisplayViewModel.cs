@@ -805,25 +805,25 @@ namespace BrileRa.ViewModel
             if (transRect == null)
                 return;
 
-            var all_claw = new ObservableCollection<Point>();
+            var points = new ObservableCollection<Point>();
             for (int i = 0; i < transRect.Points.Length; i++)
             {
-                all_claw.Add(new Point(transRect.Points[i].X, transRect.Points[i].Y));
+                points.Add(new Point(transRect.Points[i].X, transRect.Points[i].Y));
             }
 
             // The four corner points are ordered by X so the first two are the left pair and the
             // last two the right pair; within each pair the point nearer the origin is taken as
             // the top one. This indexing assumes Points holds at least four entries, and fewer
             // would throw.
-            var allClaw = all_claw.OrderBy(p => p.X).ToList();
+            var sortedPoints = points.OrderBy(p => p.X).ToList();
 
             //计算第一个点和第二个点的距离，判断哪个点是左上，哪个点是左下
-            var p0 = allClaw[0];
+            var p0 = sortedPoints[0];
             // Distance from the origin (0,0), used only to compare the two left points: for
             // (10,20) and (12,300) the first gives about 22.4, the second about 300.2, so (10,20)
             // becomes top-left.
             var lenP0 = Math.Sqrt(Math.Pow(p0.X, 2) + Math.Pow(p0.Y, 2));
-            var p1 = allClaw[1];
+            var p1 = sortedPoints[1];
             var lenP1 = Math.Sqrt(Math.Pow(p1.X, 2) + Math.Pow(p1.Y, 2));
 
             // The angle is copied before the corner assignment so it is set even when both
@@ -847,10 +847,10 @@ namespace BrileRa.ViewModel
             }
 
             //计算第二个点和第三个点的距离，判断哪个点是右上，哪个点是右下
-            var p2 = allClaw[2];
+            var p2 = sortedPoints[2];
             var lenP2 = Math.Sqrt(Math.Pow(p2.X, 2) + Math.Pow(p2.Y, 2));
 
-            var p3 = allClaw[3];
+            var p3 = sortedPoints[3];
             var lenP3 = Math.Sqrt(Math.Pow(p3.X, 2) + Math.Pow(p3.Y, 2));
 
             // Equal distances fall to the else branch, so p3 becomes right-top and p2
