@@ -1097,22 +1097,22 @@ namespace BrileRa.ViewModel
         /// </summary>
         public void DoubleMode()
         {
-            var obj = QueueParameter;
-            obj.MainVisibility = Visibility.Visible;
-            obj.AdjustVisibility = Visibility.Collapsed;
-            obj.NormalMultiVisiBility = Visibility.Collapsed;
-            obj.NoramlMergeVisibility = Visibility.Visible;
+            var queue = QueueParameter;
+            queue.MainVisibility = Visibility.Visible;
+            queue.AdjustVisibility = Visibility.Collapsed;
+            queue.NormalMultiVisiBility = Visibility.Collapsed;
+            queue.NoramlMergeVisibility = Visibility.Visible;
           
             // Two placeholder slots (A, B) are seeded only when the collection is empty. Pages
             // that already exist are kept across mode switches.
-            if (obj.MergeFileCollection.Count <= 0)
+            if (queue.MergeFileCollection.Count <= 0)
             {
-                obj.MergeFileCollection.Add(new MergePageModel
+                queue.MergeFileCollection.Add(new MergePageModel
                 {
                     MergePageType = MergePageType.MergePageType_A,
                     FileInfo = new FileModel { Path = DataConsts.MergePageTypeA }
                 });
-                obj.MergeFileCollection.Add(new MergePageModel
+                queue.MergeFileCollection.Add(new MergePageModel
                 {
                     MergePageType = MergePageType.MergePageType_B,
                     FileInfo = new FileModel { Path = DataConsts.MergePageTypeB }
@@ -1122,13 +1122,13 @@ namespace BrileRa.ViewModel
             }
             // The current merge page is reset to the first slot when it is unset or no longer
             // belongs to the collection.
-            if (obj.MergeCurrentFile == null)
+            if (queue.MergeCurrentFile == null)
             {
-                obj.MergeCurrentFile = obj.MergeFileCollection.FirstOrDefault();
+                queue.MergeCurrentFile = queue.MergeFileCollection.FirstOrDefault();
             }
-            else if (obj.MergeFileCollection.FirstOrDefault(x => x == obj.MergeCurrentFile) == null)
+            else if (queue.MergeFileCollection.FirstOrDefault(x => x == queue.MergeCurrentFile) == null)
             {
-                obj.MergeCurrentFile = obj.MergeFileCollection.FirstOrDefault();
+                queue.MergeCurrentFile = queue.MergeFileCollection.FirstOrDefault();
             }
         }
 
