@@ -688,12 +688,12 @@ namespace BrileRa.ViewModel
                             // Name and Path are set from its result.
                             CurrentFile.NewName = FileHelper.CheckRenameRule(dir, CurrentFile.NewName);
 
-                            string newProprties = Path.Combine(dir, CurrentFile.NewName);
+                            string newPath = Path.Combine(dir, CurrentFile.NewName);
                             // If File.Move throws, the catch leaves Name and Path unchanged, so
                             // the model still matches the disk.
-                            File.Move(CurrentFile.Path, newProprties);
+                            File.Move(CurrentFile.Path, newPath);
                             CurrentFile.Name = CurrentFile.NewName;
-                            CurrentFile.Path = newProprties;
+                            CurrentFile.Path = newPath;
 
                         }
 
