@@ -345,14 +345,14 @@ namespace BrileRa.ViewModel
                     bool isDelAll = false;
 
                     // 需要逐个删除的文件
-                    var notDelFiles = (from s in delFiles where s?.EndsWith(SeparateDeleteSuffix) ?? false select s)
+                    var separateDeleteFiles = (from s in delFiles where s?.EndsWith(SeparateDeleteSuffix) ?? false select s)
                         .ToList();
 
                     // 其余文件，先检查是否被占用
-                    var openDeleteFiles = from s in delFiles where !notDelFiles.Contains(s) select s;
+                    var openDeleteFiles = from s in delFiles where !separateDeleteFiles.Contains(s) select s;
                     // The lock check runs off the UI thread; paths that no longer exist on disk
                     // count as deletable and go to okFiles.
-                    Task<string[]> delEmptyForlder =  Task.Factory.StartNew(()=>
+                    Task<string[]> lockCheckTask =  Task.Factory.StartNew(()=>
                     {
                         foreach (string item in openDeleteFiles)
                         {
@@ -370,11 +370,11 @@ namespace BrileRa.ViewModel
 
                     // The continuation runs only after the lock check has split the paths into
                     // okFiles and erreFiles, so task.Result holds only the unlocked paths.
-                    delEmptyForlder.ContinueWith(task =>
+                    lockCheckTask.ContinueWith(task =>
                     {
                         isDelAll = true;
                         // 先逐个删除单独处理的文件，再批量删除其余文件
-                        foreach (string item in notDelFiles)
+                        foreach (string item in separateDeleteFiles)
                         {
                             // Paths ending in SeparateDeleteSuffix are deleted one at a time
                             // without the lock check; a nonzero result moves the path to
