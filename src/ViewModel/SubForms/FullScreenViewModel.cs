@@ -19,7 +19,7 @@ namespace BrileRa.ViewModel.SubForms
         /// Static, so every instance shares it: Loaded stores the window here and the device-change
         /// handler closes it.
         /// </summary>
-        private static Window mainWindow;
+        private static Window fullScreenWindow;
         private BaseModuleViewModel mainBase;
         private FullScreenParameter fullScreenParameter;
         private ImageSource frameSource;
@@ -49,9 +49,9 @@ namespace BrileRa.ViewModel.SubForms
             {
                 // Only a device-change value of 1 closes the view, and only once Loaded has stored
                 // a window.
-                if (type == 1 && null != mainWindow)
+                if (type == 1 && null != fullScreenWindow)
                 {
-                    mainWindow.Close();
+                    fullScreenWindow.Close();
                 }
             });
             Messenger.Default.Register<DrawingBrushChangedEventArg>(this, MessageToken.DrawingParameterChanged, c => this.DrawingBrushChanged(c));
@@ -73,18 +73,18 @@ namespace BrileRa.ViewModel.SubForms
 
         private void Loaded(object c)
         {
-            mainWindow = c as Window;
-            if (null != mainWindow)
+            fullScreenWindow = c as Window;
+            if (null != fullScreenWindow)
             {
                 // Work area plus 14 with a 7 px offset lets the maximized window overhang each
                 // edge by 7, e.g. a 1920x1040 work area gives a 1934x1054 maximum. The limits and
                 // position are set before maximizing because a maximized window respects MaxWidth
                 // and MaxHeight.
-                mainWindow.MaxHeight = SystemParameters.WorkArea.Height + 14;
-                mainWindow.MaxWidth = SystemParameters.WorkArea.Width + 14;
-                mainWindow.Left = 7;
-                mainWindow.Top = 7;
-                mainWindow.WindowState = WindowState.Maximized;
+                fullScreenWindow.MaxHeight = SystemParameters.WorkArea.Height + 14;
+                fullScreenWindow.MaxWidth = SystemParameters.WorkArea.Width + 14;
+                fullScreenWindow.Left = 7;
+                fullScreenWindow.Top = 7;
+                fullScreenWindow.WindowState = WindowState.Maximized;
             }
         }
 
@@ -314,12 +314,12 @@ namespace BrileRa.ViewModel.SubForms
 
         private void CloseJob(object c)
         {
-            Window main = c as Window;
+            Window window = c as Window;
             // Closes only when the passed window is the active one. Anything that is not a Window
             // is ignored.
-            if (null != main && main.IsActive)
+            if (null != window && window.IsActive)
             {
-                main.Close();
+                window.Close();
             }
         }
 
