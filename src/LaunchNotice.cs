@@ -1,4 +1,4 @@
-namespace WpfApplication23
+namespace BrileRa
 {
 	/// <summary>
 	/// Startup notice hook. ShowOnce has an empty body, so calling it has no visible effect.
