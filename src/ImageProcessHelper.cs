@@ -212,11 +212,11 @@ namespace BrileRa
             using (Graphics graphics = Graphics.FromImage(captureModel.Src))
             {
                 //只融合輔助相機看得部分的底圖
-                using (Image fromImage2 = captureModel.SubCameraSrcPath.FileToBitmap().ResizeImageLimit(new Size(width, height)))
+                using (Image subCameraImage = captureModel.SubCameraSrcPath.FileToBitmap().ResizeImageLimit(new Size(width, height)))
                 {
                     // Draws straight into Src, so the source bitmap itself is changed by this
                     // call.
-                    graphics.DrawImage(fromImage2, new PointF(x, y));
+                    graphics.DrawImage(subCameraImage, new PointF(x, y));
                 }
             }
         }
