@@ -87,27 +87,27 @@ namespace BrileRa
 			{
 				if (Constants.GetWorkingMode() == WorkingMode.Standard)
 				{
-					var s = KyGFIH0HSN6IKj73CP5.mVVyjd0PXD5O0ZTEZFr.WPG0DdL4f1(unchecked(-(383534507)) ^ -383574657);
-					Updater dlg = Updater.CreateUpdaterInstance(s, KyGFIH0HSN6IKj73CP5.mVVyjd0PXD5O0ZTEZFr.WPG0DdL4f1(unchecked(-(-722231652)) ^ 722257434));
-					dlg.Error += delegate(object o, EventArgs args) { DebugHelper.WriteLine(dlg.Context.Exception.Message);};
-					dlg.MinmumVersionRequired += delegate(object o, EventArgs eventArgs)
+					var updateAddress = KyGFIH0HSN6IKj73CP5.mVVyjd0PXD5O0ZTEZFr.WPG0DdL4f1(unchecked(-(383534507)) ^ -383574657);
+					Updater updater = Updater.CreateUpdaterInstance(updateAddress, KyGFIH0HSN6IKj73CP5.mVVyjd0PXD5O0ZTEZFr.WPG0DdL4f1(unchecked(-(-722231652)) ^ 722257434));
+					updater.Error += delegate(object o, EventArgs args) { DebugHelper.WriteLine(updater.Context.Exception.Message);};
+					updater.MinmumVersionRequired += delegate(object o, EventArgs eventArgs)
 					{
-						DebugHelper.WriteLine(dlg.Context.Exception?.Message);
+						DebugHelper.WriteLine(updater.Context.Exception?.Message);
 					};
-					dlg.NoUpdatesFound += delegate(object o, EventArgs eventArgs)
+					updater.NoUpdatesFound += delegate(object o, EventArgs eventArgs)
 					{
 						DebugHelper.WriteLine(KyGFIH0HSN6IKj73CP5.mVVyjd0PXD5O0ZTEZFr.WPG0DdL4f1(1000781709 ^ 1000738839 ));
 						Growl.Info(LangProvider.Instance.NoUpdatesFound, "");
 					};
-					dlg.UpdatesFound += delegate(object o, EventArgs eventArgs)
+					updater.UpdatesFound += delegate(object o, EventArgs eventArgs)
 					{
 						DebugHelper.WriteLine(KyGFIH0HSN6IKj73CP5.mVVyjd0PXD5O0ZTEZFr.WPG0DdL4f1(-405800866 ^ -405839904));
 					};
-					dlg.InstallUpdates += delegate(object o, EventArgs eventArgs)
+					updater.InstallUpdates += delegate(object o, EventArgs eventArgs)
 					{
 						DebugHelper.WriteLine(KyGFIH0HSN6IKj73CP5.mVVyjd0PXD5O0ZTEZFr.WPG0DdL4f1(-1947108095 ^ -1947084067));
 					};
-					dlg.UpdateFinished += delegate(object o, EventArgs eventArgs)
+					updater.UpdateFinished += delegate(object o, EventArgs eventArgs)
 					{
 						DebugHelper.WriteLine(KyGFIH0HSN6IKj73CP5.mVVyjd0PXD5O0ZTEZFr.WPG0DdL4f1(629283970 << 6 ^ 1619495044));
 					};
@@ -116,7 +116,7 @@ namespace BrileRa
 					// AutoUpdate nothing is checked.
 					if (App.Settings.AutoUpdate)
 					{
-						dlg.BeginCheckUpdateInProcess();
+						updater.BeginCheckUpdateInProcess();
 					}
 				}
 			});
