@@ -151,15 +151,15 @@ namespace BrileRa
             // Relies on App.xaml having at least two merged dictionaries: index 0 holds skin
             // colours and index 1 holds control styles, which are reloaded so they resolve against
             // the new skin.
-            var dicts = Resources.MergedDictionaries[0];
-            dicts.MergedDictionaries.Clear();
-            dicts.MergedDictionaries.Add(HandyControl.Tools.ResourceHelper.GetSkin(type));
-            dicts.MergedDictionaries.Add(HandyControl.Tools.ResourceHelper.GetSkin(typeof(App).Assembly, @"Themes/Window/", type));
+            var skinDictionary = Resources.MergedDictionaries[0];
+            skinDictionary.MergedDictionaries.Clear();
+            skinDictionary.MergedDictionaries.Add(HandyControl.Tools.ResourceHelper.GetSkin(type));
+            skinDictionary.MergedDictionaries.Add(HandyControl.Tools.ResourceHelper.GetSkin(typeof(App).Assembly, @"Themes/Window/", type));
 
-            var dictx = Resources.MergedDictionaries[1];
-            dictx.MergedDictionaries.Clear();
-            dictx.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri(@"pack://application:,,,/HandyControl;component/Themes/Controls.Button.xaml") });
-            dictx.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri(@"pack://application:,,,/HandyControl;component/Themes/Controls.Label.xaml") });
+            var styleDictionary = Resources.MergedDictionaries[1];
+            styleDictionary.MergedDictionaries.Clear();
+            styleDictionary.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri(@"pack://application:,,,/HandyControl;component/Themes/Controls.Button.xaml") });
+            styleDictionary.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri(@"pack://application:,,,/HandyControl;component/Themes/Controls.Label.xaml") });
 
             // Re-applies the template so the open main window picks up the swapped resources at
             // once.
