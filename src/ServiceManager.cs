@@ -63,7 +63,7 @@ namespace BrileRa
             {
                 // Each active session gets the image as base64 text after ResizeImageLimit(1000).
                 // The image is loaded and encoded even when the server is not listening.
-                string obj = ImageHelpers.FileToBitmap(path).ResizeImageLimit(1000).ToBase64String();
+                string base64Image = ImageHelpers.FileToBitmap(path).ResizeImageLimit(1000).ToBase64String();
 
                 if (Instance.IsListening)
                 {
@@ -71,7 +71,7 @@ namespace BrileRa
                     {
                         var sessions = host.Sessions;
                         foreach (var id in sessions.ActiveIDs)
-                            sessions.SendTo(obj, id);
+                            sessions.SendTo(base64Image, id);
                     }
                 }
             }
