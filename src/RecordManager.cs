@@ -100,7 +100,7 @@ namespace BrileRa
 
             // The list item is added and marked as processing before recording begins.
             // _recordItemKey links it to the later end message.
-            Messenger.Default.Send<RecordAddItemEventArg>(new RecordAddItemEventArg(_recordItemKey) { ItemPath = outputPath, IsImage = false, ModelType = 1 }, MessageToken.RecordAddItem);
+            Messenger.Default.Send<RecordAddItemEventArg>(new RecordAddItemEventArg(_recordItemKey) { ItemPath = outputPath, IsImage = false, ModelType = NetModelType.Single }, MessageToken.RecordAddItem);
 
             Messenger.Default.Send<RecordBeginItemProcessEventArg>(new RecordBeginItemProcessEventArg(_recordItemKey), MessageToken.RecordBeginItemProcess);
 
