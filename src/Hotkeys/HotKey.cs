@@ -78,9 +78,9 @@ namespace BrileRa.Hotkeys {
 			else if (Key == Keys.Scroll)
 				complete = complete + "ScrLk";
 			else if (Key >= Keys.D0 && Key <= Keys.D9)
-				complete = complete + ((int) Key - 48);
+				complete = complete + ((int) Key - (int) Keys.D0);
 			else if (Key >= Keys.NumPad0 && Key <= Keys.NumPad9)
-				complete = complete + "Num " + ((int) Key - 96);
+				complete = complete + "Num " + ((int) Key - (int) Keys.NumPad0);
 			else
 				complete = complete + addSpacesToSentence(Key);
 
