@@ -47,7 +47,7 @@ namespace BrileRa.Helper
          * Output: is or not export successfully
          */
         public static bool Export(List<string> srcPathList, CaptureModel captureModel, bool isShowProcess) {
-            bool Flag = true;
+            bool success = true;
             try {
                 // Try to stop capture
                 DispatcherHelper.UIDispatcher.Invoke(() => ViewModelLocator.Instance.Camera.PauseDevice(true));
@@ -61,9 +61,9 @@ namespace BrileRa.Helper
                     if (captureModel.IsImage && captureModel.OutputInfo.OutputFormat != OutputFormat.TIF) {
                         // Returns as soon as the work is queued, so the true result does not mean
                         // the images were saved.
-                        Flag = ExportImages(srcPathList, captureModel);
+                        success = ExportImages(srcPathList, captureModel);
 
-                        return Flag;
+                        return success;
                     }
 
                     // Export document
@@ -89,16 +89,16 @@ namespace BrileRa.Helper
                     }
 
                     // Export
-                    Flag = ExportDocument(srcPathList, desPath, captureModel);
+                    success = ExportDocument(srcPathList, desPath, captureModel);
 
-                    return Flag;
+                    return success;
                 }
 
                 // Export file direactly
 
                 switch (outputInfo.OutputFormat) {
                     case OutputFormat.PDF:
-                        Flag = ConvertPdfHelper.Processing(srcPathList.ToArray(), captureModel.DstPath, SetPDFQuality(captureModel.CompressionType), null);
+                        success = ConvertPdfHelper.Processing(srcPathList.ToArray(), captureModel.DstPath, SetPDFQuality(captureModel.CompressionType), null);
                         break;
 
                     default:
@@ -131,13 +131,13 @@ namespace BrileRa.Helper
 
                         // Memory is trimmed before OCR, which is the heavier conversion.
                         NativeMethods.TrimMemoryUse();
-                        Flag = ConvertOcrHelper.Processing(srcPathList.ToArray(), captureModel.DstPath, captureModel.Language, format, mode, null);
+                        success = ConvertOcrHelper.Processing(srcPathList.ToArray(), captureModel.DstPath, captureModel.Language, format, mode, null);
                         break;
                 }
 
                 ViewModelLocator.Instance.Camera.PauseDevice(false);
 
-                return Flag;
+                return success;
             }
             catch (Exception ex) {
                 // Capture is resumed on failure too, so the device is not left paused.
@@ -145,8 +145,8 @@ namespace BrileRa.Helper
 
                 DebugHelper.WriteException(ex, "ExportHelper");
 
-                Flag = false;
-                return Flag;
+                success = false;
+                return success;
             }
         }
 
@@ -158,7 +158,7 @@ namespace BrileRa.Helper
          * Output: whether save images successfully
          */
         static bool ExportImages(List<string> srcPathList, CaptureModel captureModel) {
-            bool Flag = true;
+            bool success = true;
 
             Dialog dialog = HandyControl.Controls.Dialog.Show<ProgressDialogs>(MessageToken.MainWindow);
             dialog.Initialize<ProgressViewModel>(vm => {
@@ -178,7 +178,7 @@ namespace BrileRa.Helper
                 // Forces command CanExecute to be re-evaluated now that the export has ended.
                 CommandManager.InvalidateRequerySuggested();
             }));
-            return Flag;
+            return success;
 
         }
 
@@ -191,7 +191,7 @@ namespace BrileRa.Helper
          * Output: is or not export successfully
          */
         static bool ExportDocument(List<string> srcPathList, string desPath, CaptureModel captureModel) {
-            bool Flag = true;
+            bool success = true;
 
             // Show process dialog
             Dialog dialog = HandyControl.Controls.Dialog.Show<ProgressDialogs>(MessageToken.MainWindow);
@@ -219,7 +219,7 @@ namespace BrileRa.Helper
                 EndExport(captureModel.Navigation, dialog, desPath, srcPathList);
             });
 
-            return Flag;
+            return success;
         }
 
 
@@ -458,9 +458,9 @@ namespace BrileRa.Helper
                 DispatcherHelper.UIDispatcher.Invoke(() => {
                     // The history item is built and sent on the UI thread because record listeners
                     // update the view.
-                    var RecordAddItemEventArg = new RecordAddItemEventArg(string.Empty);
-                    RecordAddItemEventArg.InitalizationWhenExistFile(desPath, isImage);
-                    Messenger.Default.Send(RecordAddItemEventArg, MessageToken.RecordAddItem);
+                    var addItemArgs = new RecordAddItemEventArg(string.Empty);
+                    addItemArgs.InitalizationWhenExistFile(desPath, isImage);
+                    Messenger.Default.Send(addItemArgs, MessageToken.RecordAddItem);
                 });
             }
         }
