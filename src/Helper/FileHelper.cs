@@ -51,27 +51,27 @@ namespace BrileRa.Helper
         {
             if (File.Exists(Path.Combine(path, file)))
             {
-                string _tempProName = Path.GetFileNameWithoutExtension(file);
-                string _tempProExen = Path.GetExtension(file);
+                string name = Path.GetFileNameWithoutExtension(file);
+                string extension = Path.GetExtension(file);
                 // Matches names that end in a parenthesised number. Only the last group is
                 // incremented, so "a(1)(4)" becomes "a(1)(5)".
                 Regex rx = new Regex(@"^.*(\(\d+\))+$");
-                if (rx.Match(_tempProName).Success)
+                if (rx.Match(name).Success)
                 {
-                    int _tempSub1 = _tempProName.LastIndexOf("(") + 1;
-                    int _tempSub2 = _tempProName.LastIndexOf(")");
-                    int num = int.Parse(_tempProName.Substring(_tempSub1, _tempSub2 - _tempSub1)) + 1;
+                    int numberStart = name.LastIndexOf("(") + 1;
+                    int numberEnd = name.LastIndexOf(")");
+                    int nextNumber = int.Parse(name.Substring(numberStart, numberEnd - numberStart)) + 1;
                     // Keeps everything before the last "(" and rebuilds the name with the next
                     // number and the original extension.
-                    string _tempSub3 = _tempProName.Substring(0, _tempSub1 - 1);
-                    _tempProName = string.Format(@"{0}({1}){2}", _tempSub3, num, _tempProExen);
-                    return CheckRenameRule(path, _tempProName);
+                    string baseName = name.Substring(0, numberStart - 1);
+                    name = string.Format(@"{0}({1}){2}", baseName, nextNumber, extension);
+                    return CheckRenameRule(path, name);
                 }
                 else
                 {
                     // A name without a trailing counter starts at (1).
-                    _tempProName = (_tempProName += "(1)") + _tempProExen;
-                    return CheckRenameRule(path, _tempProName);
+                    name = (name += "(1)") + extension;
+                    return CheckRenameRule(path, name);
                 }
             }
             return file;
