@@ -55,22 +55,22 @@ namespace BrileRa.Helper
         public static Size Resize(int width, int height)
         {
             Size _tSize = new Size();
-            double x = (double)width / (double)height;
-            double xx = (double)_nSize.Width / (double)_nSize.Height;
+            double imageRatio = (double)width / (double)height;
+            double thumbnailRatio = (double)_nSize.Width / (double)_nSize.Height;
             // Wider than 4:3 fits the width; for example 1000×500 gives 180×90.
-            if (x > xx)
+            if (imageRatio > thumbnailRatio)
             {
                 //按照缩略图的宽度来缩放
-                double ssc = (double)width / (double)_nSize.Width;
+                double scale = (double)width / (double)_nSize.Width;
                 //高也得等比例缩小               
-                _tSize.Height = (int)(height / ssc);
+                _tSize.Height = (int)(height / scale);
                 _tSize.Width = _nSize.Width;
             }
             else
             {
                 //按照缩略图的高度来缩放
-                double ssc = (double)height / (double)_nSize.Height;
-                _tSize.Width = (int)(width / ssc);
+                double scale = (double)height / (double)_nSize.Height;
+                _tSize.Width = (int)(width / scale);
                 _tSize.Height = _nSize.Height;
             }
             return _tSize;
