@@ -14,20 +14,20 @@ namespace BrileRa.Helper
             var q = (0 - angle) * Math.PI / 180;
             var cosq = Math.Cos(q);
             var sinq = Math.Sin(q);
-            double JT = w * 0.5, BT = h * 0.5;
+            double centerX = w * 0.5, centerY = h * 0.5;
             // Size of the rotated image box; for a 90° turn of 400×300 this gives W=300 and H=400.
             var W = Math.Abs(w * cosq) + Math.Abs(h * sinq);
             var H = Math.Abs(h * cosq) + Math.Abs(w * sinq);
 
             // The point is moved relative to the old centre, rotated, then moved relative to the
             // new centre.
-            double jt = (x - JT) * cosq + (y - BT) * sinq;
-            double bt = (y - BT) * cosq - (x - JT) * sinq;
-            double JT_2 = W * 0.5, BT_2 = H * 0.5;
+            double rotatedX = (x - centerX) * cosq + (y - centerY) * sinq;
+            double rotatedY = (y - centerY) * cosq - (x - centerX) * sinq;
+            double newCenterX = W * 0.5, newCenterY = H * 0.5;
 
             // The fraction is cut off, so the results are whole pixels.
-            x = (int) (jt + JT_2);
-            y = (int) (bt + BT_2);
+            x = (int) (rotatedX + newCenterX);
+            y = (int) (rotatedY + newCenterY);
         }
 
         public static void CopyPointFromImageInfoModel(BasePageModel page, ImageInfoModel imageInfo)
