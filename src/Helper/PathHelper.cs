@@ -118,7 +118,7 @@ namespace BrileRa.Helper
         }
 
         //创建子目录
-        private static void CreateSubDirectory(ModuleType c, string captureFullPath)
+        private static void CreateSubDirectory(ModuleType navigation, string captureFullPath)
         {
             var srcPreviewDirectory = new DirectoryInfo(Path.Combine(captureFullPath, GetDirNameByQueueType(QueueType.SrcType)));
             srcPreviewDirectory.Create();
@@ -129,9 +129,9 @@ namespace BrileRa.Helper
 
 
             //本次方式添加文件中的 随时 添加当前 序列化的cache Path到本地文件中 供 下次启动时候使用   
-            if (!_ProcessDict.ContainsKey(c))
+            if (!_ProcessDict.ContainsKey(navigation))
             {
-                _ProcessDict.Add(c, processClipPath);
+                _ProcessDict.Add(navigation, processClipPath);
             }
 
             var displayPreviewDirectory =
@@ -234,24 +234,24 @@ namespace BrileRa.Helper
         /// 临时文件夹存储全路径
         /// </summary>
         //创建临时文件是显示图 还是 源文件
-        private static string InternalCreateTempleImageFilePath(ModuleType c, QueueType d,string e)
+        private static string InternalCreateTempleImageFilePath(ModuleType navigation, QueueType queueType,string specPath)
         {
-            return CreateCaptureNavigationPath(c,GetDirNameByQueueType(d),e);
+            return CreateCaptureNavigationPath(navigation,GetDirNameByQueueType(queueType),specPath);
         }
 
         public static string CreateDstTempleImageFilePath(string strSrc)
         {
             // Two levels up from the file gives its module-relative folder, e.g. Book/00000 from
             // Book/00000/x.jpg; combining that with the root only works when strSrc is relative.
-            var navigationEnum = Path.GetDirectoryName(Path.GetDirectoryName(strSrc));
-            var cDir = GetDirNameByQueueType(QueueType.ProcessType);
+            var moduleFolder = Path.GetDirectoryName(Path.GetDirectoryName(strSrc));
+            var processDirName = GetDirNameByQueueType(QueueType.ProcessType);
 
             // An empty source gives a bare GUID name; otherwise "name_GUID" keeps the source name
             // visible.
             var noEx = strSrc != "" ? Path.GetFileNameWithoutExtension(strSrc) + "_" + Guid.NewGuid().ToString().ToUpper() : Guid.NewGuid().ToString().ToUpper();
             var filename = noEx + ".jpg";
 
-            var captureFullPath = Path.Combine(GetRootPath(),navigationEnum, cDir, filename);
+            var captureFullPath = Path.Combine(GetRootPath(),moduleFolder, processDirName, filename);
 
             return captureFullPath;
         }
@@ -521,16 +521,16 @@ namespace BrileRa.Helper
 
 
         //用于取名称
-        private static string GetFileNameByFormat(string c,NameFormat d)
+        private static string GetFileNameByFormat(string folderPath,NameFormat nameFormat)
         {
-            switch (d)
+            switch (nameFormat)
             {
                 case NameFormat.DateTime:
                     // Example: "20240101093000_3", a timestamp plus the folder counter.
-                    return string.Format(DateTime.Now.ToString("yyyyMMddHHmmss") + "_{0}", GetCountByDictName(c));
+                    return string.Format(DateTime.Now.ToString("yyyyMMddHHmmss") + "_{0}", GetCountByDictName(folderPath));
                 case NameFormat.Number:
                 case NameFormat.BarCode:
-                    return string.Format("{0}", GetCountByDictName(c));
+                    return string.Format("{0}", GetCountByDictName(folderPath));
                 case NameFormat.NoSuffix:
                     return "";
                 default:
@@ -539,10 +539,10 @@ namespace BrileRa.Helper
         }
 
         //用于取后缀
-        private static string GetSuffixByFormat(OutputFormat c)
+        private static string GetSuffixByFormat(OutputFormat outputFormat)
         {
             string suffix;
-            switch (c)
+            switch (outputFormat)
             {
                 case OutputFormat.PDF_Searchable:
                     suffix = "_OCR";
@@ -586,52 +586,52 @@ namespace BrileRa.Helper
         /// <summary>
         /// 当前带的名称的 album idcard等 =导航
         /// </summary>
-        private static string GetNavigationPath(ModuleType c, string d)
+        private static string GetNavigationPath(ModuleType navigation, string specName)
         {
-            if (string.IsNullOrEmpty(d))
+            if (string.IsNullOrEmpty(specName))
             {
-                return c.ToString();
+                return navigation.ToString();
             }
 
-            return Path.Combine(c.ToString(), d);
+            return Path.Combine(navigation.ToString(), specName);
         }
 
         #endregion
 
         //通过队列类型 获取队列名称 该方法可以直接写死 返回名称
-        private static string GetDirNameByQueueType(QueueType c)
+        private static string GetDirNameByQueueType(QueueType queueType)
         {
-            var d = "SrcPreview";
-            switch (c)
+            var dirName = "SrcPreview";
+            switch (queueType)
             {
                 case QueueType.SrcType:
-                    d = "SrcPreview";
+                    dirName = "SrcPreview";
                     break;
                 case QueueType.ProcessType:
-                    d = "ProcessPreview";
+                    dirName = "ProcessPreview";
                     break;
                 case QueueType.BookSinglePageType:
                     // Name of the Book single-page folder created by CreateTemplePath.
-                    d = "00000";
+                    dirName = "00000";
                     break;
                 case QueueType.DisplayType:
-                    d = "Display";
+                    dirName = "Display";
                     break;
             }
 
-            return d;
+            return dirName;
         }
 
         /// <summary>
         /// A new key starts at 1, so the first Number name in a folder is "1".
         /// </summary>
-        private static int GetCountByDictName(string c)
+        private static int GetCountByDictName(string folderPath)
         {
-            if (!_dict.ContainsKey(c))
+            if (!_dict.ContainsKey(folderPath))
             {
-                _dict.Add(c, 1);
+                _dict.Add(folderPath, 1);
             }
-            return _dict[c];
+            return _dict[folderPath];
         }
 
         //更新该序列路径的字典列表 对比一致的进行相应的增加
@@ -639,16 +639,16 @@ namespace BrileRa.Helper
         {
             if (_itemlist.Contains(path))
             {
-                var dict = Path.GetDirectoryName(path);
-                if (!string.IsNullOrEmpty(dict))
+                var folderPath = Path.GetDirectoryName(path);
+                if (!string.IsNullOrEmpty(folderPath))
                 {
-                    if (_dict.ContainsKey(dict))
+                    if (_dict.ContainsKey(folderPath))
                     {
                         // The counter advances only after the candidate file has really been
                         // written.
                         if (File.Exists(path))
                         {
-                            _dict[dict]++;
+                            _dict[folderPath]++;
                         }
                     }
                 }
