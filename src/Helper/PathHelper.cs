@@ -661,15 +661,13 @@ namespace BrileRa.Helper
 
         public static bool Valid(string name,int maxLength)
         {
-            var strType = name;
-
             // Empty or null names are allowed, because the name parts are optional.
-            if (string.IsNullOrEmpty(strType))
+            if (string.IsNullOrEmpty(name))
             {
                 return true;
             }
 
-            if (strType.Length > maxLength)
+            if (name.Length > maxLength)
             {
                 return false;
             }
@@ -677,7 +675,7 @@ namespace BrileRa.Helper
             // These are the characters Windows does not allow in file names.
             var arrNoSuit = new[] { "\\", "/", ":", "*", "?", "\"", "<", ">", "|" };
 
-            var result = arrNoSuit.Any(c => strType.Contains(c));
+            var result = arrNoSuit.Any(c => name.Contains(c));
 
             return !result;
         }
