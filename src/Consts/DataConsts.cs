@@ -21,16 +21,16 @@ namespace BrileRa.Consts
         /// <summary>
         /// Preview scale choices: the key and its label.
         /// </summary>
-        public static readonly string PreviewWatermarkPosTwo = "2";
-        public static readonly string PreviewWatermarkPosTwoDis = "2x";
-        public static readonly string PreviewWatermarkPosThree = "3";
-        public static readonly string PreviewWatermarkPosThreeDis = "3x";
-        public static readonly string PreviewWatermarkPosFour = "4";
-        public static readonly string PreviewWatermarkPosFourDis = "4x";
-        public static readonly string PreviewWatermarkPosFive = "5";
-        public static readonly string PreviewWatermarkPosFiveDis = "5x";
-        public static readonly string PreviewWatermarkPosSix = "6";
-        public static readonly string PreviewWatermarkPosSixDis = "6x";
+        public static readonly string PreviewScaleTwo = "2";
+        public static readonly string PreviewScaleTwoDis = "2x";
+        public static readonly string PreviewScaleThree = "3";
+        public static readonly string PreviewScaleThreeDis = "3x";
+        public static readonly string PreviewScaleFour = "4";
+        public static readonly string PreviewScaleFourDis = "4x";
+        public static readonly string PreviewScaleFive = "5";
+        public static readonly string PreviewScaleFiveDis = "5x";
+        public static readonly string PreviewScaleSix = "6";
+        public static readonly string PreviewScaleSixDis = "6x";
     }
 
 }

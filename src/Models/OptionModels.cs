@@ -304,32 +304,32 @@ namespace BrileRa.Models
                 {
                     // The key and the display text must come from the same pair of constants so
                     // that the key and the label stay in step.
-                    DisplayKey = DataConsts.PreviewWatermarkPosFive,
-                    DisplayName = DataConsts.PreviewWatermarkPosFiveDis,
+                    DisplayKey = DataConsts.PreviewScaleFive,
+                    DisplayName = DataConsts.PreviewScaleFiveDis,
                 },
 
                 new ScaleOptionModel 
                 {
-                    DisplayKey = DataConsts.PreviewWatermarkPosTwo,
-                    DisplayName = DataConsts.PreviewWatermarkPosTwoDis,
+                    DisplayKey = DataConsts.PreviewScaleTwo,
+                    DisplayName = DataConsts.PreviewScaleTwoDis,
                 },
 
                 new ScaleOptionModel 
                 {
-                    DisplayKey = DataConsts.PreviewWatermarkPosThree,
-                    DisplayName = DataConsts.PreviewWatermarkPosThreeDis,
+                    DisplayKey = DataConsts.PreviewScaleThree,
+                    DisplayName = DataConsts.PreviewScaleThreeDis,
                 },
 
                 new ScaleOptionModel 
                 {
-                    DisplayKey = DataConsts.PreviewWatermarkPosFour,
-                    DisplayName = DataConsts.PreviewWatermarkPosFourDis,
+                    DisplayKey = DataConsts.PreviewScaleFour,
+                    DisplayName = DataConsts.PreviewScaleFourDis,
                 },
 
                 new ScaleOptionModel 
                 {
-                    DisplayKey = DataConsts.PreviewWatermarkPosSix,
-                    DisplayName = DataConsts.PreviewWatermarkPosSixDis,
+                    DisplayKey = DataConsts.PreviewScaleSix,
+                    DisplayName = DataConsts.PreviewScaleSixDis,
                 },
             };
         }
