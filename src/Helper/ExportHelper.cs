@@ -98,7 +98,7 @@ namespace BrileRa.Helper
 
                 switch (outputInfo.OutputFormat) {
                     case OutputFormat.PDF:
-                        success = ConvertPdfHelper.Processing(srcPathList.ToArray(), captureModel.DstPath, SetPDFQuality(captureModel.CompressionType), null);
+                        success = ConvertPdfHelper.Processing(srcPathList.ToArray(), captureModel.DstPath, GetPDFQuality(captureModel.CompressionType), null);
                         break;
 
                     default:
@@ -242,7 +242,7 @@ namespace BrileRa.Helper
                 case OutputFormat.PDF:
                     // The callback runs on the converter's thread, so progress updates are
                     // marshalled to the UI dispatcher.
-                    if (ConvertPdfHelper.Processing(srcList.ToArray(), dstPath, SetPDFQuality(compression), (index) => {
+                    if (ConvertPdfHelper.Processing(srcList.ToArray(), dstPath, GetPDFQuality(compression), (index) => {
                         DispatcherHelper.UIDispatcher.Invoke(() => {
                             dialog.Initialize<ProgressViewModel>(vm => {
                                 vm.Message = string.Format(LangProvider.Instance.ExportTips, index, srcList.Count());
@@ -397,7 +397,7 @@ namespace BrileRa.Helper
          * CompressionType:Compression Type enum(Compression.Hight/Standard/Low/Disable_IHQC) 
          * Output:Back a relative image quilty value representing the compression level
          */
-        public static int SetPDFQuality(Enums.Compression compressionType) {
+        public static int GetPDFQuality(Enums.Compression compressionType) {
             int quality = 75;
             switch (compressionType) {
                 case Enums.Compression.High:

@@ -966,7 +966,7 @@ namespace BrileRa.ViewModel.Modular
             // then copied to its final name, and the preview swaps the temporary item for the
             // final file.
             if (ConvertPdfHelper.Processing(captureModel.DstPathList.ToArray(), captureModel.DstPath,
-                ExportHelper.SetPDFQuality(captureModel.CompressionType), null))
+                ExportHelper.GetPDFQuality(captureModel.CompressionType), null))
             {
                 string resultDstPath;
                 var fileExtension = new FileExtension();

@@ -1007,7 +1007,7 @@ namespace BrileRa.ViewModel.Modular
 
                             if (currentCaptureModel.OutputInfo.OutputFormat == OutputFormat.PDF)
                             {
-                                ExportHelper.SetPDFQuality(currentCaptureModel.CompressionType);
+                                ExportHelper.GetPDFQuality(currentCaptureModel.CompressionType);
                             }
                             ImageProcessHelper.SaveImage(currentCaptureModel.DstList[i], currentCaptureModel.DstPathList[i], currentCaptureModel.xDPI, currentCaptureModel.yDPI, 100);
                             UpdateTempProcessComplete.UpdateTempUi(currentPageModel, currentCaptureModel, currentCaptureModel.DstPathList[i]);
@@ -1092,7 +1092,7 @@ namespace BrileRa.ViewModel.Modular
                     int pdfQuality = 100;
                     if (currentCaptureModel.OutputInfo.OutputFormat == OutputFormat.PDF)
                     {
-                        pdfQuality = ExportHelper.SetPDFQuality(currentCaptureModel.CompressionType);
+                        pdfQuality = ExportHelper.GetPDFQuality(currentCaptureModel.CompressionType);
                     }
                     ImageProcessHelper.SaveImage(currentCaptureModel.DstList[i], currentCaptureModel.DstPathList[i], currentCaptureModel.xDPI, currentCaptureModel.yDPI, pdfQuality);
                 }

@@ -1208,7 +1208,7 @@ namespace BrileRa.ViewModel.Modular
                     int quality = 100;
                     if (captureModel.OutputInfo.OutputFormat == OutputFormat.PDF)
                     {
-                        quality = ExportHelper.SetPDFQuality(captureModel.CompressionType);
+                        quality = ExportHelper.GetPDFQuality(captureModel.CompressionType);
                     }
                     ImageProcessHelper.SaveImage(captureModel.DstList[i], captureModel.DstPathList[i], captureModel.xDPI, captureModel.yDPI, quality);
                 }
@@ -1291,7 +1291,7 @@ namespace BrileRa.ViewModel.Modular
                             ImageProcessHelper.ImageProcess(captureModel, i);
                             if (captureModel.OutputInfo.OutputFormat == OutputFormat.PDF)
                             {
-                                ExportHelper.SetPDFQuality(captureModel.CompressionType);
+                                ExportHelper.GetPDFQuality(captureModel.CompressionType);
                             }
 
                             ImageProcessHelper.SaveImage(captureModel.DstList[i], captureModel.DstPathList[i], captureModel.xDPI, captureModel.yDPI, 100);

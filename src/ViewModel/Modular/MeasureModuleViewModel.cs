@@ -552,7 +552,7 @@ namespace BrileRa.ViewModel.Modular
                             captureModel.MultiCroppingFileName = Path.GetFileNameWithoutExtension(dstFilePath);
                         }
 
-                        var pdfQuality = ExportHelper.SetPDFQuality(captureModel.CompressionType);
+                        var pdfQuality = ExportHelper.GetPDFQuality(captureModel.CompressionType);
 
                         ImageProcessHelper.ImageOutput(captureModel.DstList[i], dstFilePath, captureModel.OutputInfo.OutputFormat, captureModel.xDPI, captureModel.yDPI, pdfQuality);
                         Messenger.Default.Send(new RecordUpdateItemEventArg(guidShoot)

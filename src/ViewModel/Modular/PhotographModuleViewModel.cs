@@ -613,7 +613,7 @@ namespace BrileRa.ViewModel.Modular
                             // multi-crop shot can share a base name.
                             if (i == 0)
                                 captureModel.MultiCroppingFileName = Path.GetFileNameWithoutExtension(dstPath);
-                            int pdfQuality = ExportHelper.SetPDFQuality(captureModel.CompressionType);
+                            int pdfQuality = ExportHelper.GetPDFQuality(captureModel.CompressionType);
                             ImageProcessHelper.ImageOutput(captureModel.DstList[i], dstPath, captureModel.OutputInfo.OutputFormat, captureModel.xDPI, captureModel.yDPI, pdfQuality);
                             Messenger.Default.Send(new RecordUpdateItemEventArg(itemGuid)
                             {

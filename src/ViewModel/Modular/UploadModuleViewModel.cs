@@ -813,7 +813,7 @@ namespace BrileRa.ViewModel.Modular
         /// </summary>
         private void SavePDFFile(CaptureModel captureModel, string itemKey)
         {
-            if (ConvertPdfHelper.Processing(captureModel.DstPathList.ToArray(), captureModel.DstPath, ExportHelper.SetPDFQuality(captureModel.CompressionType), null))
+            if (ConvertPdfHelper.Processing(captureModel.DstPathList.ToArray(), captureModel.DstPath, ExportHelper.GetPDFQuality(captureModel.CompressionType), null))
             {
                 string saveFilePath = string.Empty;
                 FileExtension fileExtension = new FileExtension();
