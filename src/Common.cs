@@ -46,6 +46,6 @@ namespace BrileRa
 
         public static string MainWindow_ExportsCase => Language.Exports_Conf + " (*.NsCase)|*.NsCase";
 
-        public static string MainWindow_ExportsCase1 => Language.Exports_Logs + " (*.ns3d)|*.ns3d";
+        public static string MainWindow_ExportsLogs => Language.Exports_Logs + " (*.ns3d)|*.ns3d";
     }
 }

@@ -157,7 +157,7 @@ namespace BrileRa.ViewForms
                     {
                         DefaultExt = ".ns3d",
                         FileName = $"{DateTime.Now:yyyy-MM-dd-HH-mm-ss}.ns3d",
-                        Filter = NsLang.MainWindow_ExportsCase1
+                        Filter = NsLang.MainWindow_ExportsLogs
                     };
                     if (sfd.ShowDialog() == true)
                     {
