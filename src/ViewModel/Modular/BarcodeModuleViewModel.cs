@@ -67,7 +67,7 @@ namespace BrileRa.ViewModel.Modular
             ModuleType = ModuleType.Barcode;
             SingleImageProcessThread = new BackgroundWorker();
             SingleImageProcessThread.DoWork += BarcodePostProcess_DoWork;
-            SingleImageProcessThread.RunWorkerCompleted += BarcodePostProcess_RunWorkerCompleted;
+            SingleImageProcessThread.RunWorkerCompleted += (sender, e) => RestartWhenPending(SingleImageProcessThread, CroppingCaptureModelQueue, e);
             SingleImageProcessThread.WorkerSupportsCancellation = true;
             Messenger.Default.Register<object>(this, MessageToken.BarcodeInitialize, OnBarcodeInitialize);
             Messenger.Default.Register<object>(this, MessageToken.SupportedLanguageChanged, OnSupportedLanguageChanged);
@@ -645,18 +645,6 @@ namespace BrileRa.ViewModel.Modular
                 // The worker is started only when it is idle. A worker that is already running
                 // drains the new entry in its own while loop or restarts in its completion handler.
                 if (!SingleImageProcessThread.IsBusy)
-                {
-                    IsImageProcess = true;
-                    SingleImageProcessThread.RunWorkerAsync();
-                }
-            }
-        }
-
-        private void BarcodePostProcess_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
-        {
-            lock (CroppingCaptureModelQueue)
-            {
-                if (e.Error == null && CroppingCaptureModelQueue.Count > 0 && !SingleImageProcessThread.IsBusy)
                 {
                     IsImageProcess = true;
                     SingleImageProcessThread.RunWorkerAsync();

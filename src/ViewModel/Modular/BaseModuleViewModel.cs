@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.IO;
 using System.Threading.Tasks;
 using System.Windows;
@@ -495,6 +497,22 @@ namespace BrileRa.ViewModel.Modular
         }
 
         #endregion
+
+        /// <summary>
+        /// Completion handler of a module's processing worker: starts it again for captures queued
+        /// while its previous run was ending. The queue is the list that the enqueue step locks.
+        /// </summary>
+        protected void RestartWhenPending(BackgroundWorker worker, ICollection queue, RunWorkerCompletedEventArgs e)
+        {
+            lock (queue)
+            {
+                if (e.Error == null && queue.Count > 0 && !worker.IsBusy)
+                {
+                    IsImageProcess = true;
+                    worker.RunWorkerAsync();
+                }
+            }
+        }
 
         /// <summary>
         /// Runs one capture for the given mode only when the shared action lock reports locked;

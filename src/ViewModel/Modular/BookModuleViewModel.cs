@@ -92,12 +92,12 @@ namespace BrileRa.ViewModel.Modular
 
             this.SingleImageProcessThread = new BackgroundWorker();
             this.SingleImageProcessThread.DoWork += this.SingleImageProcessThread_DoWork;
-            this.SingleImageProcessThread.RunWorkerCompleted += this.SingleImageProcessThread_RunWorkerCompleted;
+            this.SingleImageProcessThread.RunWorkerCompleted += (sender, e) => RestartWhenPending(SingleImageProcessThread, ImageSrcPathList, e);
             this.SingleImageProcessThread.WorkerSupportsCancellation = true;
 
             this.MultipleImageProcessThread = new BackgroundWorker();
             this.MultipleImageProcessThread.DoWork += this.MultipleImageProcessThread_DoWork;
-            this.MultipleImageProcessThread.RunWorkerCompleted += this.MultipleImageProcessThread_RunWorkerCompleted;
+            this.MultipleImageProcessThread.RunWorkerCompleted += (sender, e) => RestartWhenPending(MultipleImageProcessThread, NormalSrcPathList, e);
             this.MultipleImageProcessThread.WorkerSupportsCancellation = true;
 
             Messenger.Default.Register<object>(this, MessageToken.BookInitialize, this.OnBookInitialize);
@@ -1235,30 +1235,6 @@ namespace BrileRa.ViewModel.Modular
                 {
                     IsImageProcess = true;
                     SingleImageProcessThread.RunWorkerAsync();
-                }
-            }
-        }
-
-        private void SingleImageProcessThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
-        {
-            lock (ImageSrcPathList)
-            {
-                if (e.Error == null && ImageSrcPathList.Count > 0 && !SingleImageProcessThread.IsBusy)
-                {
-                    IsImageProcess = true;
-                    SingleImageProcessThread.RunWorkerAsync();
-                }
-            }
-        }
-
-        private void MultipleImageProcessThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
-        {
-            lock (NormalSrcPathList)
-            {
-                if (e.Error == null && NormalSrcPathList.Count > 0 && !MultipleImageProcessThread.IsBusy)
-                {
-                    IsImageProcess = true;
-                    MultipleImageProcessThread.RunWorkerAsync();
                 }
             }
         }

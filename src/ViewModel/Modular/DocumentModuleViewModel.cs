@@ -469,12 +469,12 @@ namespace BrileRa.ViewModel.Modular
 
             SingleImageProcessThread = new BackgroundWorker();
             SingleImageProcessThread.DoWork += SingleImageProcessThread_DoWork;
-            SingleImageProcessThread.RunWorkerCompleted += SingleImageProcessThread_RunWorkerCompleted;
+            SingleImageProcessThread.RunWorkerCompleted += (sender, e) => RestartWhenPending(SingleImageProcessThread, _imageProcessNameList, e);
             SingleImageProcessThread.WorkerSupportsCancellation = true;
 
             MultipleImageProcessThread = new BackgroundWorker();
             MultipleImageProcessThread.DoWork += MultipleImageProcessThread_DoWork;
-            MultipleImageProcessThread.RunWorkerCompleted += MultipleImageProcessThread_RunWorkerCompleted;
+            MultipleImageProcessThread.RunWorkerCompleted += (sender, e) => RestartWhenPending(MultipleImageProcessThread, _multipleImageProcessNameList, e);
             MultipleImageProcessThread.WorkerSupportsCancellation = true;
 
             Messenger.Default.Register<object>(this, MessageToken.DocumentInitialize, DocumentInitialize);
@@ -827,28 +827,6 @@ namespace BrileRa.ViewModel.Modular
                 {
                     IsImageProcess = true;
                     SingleImageProcessThread.RunWorkerAsync();
-                }
-            }
-        }
-        private void SingleImageProcessThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
-        {
-            lock (_imageProcessNameList)
-            {
-                if (e.Error == null && _imageProcessNameList.Count > 0 && !SingleImageProcessThread.IsBusy)
-                {
-                    IsImageProcess = true;
-                    SingleImageProcessThread.RunWorkerAsync();
-                }
-            }
-        }
-        private void MultipleImageProcessThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
-        {
-            lock (_multipleImageProcessNameList)
-            {
-                if (e.Error == null && _multipleImageProcessNameList.Count > 0 && !MultipleImageProcessThread.IsBusy)
-                {
-                    IsImageProcess = true;
-                    MultipleImageProcessThread.RunWorkerAsync();
                 }
             }
         }

@@ -63,11 +63,11 @@ namespace BrileRa.ViewModel.Modular
             // queues.
             this.SingleImageProcessThread.DoWork += SingleProcessThread_DoWork;
             this.SingleImageProcessThread.WorkerSupportsCancellation = true;
-            this.SingleImageProcessThread.RunWorkerCompleted += SingleProcessThread_RunWorkerCompleted;
+            this.SingleImageProcessThread.RunWorkerCompleted += (sender, e) => RestartWhenPending(SingleImageProcessThread, _paths, e);
 
             this.MultipleImageProcessThread = new BackgroundWorker();
             this.MultipleImageProcessThread.DoWork += MultipleProcessThread_DoWork;
-            this.MultipleImageProcessThread.RunWorkerCompleted += MultipleProcessThread_RunWorkerCompleted;
+            this.MultipleImageProcessThread.RunWorkerCompleted += (sender, e) => RestartWhenPending(MultipleImageProcessThread, _pathsMulti, e);
             this.MultipleImageProcessThread.WorkerSupportsCancellation = true;
 
             // Initialize when the invoice module is shown
@@ -1144,31 +1144,6 @@ namespace BrileRa.ViewModel.Modular
 
             this.IsImageProcess = false;
             this.SingleImageProcessThread.CancelAsync();
-        }
-
-        private void SingleProcessThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
-        {
-            lock (_paths)
-            {
-                // Starts the worker again for captures queued while the previous run was ending.
-                if (e.Error == null && _paths.Count > 0 && !this.SingleImageProcessThread.IsBusy)
-                {
-                    this.IsImageProcess = true;
-                    this.SingleImageProcessThread.RunWorkerAsync();
-                }
-            }
-        }
-
-        private void MultipleProcessThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
-        {
-            lock (_pathsMulti)
-            {
-                if (e.Error == null && _pathsMulti.Count > 0 && !this.MultipleImageProcessThread.IsBusy)
-                {
-                    this.IsImageProcess = true;
-                    this.MultipleImageProcessThread.RunWorkerAsync();
-                }
-            }
         }
 
         private void ImageListProcessCapture(CaptureModel captureModel, List<string> temps)

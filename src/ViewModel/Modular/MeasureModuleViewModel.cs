@@ -41,7 +41,7 @@ namespace BrileRa.ViewModel.Modular
 
             SingleImageProcessThread = new BackgroundWorker();
             SingleImageProcessThread.DoWork += SingleImageProcess_DoWork;
-            SingleImageProcessThread.RunWorkerCompleted += SingleImageProcess_RunWorkerCompleted;
+            SingleImageProcessThread.RunWorkerCompleted += (sender, e) => RestartWhenPending(SingleImageProcessThread, queueList, e);
             SingleImageProcessThread.WorkerSupportsCancellation = true;
 
             Messenger.Default.Register<object>(this, MessageToken.MeasureInitialize, OnMeasureInitialize);
@@ -440,18 +440,6 @@ namespace BrileRa.ViewModel.Modular
                 { ItemPath = captureModel.DstPath }, MessageToken.RecordUpdateItem);
             }
             return guid;
-        }
-
-        private void SingleImageProcess_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
-        {
-            lock (queueList)
-            {
-                if (e.Error == null && queueList.Count > 0 && !SingleImageProcessThread.IsBusy)
-                {
-                    IsImageProcess = true;
-                    SingleImageProcessThread.RunWorkerAsync();
-                }
-            }
         }
 
         private void SingleImageProcess_DoWork(object sender, DoWorkEventArgs e)

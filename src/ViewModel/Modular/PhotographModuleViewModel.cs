@@ -51,7 +51,7 @@ namespace BrileRa.ViewModel.Modular
 
             SingleImageProcessThread = new BackgroundWorker();
             SingleImageProcessThread.DoWork += new DoWorkEventHandler(SingleImageProcessThread_DoWork);
-            SingleImageProcessThread.RunWorkerCompleted += SingleImageProcessThread_RunWorkerCompleted;
+            SingleImageProcessThread.RunWorkerCompleted += (sender, e) => RestartWhenPending(SingleImageProcessThread, singleImageProcessQueue, e);
             SingleImageProcessThread.WorkerSupportsCancellation = true;
 
             Messenger.Default.Register<object>(this, MessageToken.PhotographInitialize, x => { ModuleInit(x); });
@@ -525,17 +525,6 @@ namespace BrileRa.ViewModel.Modular
                 // If the worker is running, the new item is picked up by its while loop instead,
                 // or by its completion handler if the loop has just exited.
                 if (SingleImageProcessThread.IsBusy == false)
-                {
-                    IsImageProcess = true;
-                    SingleImageProcessThread.RunWorkerAsync();
-                }
-            }
-        }
-        void SingleImageProcessThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
-        {
-            lock (singleImageProcessQueue)
-            {
-                if (e.Error == null && singleImageProcessQueue.Count > 0 && SingleImageProcessThread.IsBusy == false)
                 {
                     IsImageProcess = true;
                     SingleImageProcessThread.RunWorkerAsync();

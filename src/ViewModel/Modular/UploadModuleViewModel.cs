@@ -42,7 +42,7 @@ namespace BrileRa.ViewModel.Modular
             ModuleType = ModuleType.Upload;
             SingleImageProcessThread = new BackgroundWorker();
             SingleImageProcessThread.DoWork += new DoWorkEventHandler(SingleImageProcessThread_DoWork);
-            SingleImageProcessThread.RunWorkerCompleted += SingleImageProcessThread_RunWorkerCompleted;
+            SingleImageProcessThread.RunWorkerCompleted += (sender, e) => RestartWhenPending(SingleImageProcessThread, uploadProcessList, e);
             SingleImageProcessThread.WorkerSupportsCancellation = true;
             // The cropping command runs off the UI thread when the module is initialized. It
             // resets measure and separate modes and sends the current cropping type.
@@ -487,17 +487,6 @@ namespace BrileRa.ViewModel.Modular
                 // or its completion handler will if the loop has just exited. Otherwise it is
                 // started here.
                 if (!SingleImageProcessThread.IsBusy)
-                {
-                    IsImageProcess = true;
-                    SingleImageProcessThread.RunWorkerAsync();
-                }
-            }
-        }
-        private void SingleImageProcessThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
-        {
-            lock (uploadProcessList)
-            {
-                if (e.Error == null && uploadProcessList.Count > 0 && !SingleImageProcessThread.IsBusy)
                 {
                     IsImageProcess = true;
                     SingleImageProcessThread.RunWorkerAsync();

@@ -38,7 +38,7 @@ namespace BrileRa.ViewModel.Modular
             ModuleType = ModuleType.Whiteboard;
             SingleImageProcessThread = new BackgroundWorker();
             SingleImageProcessThread.DoWork += SingleImageProcessThread_DoWork;
-            SingleImageProcessThread.RunWorkerCompleted += SingleImageProcessThread_RunWorkerCompleted;
+            SingleImageProcessThread.RunWorkerCompleted += (sender, e) => RestartWhenPending(SingleImageProcessThread, processPath, e);
             SingleImageProcessThread.WorkerSupportsCancellation = true;
             // Each handler runs on a pool task; Init touches bound properties and so is sent back
             // to the UI thread, while the cropping and format handlers run on the task itself.
@@ -513,18 +513,6 @@ namespace BrileRa.ViewModel.Modular
                 processPath.Add(captureModel.SrcPath); whiteboardModelInfos.Add(captureModel, ids);
                 //start thread
                 if (!SingleImageProcessThread.IsBusy)
-                {
-                    IsImageProcess = true;
-                    SingleImageProcessThread.RunWorkerAsync();
-                }
-            }
-        }
-
-        private void SingleImageProcessThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
-        {
-            lock (processPath)
-            {
-                if (e.Error == null && processPath.Count > 0 && !SingleImageProcessThread.IsBusy)
                 {
                     IsImageProcess = true;
                     SingleImageProcessThread.RunWorkerAsync();
