@@ -146,7 +146,7 @@ namespace BrileRa.Helper
                     }
                 case FileType.PPT:
                     {
-                        return DefaultThumbnails.VideoThumbnail;
+                        return DefaultThumbnails.PPTThumbnail;
                     }
                 case FileType.Excel:
                     {
