@@ -431,7 +431,7 @@ namespace BrileRa.Controls
                 // 1.5, so a 10 px thumb becomes 15 and a corner at (100, 40) moves to (150, 60).
                 // Height is scaled by the same width ratio, so the aspect ratio of the outline is
                 // kept.
-                double rate = this.Width / lastWidth;
+                double rate = this.ActualWidth / lastWidth;
                 // ThumbWidth is scaled before the corner properties so that thumbSize already
                 // holds the new size when each corner callback re-centres its ellipse.
                 this.ThumbWidth *= rate;
@@ -449,7 +449,7 @@ namespace BrileRa.Controls
             }
 
             //重置参数  
-            lastWidth = this.Width;
+            lastWidth = this.ActualWidth;
         }
 
 
