@@ -2131,6 +2131,30 @@ namespace BrileRa.Models
             BookCroppingRightBottomPointY = BookCroppingRightBottomPointY * scaleH;
         }
         /// <summary>
+        /// 计算杂志矩形的尺寸
+        /// </summary>
+        /// <param name="scaleH"></param>
+        /// <param name="scaleW"></param>
+        private void CalculationMagazinePoints(double scaleH, double scaleW)
+        {
+            MagazineLeftTopPointX = MagazineLeftTopPointX * scaleW;
+            MagazineLeftTopPointY = MagazineLeftTopPointY * scaleH;
+            MagazineRightTopPointX = MagazineRightTopPointX * scaleW;
+            MagazineRightTopPointY = MagazineRightTopPointY * scaleH;
+            MagazineLeftBottomPointX = MagazineLeftBottomPointX * scaleW;
+            MagazineLeftBottomPointY = MagazineLeftBottomPointY * scaleH;
+            MagazineRightBottomPointX = MagazineRightBottomPointX * scaleW;
+            MagazineRightBottomPointY = MagazineRightBottomPointY * scaleH;
+            MagazineRightFreeLeftTopPointX = MagazineRightFreeLeftTopPointX * scaleW;
+            MagazineRightFreeLeftTopPointY = MagazineRightFreeLeftTopPointY * scaleH;
+            MagazineRightFreeRightTopPointX = MagazineRightFreeRightTopPointX * scaleW;
+            MagazineRightFreeRightTopPointY = MagazineRightFreeRightTopPointY * scaleH;
+            MagazineRightFreeLeftBottomPointX = MagazineRightFreeLeftBottomPointX * scaleW;
+            MagazineRightFreeLeftBottomPointY = MagazineRightFreeLeftBottomPointY * scaleH;
+            MagazineRightFreeRightBottomPointX = MagazineRightFreeRightBottomPointX * scaleW;
+            MagazineRightFreeRightBottomPointY = MagazineRightFreeRightBottomPointY * scaleH;
+        }
+        /// <summary>
         /// 初始化杂志剪裁矩形的尺寸
         /// </summary>
         private void InitilizationMagazineCroppingRectSize()
@@ -2317,11 +2341,13 @@ namespace BrileRa.Models
                 // scaleH/scaleW. Changing how the scale is derived here therefore does not change
                 // the manual free rect.
                 CalculationManualCroppingRectSize();
-                // The magazine rects are rebuilt from the current preview size on every resize and
-                // are never rescaled. Any user adjustment to them is lost whenever this method
-                // runs.
-                InitilizationMagazineCroppingRectSize();
-                InitilizationMagazineManualCroppingRectSize();
+                // The magazine rects are rescaled like the other areas, so adjustments are kept;
+                // one still unset (right-bottom X at or below 0) then takes its defaults.
+                CalculationMagazinePoints(scaleH, scaleW);
+                if (MagazineRightBottomPointX <= 0)
+                    InitilizationMagazineCroppingRectSize();
+                if (MagazineRightFreeRightBottomPointX <= 0)
+                    InitilizationMagazineManualCroppingRectSize();
                 // The instrument-book rect is only rebuilt when an earlier
                 // InitilizationBookCroppingRectSize ran with no preview size. Otherwise its
                 // existing corners are just scaled.
